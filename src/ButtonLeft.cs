@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ButtonLeft : MonoBehaviour {
+
+    void OnClick()
+    {
+        HowToPlayManage.instance.ChangeOnePage(-1);
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ButtonRight : MonoBehaviour {
+
+    void OnClick()
+    {
+        HowToPlayManage.instance.ChangeOnePage(1);
+    }
+}

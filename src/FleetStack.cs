@@ -1,0 +1,257 @@
+/*
+ * Holds one stack of the fleet, either a single ship colour or the specials stack (colour None),
+ * as an ordered card list plus an optional captain. A card's list index decides its fanned-out
+ * position, which both reorderSequence and getPositionFor compute. reorderSequence animates the
+ * cards to those positions and then resizes the collider to cover them. Drag and drop is offered
+ * to the stack's cards first and then passes up to the owning Fleet.
+ */
+using System.Collections.Generic;
+using PiratesNamespace;
+using UnityEngine;
+
+public class FleetStack : MonoBehaviour, DropHandler
+{
+	private const float HorizShift = 0.02f;
+
+	private const float VertShift = -0.01f;
+
+	private const float zShift = 0.04f;
+
+	/// <summary>
+	/// The owning fleet, set by Fleet when it creates the stack; it is needed for drop fallback and
+	/// drag-exit handling.
+	/// </summary>
+	public Fleet fleet;
+
+	public List<Card> Cards = new List<Card>();
+
+	public Captain Captain;
+
+	public CardColor Color;
+
+	/// <summary>
+	/// Requires a FleetStackInteractions component on the same object; marking its position as not
+	/// calculated makes it recompute after a card is added.
+	/// </summary>
+	public void Add(Card s)
+	{
+		Cards.Add(s);
+		FleetStackInteractions component = GetComponent<FleetStackInteractions>();
+		component.isCalculatedPosition = false;
+	}
+
+	public void Remove(Card s)
+	{
+		Debug.Log("CARD: " + s);
+		Cards.Remove(s);
+	}
+
+	public int Count
+	{
+		get
+		{
+			return Cards.Count;
+		}
+	}
+
+	public List<Card> getClone()
+	{
+		List<Card> list = new List<Card>();
+		// Every card is cast to Ship as it is enumerated.
+		foreach (Ship card in Cards)
+		{
+			list.Add(card);
+		}
+		return list;
+	}
+
+	public ActionSequence reorderSequence()
+	{
+		ActionSequence seq = GameManager.getInstance().Builder.buildActionSequence();
+		SimpleAction simpleAction = new SimpleAction();
+		simpleAction.action += delegate
+		{
+			List<GameAction> list = new List<GameAction>();
+			foreach (Card card2 in Cards)
+			{
+				GameObject gameObject = new GameObject();
+				gameObject.transform.position = base.transform.position;
+				gameObject.transform.rotation = base.transform.rotation;
+				gameObject.transform.Rotate(90f, 180f, 0f);
+				// Card i goes to a target that is turned (90, 180, 0) and then offset by (-0.01i,
+				// 0.02i, 0.04i) in that rotated frame; index 2, for example, gives (-0.02, 0.04,
+				// 0.08).
+				gameObject.transform.Translate((-0.01f) * (float)Cards.IndexOf(card2), 0.02f * (float)Cards.IndexOf(card2), 0.04f * (float)Cards.IndexOf(card2));
+				if (card2 != null && card2.gameObject != null)
+				{
+					list.Add(new ObjectFlow(card2.gameObject, gameObject, iTween.EaseType.easeInOutExpo, 0.5f));
+				}
+			}
+			if (this.Captain != null)
+			{
+				GameObject gameObject2 = new GameObject();
+				gameObject2.transform.parent = base.transform;
+				gameObject2.transform.position = base.transform.position;
+				gameObject2.transform.rotation = base.transform.rotation;
+				gameObject2.transform.Translate(-0.075f, 0f, -0.12f);
+				list.Add(new ObjectFlow(this.Captain.gameObject, gameObject2, iTween.EaseType.easeInOutExpo, 0.5f));
+			}
+			// All card and captain flows are queued together as the next group, so the collider
+			// update below runs after them.
+			seq.AddAsNext(list);
+		};
+		seq.Add(simpleAction);
+		SimpleAction simpleAction2 = new SimpleAction();
+		simpleAction2.action += delegate
+		{
+			foreach (Card card in Cards)
+			{
+				card.transform.parent = base.transform;
+			}
+			GetComponent<BoxCollider>().center = Vector3.forward * -0.01f;
+			if (Cards.Count == 0)
+			{
+				GetComponent<BoxCollider>().size = Vector3.zero;
+			}
+			else
+			{
+				GetComponent<BoxCollider>().size = new Vector3(0.2f, 0.3f, 0f);
+				// The collider grows with the pile. With 3 cards the center is (0.01, -0.04,
+				// -0.052) and the size is (0.22, 0.38, 0); an empty stack gets a zero-size
+				// collider.
+				GetComponent<BoxCollider>().center += new Vector3((float)(Cards.Count - 1) * 0.005f, (float)(Cards.Count - 1) * -0.02f, (float)(Cards.Count - 1) * -0.021f);
+				GetComponent<BoxCollider>().size += new Vector3((float)(Cards.Count - 1) * 0.01f, (float)(Cards.Count - 1) * 0.04f, 0f);
+			}
+		};
+		seq.Add(simpleAction2);
+		return seq;
+	}
+
+	public GameObject getPositionFor(Card c)
+	{
+		GameObject gameObject = new GameObject();
+		gameObject.transform.parent = base.transform;
+		gameObject.transform.position = base.transform.position;
+		gameObject.transform.rotation = base.transform.rotation;
+		// A card already in the stack keeps its own slot; a new card gets the slot after the last
+		// one. Here the offset is applied before the rotation.
+		int num = Cards.Count;
+		if (Cards.Contains(c))
+		{
+			num = Cards.IndexOf(c);
+		}
+		gameObject.transform.Translate((-0.01f) * (float)num, 0.02f * (float)num, 0.04f * (float)num);
+		gameObject.transform.Rotate(90f, 180f, 0f);
+		return gameObject;
+	}
+
+	public GameObject getPositionFor(Captain c)
+	{
+		GameObject gameObject = new GameObject();
+		gameObject.transform.parent = base.transform;
+		gameObject.transform.position = base.transform.position;
+		gameObject.transform.rotation = base.transform.rotation;
+		gameObject.transform.Translate(-0.075f, -0.075f, -0.12f);
+		return gameObject;
+	}
+
+	public bool handleDrop(GameObject g)
+	{
+		GameManager.getInstance().debug("FleetStack - HandleDrop");
+		hasDragOn = false;
+		// Each card gets the drop first, and the first card that accepts it ends the search; if
+		// none does, the fleet decides.
+		foreach (Card card in Cards)
+		{
+			bool flag = card.handleDrop(g);
+			if (flag)
+			{
+				return flag;
+			}
+		}
+		return fleet.handleDrop(g);
+	}
+
+	public bool hasDragOn
+	{
+		get
+		{
+			if (_hasDragOn)
+			{
+				return true;
+			}
+			foreach (Card card in Cards)
+			{
+				if (card.hasDragOn)
+				{
+					return true;
+				}
+			}
+			if (Captain != null && Captain.hasDragOn)
+			{
+				return true;
+			}
+			return false;
+		}
+		private set
+		{
+			_hasDragOn = value;
+		}
+	}
+
+	private bool _hasDragOn { get; set; }
+
+	public void handleDragEnter(GameObject g)
+	{
+		hasDragOn = true;
+		checkAndOpen(g);
+	}
+
+	public void handleDragExit(GameObject g)
+	{
+		hasDragOn = false;
+		// Only when nothing in the whole fleet is still dragged over does the fleet close its
+		// previews.
+		if (!fleet.hasDragOn)
+		{
+			fleet.handleDragExit(g);
+		}
+	}
+
+	public void checkAndOpen(GameObject g)
+	{
+		Card card = g.GetComponent<Card>();
+		if (card == null)
+		{
+			return;
+		}
+		// Opens a preview in three cases. A KrakenAttack or Boarding that the fleet owner does not
+		// hold, played on another player's turn. An AdditionalWeapon that the fleet owner holds or
+		// plays on their turn. A Virtuoso under the same condition, but only on the specials
+		// stack.
+		if (((card is KrakenAttack || card is Boarding) && card.owner != fleet.owner && GameManager.getInstance().CurrentTurn.phase.TurningPlayer != fleet.owner)
+			|| (card is AdditionalWeapon && (card.owner == fleet.owner || GameManager.getInstance().CurrentTurn.phase.TurningPlayer == fleet.owner))
+			|| (card is Virtuoso && Color == CardColor.None && (card.owner == fleet.owner || GameManager.getInstance().CurrentTurn.phase.TurningPlayer == fleet.owner)))
+		{
+			// Only one stack preview may be open across the fleet, so the method does nothing if
+			// any stack is already open.
+			foreach (FleetStack allStack in fleet.AllStacks)
+			{
+				if (allStack.gameObject.GetComponent<FleetStackInteractions>().isFleetPreviewActivated)
+				{
+					return;
+				}
+			}
+			Debug.Log("handleDragEnter");
+			gameObject.GetComponent<FleetStackInteractions>().SlideOpen();
+		}
+	}
+
+	GameObject DropHandler.gameObject
+	{
+		get
+		{
+			return base.gameObject;
+		}
+	}
+}

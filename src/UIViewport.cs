@@ -1,0 +1,46 @@
+/*
+ * Fits this camera's viewport to the on-screen rectangle spanned by two world-space markers, as
+ * seen through a source camera, every frame after movement is done.
+ */
+using UnityEngine;
+
+[RequireComponent(typeof(Camera))]
+[AddComponentMenu("NGUI/UI/Viewport Camera")]
+[ExecuteInEditMode]
+public class UIViewport : MonoBehaviour
+{
+    public Camera sourceCamera;
+    public Transform topLeft, bottomRight;
+    public float fullSize = 1f;
+
+    Camera mCam;
+
+    void Start()
+    {
+        mCam = camera;
+        if (sourceCamera == null) sourceCamera = Camera.main;
+    }
+
+    void LateUpdate()
+    {
+        if (topLeft != null && bottomRight != null)
+        {
+            Vector3 tl = sourceCamera.WorldToScreenPoint(topLeft.position);
+            Vector3 br = sourceCamera.WorldToScreenPoint(bottomRight.position);
+
+            // Normalized rect: x comes from the top-left marker and y from the bottom-right,
+            // because screen y grows upward; the orthographic size then shrinks by the same height
+            // fraction.
+            Rect rect = new Rect(
+                tl.x / Screen.width,
+                br.y / Screen.height,
+                (br.x - tl.x) / Screen.width,
+                (tl.y - br.y) / Screen.height);
+
+            float size = fullSize * rect.height;
+
+            if (rect != mCam.rect) mCam.rect = rect;
+            if (mCam.orthographicSize != size) mCam.orthographicSize = size;
+        }
+    }
+}
