@@ -36,7 +36,7 @@ public class DiceGame : SpecialCard
         GameManager.instance.debug("Before DESTRUCTION: [" + transform.rotation + "]");
     };
     seq.Add(simpleShake);
-    seq.Add(new PiratesNamespace.Destruction(this, true));
+    seq.Add(new Destruction(this, true));
     seq.Add(player.showWalletAction());
     SimpleAction endTurn = new SimpleAction();
     endTurn.action += () =>

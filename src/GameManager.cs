@@ -270,8 +270,8 @@ public class GameManager : MonoBehaviour
             }
             else
             {
-                SpecialCards.specialCardActive = (SpecialCards.specialCardActive as Momento).previousActiveCard;
                 SpecialCards.ownerActive = (SpecialCards.specialCardActive as Momento).previousActiveOwner;
+                SpecialCards.specialCardActive = (SpecialCards.specialCardActive as Momento).previousActiveCard;
             }
         }
 

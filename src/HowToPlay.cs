@@ -13,6 +13,7 @@ public class HowToPlay : MonoBehaviour
             gameObject.SetActive(false);
             MainMenu.SetActive(true);
         }
+        PlayerPrefs.SetInt("wasDisplayed", 1);
     }
 
     // Update is called once per frame

@@ -272,8 +272,11 @@ public class MainMenuButtons : Navigation {
         }
     }
 
+    static int escapeFrame;
+
     void Update() {
-        if (Input.GetKeyUp(KeyCode.Escape)) {
+        if (Input.GetKeyUp(KeyCode.Escape) && escapeFrame != Time.frameCount) {
+            escapeFrame = Time.frameCount;
             CheckBackDestination();
         }
     }

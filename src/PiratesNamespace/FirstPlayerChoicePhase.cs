@@ -73,6 +73,7 @@ namespace PiratesNamespace
                     TurningPlayer.say("TAKE_DICE_TAP_SCREEN");
                     TurningPlayer.DiceShakeButton.gameObject.SetActive(true);
                     GameManager.instance.DicePlusManager.LightForTake();
+                    FingerGestures.OnTap += FingerGestures_OnTap;
                 }
             };
             return action;

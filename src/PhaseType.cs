@@ -1,0 +1,8 @@
+public enum PhaseType
+{
+    None,
+    FirstPlayerChoice,
+    Auction,
+    CardChoice,
+    Roll
+}

@@ -1,0 +1,2 @@
+// Stand-in for the Flurry analytics plug-in's FlurryGender.
+public enum FlurryGender { FEMALE, MALE }

@@ -1,0 +1,26 @@
+// Stand-in for the localization plug-in's LocalizedAsset: puts the translation of its UILabel's I18nId (from sheet) into the
+// label's text: at start, when LocalizeAsset is called, and after a language switch.
+using UnityEngine;
+
+public class LocalizedAsset : MonoBehaviour
+{
+    public string sheet = "menu";
+    int version;
+
+    protected void Start()
+    {
+        LocalizeAsset();
+    }
+
+    protected void Update()
+    {
+        if (version != Language.Version) LocalizeAsset();
+    }
+
+    public void LocalizeAsset()
+    {
+        version = Language.Version;
+        UILabel label = GetComponent<UILabel>();
+        if (label != null && !string.IsNullOrEmpty(label.I18nId)) label.text = Language.Get(label.I18nId, sheet);
+    }
+}

@@ -1,0 +1,14 @@
+// Stand-in for NGUI's UISprite (UI toolkit, 2.x-era API): a sprite widget named from its atlas.
+using UnityEngine;
+
+public class UISprite : UIWidget
+{
+    public UIAtlas atlas;
+    public string spriteName;
+
+    public UIAtlas.Sprite sprite
+    {
+        get { return atlas != null ? atlas.GetSprite(spriteName) : null; }
+        set { spriteName = value != null ? value.name : null; }
+    }
+}

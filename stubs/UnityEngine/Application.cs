@@ -1,0 +1,61 @@
+// Stand-in for UnityEngine.Application, RuntimePlatform, ThreadPriority, Screen, SleepTimeout, Handheld, FullScreenMovieControlMode,
+// FullScreenMovieScalingMode, Resources (Unity 4 engine API): levels load at the end of the frame from Engine's registered scenes.
+using System;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public enum RuntimePlatform { IPhonePlayer, Android }
+    public enum ThreadPriority { Low, BelowNormal, Normal, High }
+
+    public static class Application
+    {
+        public static int targetFrameRate { get; set; } = -1;
+        public static RuntimePlatform platform => RuntimePlatform.Android;
+        public static bool isPlaying => true;
+        public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.Normal;
+        public static string loadedLevelName { get; internal set; } = "";
+
+        public static void LoadLevel(string name) => LoadLevelAsync(name);
+        // Loads at the end of this frame (Engine.Frame); asking again for the same level before that returns the same operation.
+        public static AsyncOperation LoadLevelAsync(string levelName)
+        {
+            if (Engine.pendingLevel != levelName) { Engine.pendingLevel = levelName; Engine.pendingOp = new AsyncOperation(); }
+            return Engine.pendingOp;
+        }
+        public static void Quit() => Engine.QuitRequested = true;
+    }
+
+    public static class Screen
+    {
+        public static int width { get; set; } = 1024;
+        public static int height { get; set; } = 768;
+        public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
+    }
+
+    public static class SleepTimeout
+    {
+        public const int NeverSleep = -1, SystemSetting = -2;
+    }
+
+    public enum FullScreenMovieControlMode { Full, Minimal, CancelOnInput, Hidden }
+    public enum FullScreenMovieScalingMode { None, AspectFit, AspectFill, Fill }
+
+    public static class Handheld
+    {
+        // Nothing is shown: the movie is logged and over at once.
+        public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode, FullScreenMovieScalingMode scalingMode)
+        {
+            Debug.Log("Movie: " + path);
+            return true;
+        }
+    }
+
+    public static class Resources
+    {
+        // Loaded objects of that type: scene objects, prefabs and their components (no assets are tracked).
+        public static Object[] FindObjectsOfTypeAll(Type type)
+            => Engine.objects.Where(g => !g.destroyed).SelectMany(g => g.components.Prepend<Object>(g)).Where(type.IsInstanceOfType).ToArray();
+        public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation { isDone = true, progress = 1 };
+    }
+}
