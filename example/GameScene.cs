@@ -362,6 +362,7 @@ public static class GameScene
         go.transform.parent = parent;
         go.transform.localPosition = new Vector3(x, y, z);
         go.transform.localRotation = Quaternion.identity;
+        go.transform.localScale = Vector3.one;   // as authored: not the inverse of a scaled parent's scale
         return go;
     }
 

@@ -268,7 +268,8 @@ public static class MenuScene
         dbg.AddComponent<HUDFPS>();
         dbg.AddComponent<GameVersion>();
         dbg.AddComponent<SpecialCardsSelectionDebug>();
-        Obj("CardDebug", dbg.transform, 0, 0, 0).AddComponent<CardDebug>();
+        // The card debug log rides on the Momento card (the debug insert's default card): its preview flags each frame.
+        System.Array.Find(GameScene.Deck.cardManager.cards, c => c is Momento).gameObject.AddComponent<CardDebug>();
         var flurry = Obj("Flurry", null, 0, 0, 0);
         flurry.AddComponent<FlurryManager>();
         flurry.AddComponent<FlurryIOSUseexample>();

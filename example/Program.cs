@@ -63,6 +63,7 @@ public static class Host
                     case "shake": dice.HostShake(); break;
                     case "face": dice.HostFace(int.Parse(w[2])); break;
                     case "touch": dice.HostTouch(w.Length > 3 && w[3] == "off" ? 0 : 1 << (int.Parse(w[2]) - 1)); break;
+                    case "info": WidgetEventDispather.Instance.HostInfoWindow(w[2] == "on"); break;
                 }
                 break;
             case "show": Console.WriteLine(Show()); break;

@@ -103,18 +103,19 @@ public class AIMovesManager : MonoBehaviour
         }));
     }
 
-    // Plays the CPU's Momento on the table and turns that die to the new face.
+    // Plays the CPU's Momento on the table and turns that die to the new face. The CPU asked is the last
+    // player holding a Momento (SpecialCardsManager.waitForMomento), so its card is the one played.
     public void UseMomento(int diceNo, int newValue)
     {
+        SpecialCard momento = null;
         foreach (Player p in GameManager.instance.Players)
         {
-            SpecialCard momento = p.Hand.Find(c => c is Momento);
-            if (momento != null)
-            {
-                Drop(momento, GameManager.instance.MainTable);
-                GameManager.instance.DicePlusManager.DiceShower.ChangeDice(diceNo, newValue);
-                return;
-            }
+            momento = p.Hand.Find(c => c is Momento) ?? momento;
+        }
+        if (momento != null)
+        {
+            Drop(momento, GameManager.instance.MainTable);
+            GameManager.instance.DicePlusManager.DiceShower.ChangeDice(diceNo, newValue);
         }
     }
 

@@ -173,6 +173,7 @@ public class GameManager : MonoBehaviour
             p.DiceShakeScore.text = string.Empty;
             p.DiceShakeButton.gameObject.SetActive(false);
             p.Wallet.handSprite.enabled = false;
+            p.Wallet.stopAnimation();
 
             if (p.isWalletVisible)
             {
@@ -239,7 +240,7 @@ public class GameManager : MonoBehaviour
                 Players[i].InitAI(AI.AILevel.None);
             }
             
-            Portraits[i].GetComponent<UISprite>().spriteName = PortraitSelect.instance.SelectedPlayerPortrait[i];
+            Portraits[Players[i].id].GetComponent<UISprite>().spriteName = PortraitSelect.instance.SelectedPlayerPortrait[Players[i].id];
         } //i
 
 		if(CurrentRoll != null)

@@ -139,6 +139,7 @@ public class MainMenuButtons : Navigation {
                     wasDragDropBlocked = true;
                 }
 
+                GameManager.instance.isPause = true;
                 MemorizePosition("Game");
                 last = "Pause";
                 MainMenuManager.instance.SwitchMenu(MainMenuManager.MenuType.PAUSE);

@@ -7,6 +7,7 @@ namespace PiratesNamespace
 	{
 		private string nextAnimation;
 		private DicePlus dicePlus;
+		private bool accelerometerOn;
 		
 		public bool hasDicePlus
 		{
@@ -141,7 +142,7 @@ namespace PiratesNamespace
 		
 		public override void onAccelerometerReadout(DicePlus dicePlus, long time, Vector3 v, int type, string errorMsg)
 		{
-			if(GameManager.instance.CurrentTurn.phase is FirstPlayerChoicePhase)
+			if(accelerometerOn && GameManager.instance.CurrentTurn.phase is FirstPlayerChoicePhase)
 			{
 				float res =  v.magnitude - 1100f;
 				if(res>0)
@@ -173,6 +174,7 @@ namespace PiratesNamespace
 		
 		public void setAccelerometer(bool on)
 		{
+			accelerometerOn = on;
 			if(!hasDicePlus)
 				return;
 			if(on)

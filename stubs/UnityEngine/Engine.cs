@@ -117,6 +117,11 @@ namespace UnityEngine
                 op.progress = 1;
             }
 
+            // Application.Quit: like the player shutting down, the frame ends and every scene object is destroyed (OnDestroy).
+            if (QuitRequested)
+                foreach (var g in objects.ToArray())
+                    if (!g.destroyed && g.transform.parent == null && !g.prefab) DestroyNow(g);
+
             if (dirty)
             {
                 dirty = false;
