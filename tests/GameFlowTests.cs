@@ -174,9 +174,11 @@ public class GameFlowTests
         SpeechBalloon balloon = Play.Me.speechBalloon;
         Assert.True(Play.Until(() => balloon.hintShown, 6));
         Assert.Equal(Language.Get("DRAG_COIN", "speechBalloons"), balloon.label.text);
+        Assert.True(Play.Until(() => Play.Me.Wallet.handSprite.enabled, 1));   // the hand shows the drag
         Game.Run("tap SpeechBalloon0", "wait 1");
         Assert.False(balloon.hintShown);
         Game.Run("send GameManager SetHints false");
+        Assert.False(Play.Me.Wallet.handSprite.enabled);
         Engine.LoadScene("MenuPrototype");
         Game.Run("wait 1", "tap NewGame", "wait 1", "click PlayNow");
         Assert.True(Play.Until(() => Play.MyBid, 20));
@@ -236,7 +238,7 @@ public class GameFlowTests
             if (Play.MyBid)
             {
                 int price = ((AuctionPhase)Play.Phase).currentPrice;
-                Play.Bid(price < 6 && price < me.Money + me.CurrentBid ? price + 1 - me.CurrentBid : 0);
+                Play.Bid(price < 7 && price < me.Money + me.CurrentBid ? price + 1 - me.CurrentBid : 0);
             }
             else if (Play.MyPick)
             {
@@ -244,6 +246,8 @@ public class GameFlowTests
                 var to = c is SpecialCard s && s.playableHandlers(me).Count > 0 ? s.playableHandlers(me)[0].gameObject.name : "Fleet0";
                 Game.Run("drag " + c.name + " " + to);
             }
+            else if (UnityEngine.Object.FindObjectOfType(typeof(ColorChoice)) is ColorChoice cc && cc.barge != null)
+                Game.Run("tap ColorChoice(Clone)/Blue");
             else if (gm.SpecialCards.specialCardActive is DiceGame && dice.isActive && dice.bet == 0 && dice.victim.isWalletVisible)
                 Game.Run("drag Coin1_" + dice.victim.id + " DiceGameBoard", "roll", "wait 2.5", "roll");
             else if (Play.MyRoll)

@@ -1,10 +1,9 @@
 // Job 8, the special cards: each played by a human (the start's typed drags and taps) and by a CPU (AI, AIMovesManager).
 // Decks are set right after Play now (Deck.CardIndexes, top first; the first deal takes the top four ships).
 // Card indexes: ships 32 yellow r12 $5, 9 violet r11 $5, 36 red r5 $3, 20 blue r11 $4, 7 yellow r9 $2, 24 violet r4 $4,
-// 21 red r12 $5, 10 blue r12 $5, 11 red r2 $5; 47 KrakenAttack, 48 EasySwag, 49 Boarding, 50 CrewRiot, 51/52 Barge,
+// 21 red r12 $5, 10 blue r12 $5, 11 red r2 $5, 0 blue r2 $5, 12 yellow r3 $5; 47 KrakenAttack, 48 EasySwag, 49 Boarding, 50 CrewRiot, 51/52 Barge,
 // 53 BlackBeard, 54 Virtuoso, 55 AdditionalWeapon, 56 DiceGame, 58 StrongAnkles, 59 Momento.
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using PiratesNamespace;
@@ -26,10 +25,10 @@ public class SpecialCardsTests
             for (int k = 0; k < clicks[i]; k++)
                 Game.Run("click " + i + "/type");
         Game.Run("click PlayNow");
-        GM.MainDeck.CardIndexes = FirstDeal.Concat(deck).ToList();
+        GM.MainDeck.CardIndexes = deck.ToList();
     }
 
-    static void Humans(params int[] deck) => Start(new int[4], deck);
+    static void Humans(params int[] deck) => Start(new int[4], FirstDeal.Concat(deck).ToArray());
 
     static bool Until(Func<bool> done, float seconds = 60)
     {
@@ -38,7 +37,7 @@ public class SpecialCardsTests
         return done();
     }
 
-    // The auction: the human winner bids 1 (or all its money when it is the only human), the others pass.
+    // The auction: the human winner bids 1 (10 when it is the only human), the others pass.
     static void Auction(int winner)
     {
         while (Until(() => Phase is CardChoicePhase || Phase is AuctionPhase && GM.Auction.isActive && Phase.TurningPlayer.isWalletVisible && !Phase.TurningPlayer.isCpu)
@@ -46,7 +45,7 @@ public class SpecialCardsTests
         {
             Player p = a.TurningPlayer;
             if (p.id == winner)
-                Game.Run(P(1).isCpu ? "drag Coin10_0 AuctionBoard" : "drag Coin1_" + p.id + " AuctionBoard");
+                Game.Run("drag Coin" + (GM.Players.Count(x => !x.isCpu) == 1 ? 10 : 1) + "_" + p.id + " AuctionBoard");
             Game.Run("tap AuctionController" + p.id);
             Until(() => Phase != a || a.TurningPlayer != p || !GM.Auction.isActive);
         }
@@ -59,7 +58,7 @@ public class SpecialCardsTests
     static void Pick(int id, object card, string onto = null)
     {
         Assert.True(Until(() => CanPick(id)));
-        Game.Run("drag " + (card is int n ? "CardPlaces/" + Table(n).name : card) + " " + (onto ?? "Fleet" + id), "wait 3");
+        Game.Run("wait 0.1", "drag " + (card is int n ? "CardPlaces/" + Table(n).name : card) + " " + (onto ?? "Fleet" + id), "wait 3");
     }
 
     static Card Table(int index) => GM.MainTable.cards.First(c => c.id == index);
@@ -259,20 +258,51 @@ public class SpecialCardsTests
     }
 
     [Fact]
-    public void CpuScratch()
+    public void CpusPlayTheirOwnMomentoAKrakenAttackAndABargeOnTheirTargets()
     {
-        Start(new[] { 0, 1, 2, 2 }, 59, 59, 59, 59, 10, 11, 12, 23);
+        Start(new[] { 0, 1, 2, 2 }, 21, 9, 0, 12, 59, 59, 59, 59, 51, 47, 55, 49);
         Auction(-1);
         Assert.True(Until(() => CanPick(0)));
-        Pick(0, GM.MainTable.cards[0].id);
-        Assert.True(Until(() => Phase is AuctionPhase && GM.Auction.isActive));
+        Pick(0, GM.MainTable.cards[0].id);   // what the CPUs left
         Auction(0);
         Pick(0, 59);
         Assert.True(Until(() => Phase is RollPhase));
-        System.IO.File.WriteAllText("/tmp/dbg.txt", string.Join("\n", GM.Players.Select(p => p.id + " $" + p.Money + " " + string.Join(",", p.Fleet.GetComponentsInChildren<Card>().Select(c => c.name)))));
-        Roll(5, 1);
-        System.IO.File.AppendAllText("/tmp/dbg.txt", "\nsum " + GM.CurrentRoll?.sum() + " " + GM.SpecialCards.specialCardActive?.owner?.id + "\n" + string.Join("\n", GM.Players.Select(p => p.id + " $" + p.Money + " " + string.Join(",", p.Fleet.GetComponentsInChildren<Card>().Select(c => c.name)))));
+        Assert.Same(P(3), GM.Players.Last(p => p.Hand.Count > 0));
+        Ship ship = P(3).Ships.Single();   // violet, swag 11, $5
+        int money = P(3).Money;
+        Roll(6, 1);   // player 3, the last player holding a Momento, is asked: it turns die 2 to 5
+        Assert.Empty(P(3).Hand);
+        Assert.IsType<Momento>(P(0).Hand.Single());
+        Assert.Equal(11, GM.CurrentRoll.sum());
         Assert.True(Until(() => GM.CurrentRoll == null));
-        System.IO.File.AppendAllText("/tmp/dbg.txt", "\n" + string.Join("\n", GM.Players.Select(p => p.id + " $" + p.Money + " " + string.Join(",", p.Fleet.GetComponentsInChildren<Card>().Select(c => c.name)))) + "\n" + Game.Errors);
+        Assert.Equal(money + ship.Money, P(3).Money);
+
+        Auction(-1);
+        Assert.True(Until(() => CanPick(0)));
+        Assert.Null(GameObject.Find("KrakenAttack47(Clone)"));
+        Assert.Equal(3, GM.Players.Sum(p => p.Ships.Count));
+        Pick(0, 55, "Ship0(Clone)");
+        Assert.True(Until(() => Phase is RollPhase));
+        Barge barge = GM.Players.SelectMany(p => p.Barges).Single();
+        Assert.True(barge.owner.isCpu);
+        Assert.Contains(barge, GM.Barges.barges[barge.color]);
+        Assert.Equal("", Game.Errors);
+    }
+
+    [Fact]
+    public void CpusKeepTheirStrongAnklesAndTheHumanAuctionWinnerStillChooses()
+    {
+        Start(new[] { 1, 2, 0, 2 }, 32, 9, 36, 20, 58, 58, 58, 58, 58, 58, 58, 58);
+        for (int turn = 0; turn < 2; turn++)
+        {
+            Auction(-1);
+            Assert.True(Until(() => CanPick(2)));
+            Pick(2, GM.MainTable.cards[0].id);
+        }
+        Assert.True(P(0).Hand.Single() is StrongAnkles);
+        Auction(2);
+        Assert.True(Until(() => CanPick(2)));   // player 0, a CPU, was told of its Strong Ankles first
+        Assert.Equal(4, GM.MainTable.cards.Count);
+        Assert.Equal("", Game.Errors);
     }
 }

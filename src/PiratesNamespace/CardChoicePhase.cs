@@ -55,13 +55,13 @@ namespace PiratesNamespace {
                             {
                                 cardChoice.Add(p.Fleet.SpecialsStack.GetComponent<FleetStackInteractions>().ExposePlayableCardSequence(c)); // show StrongAnkles
                                 exposedStrongAnkles = true;
+                                return cardChoice; // stops
                             }
                             else {
                                 var cpu = new SimpleAction();
                                 cpu.action += () => { p.OnStrongAnklesEnlightened(); };
                                 cardChoice.Add(cpu);
                             }
-                            return cardChoice; // stops
                         }
                     }
                     if (p == TurningPlayer) {
