@@ -34,7 +34,6 @@ public static class GameScene
 
         var gmo = Obj("GameManager", Root.transform, 0, 0, 0);
         Manager = gmo.AddComponent<GameManager>();
-        Manager.playingPlayers = 4;
 
         // Cameras.
         var cam = Obj("SceneCamera3D", Root.transform, 0, 10, 0);

@@ -51,8 +51,6 @@ public static class MenuScene
             cloud.AddComponent<CloudsAnimation>().afterResetPosition = tp.from;
         }
         var ships = Obj("ShipsBackground", mm.transform, 0, 0, 4);
-        for (int i = 0; i < 3; i++)
-            Look(Obj("Ship" + i, ships.transform, -2 + 2 * i, -1.5f, 0));
         mm.ShipsBackground = ships;
 
         // The NGUI menus, under "Menu" (DicePlusWidgetPopupEnabler turns their colliders off), in pixels.

@@ -21,12 +21,13 @@ public class DicePlusTests
     static GameManager Gm => GameManager.instance;
     static DicePlus Die => DicePlusConnector.Instance.die;
 
-    // Seats: 0 human, 1-3 CPU easy; the die is connected on the main menu when withDie.
+    // Seats: 0 human, 1-3 CPU easy; the die is connected before the menus when withDie.
     static void StartGame(bool withDie)
     {
         Game.Load();
-        Game.Run("click Finish", "wait 2", withDie ? "dice connect" : "", "tap NewGame", "wait 1",
-            "click 1/type", "click 2/type", "click 3/type", "click PlayNow", "wait 8");
+        if (withDie) Game.Run("dice connect");
+        Game.NewGame(0, 1, 1, 1);
+        Game.Run("wait 8");
     }
 
     // A plain object with the recognizers and a log, listening to the connected stand-in die.

@@ -4,50 +4,6 @@ using UnityEngine;
 using PiratesNamespace;
 using Xunit;
 
-// A game from the start: seat 0 human, seats 1..3 CPU easy, hard, easy; the human's moves typed in.
-public static class Play
-{
-    public static GameManager GM => GameManager.instance;
-    public static Player Me => GM.Players[0];
-    public static Phase Phase => GM.CurrentTurn?.phase;
-
-    public static void Start(int seed = 1)
-    {
-        Game.Load(seed: seed);
-        Game.Run("click Finish", "tap NewGame", "wait 1", "click 1/type", "click 2/type", "click 2/type", "click 3/type", "click PlayNow");
-        Until(() => MyBid, 20);
-    }
-
-    // Simulated time runs until the condition holds (or the time is up); tells whether it holds.
-    public static bool Until(Func<bool> done, float seconds = 60)
-    {
-        for (float t = 0; t < seconds && !done(); t += 0.1f)
-            Game.Run("wait 0.1");
-        return done();
-    }
-
-    public static bool MyBid => Phase is AuctionPhase a && a.TurningPlayer == Me && GM.Auction.isActive && Me.isWalletVisible;
-    public static bool MyPick => Phase is CardChoicePhase c && c.TurningPlayer == Me && DragNDrop.canDragDrop && GM.SpecialCards.specialCardActive == null
-        && GM.MainTable.cards.Count > 0 && GM.MainTable.cards.All(x => x.GetComponent<CardDragNDrop>() != null && x.GetComponent<CardDragNDrop>().enabled);
-    public static bool MyRoll => Phase is RollPhase r && r.TurningPlayer == Me && GM.CurrentRoll != null && GM.CurrentRoll.empty;
-
-    // Drags wallet coins for the amount onto the board, then taps the player's controller.
-    public static void Bid(int amount)
-    {
-        foreach (int v in new[] { 10, 5, 1 })
-            for (; amount >= v; amount -= v)
-                Game.Run("drag Coin" + v + "_0 AuctionBoard");
-        Game.Run("tap AuctionController0");
-    }
-
-    public static void Roll()
-    {
-        Game.Run("roll", "wait 2.5", "roll", "wait 2.5");
-    }
-
-    public static float Gap(GameObject a, GameObject b) => Vector3.Distance(a.transform.position, b.transform.position);
-}
-
 public class GameFlowTests
 {
     [Fact]
@@ -76,18 +32,29 @@ public class GameFlowTests
     {
         Play.Start();
         var gm = Play.GM;
+        var auction = (AuctionPhase)Play.Phase;
         Game.Run("drag Coin5_0 AuctionBoard");
         Assert.Equal(5, Play.Me.Money);
         Assert.Equal("5", gm.Auction.Labels[0].text);
-        Game.Run("tap AuctionController0");
+        Game.Run("tap AuctionController0");   // a submitted bid leaves the wallet for CurrentBid
         Assert.Equal(5, Play.Me.CurrentBid);
-        Assert.True(Play.Until(() => Play.MyBid));
+        Assert.Equal(5, Play.Me.Money);
+        Assert.Equal(5, auction.currentPrice);
+        Assert.True(Game.Until(() => Play.MyBid));
         Assert.Equal(new[] { 5, 8, 7, 6 }, gm.Players.Select(p => p.CurrentBid));   // CPU easy 3, hard 2, easy 1 raised it
-        Game.Run("tap AuctionController0");
-        Assert.True(Play.Until(() => Play.Phase is CardChoicePhase));
-        Assert.Same(gm.Players[1], gm.CurrentTurn.auctionWinner);
+        Assert.Equal(8, auction.currentPrice);
+        Game.Run("drag Coin1_0 AuctionBoard", "tap AuctionController0");   // 6: not above the price passes and gives the coin back
+        Assert.Equal(5, Play.Me.Money);
+        Assert.Same(gm.Auction.passed, gm.Auction.Controllers[0].renderer.material);
+        Assert.True(Game.Until(() => Play.Phase is CardChoicePhase));
+        Player winner = gm.CurrentTurn.auctionWinner;
+        Assert.Same(gm.Players[1], winner);
+        Assert.True(winner.isCpu);
+        foreach (Player cpu in gm.Players.Where(p => p.isCpu && p != winner))   // bid, then passed
+            Assert.Same(gm.Auction.passed, gm.Auction.Controllers[cpu.id].renderer.material);
         // Bids back; 1 pays 8 to 2, who passes 4 on to 3, who passes 2 on to 0.
         Assert.Equal(new[] { 12, 2, 14, 12 }, gm.Players.Select(p => p.Money));
+        Assert.Equal(40, gm.Players.Sum(p => p.Money));
         Assert.Equal("", Game.Errors);
     }
 
@@ -103,14 +70,14 @@ public class GameFlowTests
             if (Play.Phase is CardChoicePhase c && order.LastOrDefault() != c.TurningPlayer) order.Add(c.TurningPlayer);
             return done();
         };
-        Assert.True(Play.Until(until(() => Play.MyPick)));
+        Assert.True(Game.Until(until(() => Play.MyPick)));
         Card ship = gm.MainTable.cards[0];
         Game.Run("drag " + ship.name + " Fleet1", "wait 1");   // another player's fleet refuses it
         Assert.Contains(ship, gm.MainTable.cards);
         Assert.True(Play.Gap(ship.gameObject, gm.MainTable.cardPlaces[0]) < 0.01f);
         Assert.True(Play.MyPick);
         Game.Run("drag " + ship.name + " Fleet0");
-        Assert.True(Play.Until(until(() => Play.Phase is RollPhase)));
+        Assert.True(Game.Until(until(() => Play.Phase is RollPhase)));
         Assert.Equal(new[] { 1, 0, 3, 2 }, order.Select(p => p.id));
         Assert.Equal(new[] { "Ship32(Clone)", "Ship9(Clone)", "Ship20(Clone)", "Ship36(Clone)" }, gm.Players.Select(p => p.Fleet.Ships.Single().name));
         foreach (Player p in gm.Players)
@@ -124,13 +91,13 @@ public class GameFlowTests
         Play.Start(30);
         var gm = Play.GM;
         Play.Bid(10);   // all the human's coins: no CPU can go above
-        Assert.True(Play.Until(() => Play.MyPick));
+        Assert.True(Game.Until(() => Play.MyPick));
         Assert.Equal("Ship0(Clone)", gm.MainTable.cards[0].name);   // swag roll 2
         Game.Run("drag Ship0(Clone) Fleet0");
-        Assert.True(Play.Until(() => Play.MyRoll));
+        Assert.True(Game.Until(() => Play.MyRoll));
         Assert.Equal("Ship40(Clone)", gm.Players[2].Ships.Single().name);   // a wreck
         Play.Roll();   // 1 + 1
-        Assert.True(Play.Until(() => Play.MyBid));
+        Assert.True(Game.Until(() => Play.MyBid));
         Assert.Equal(5, Play.Me.Money);
         Assert.Empty(gm.Players[2].Ships);
         Assert.Single(Play.Me.Ships);
@@ -146,9 +113,9 @@ public class GameFlowTests
         var gm = Play.GM;
         gm.MainDeck.CardIndexes.Clear();   // the last deal was on the table
         Game.Run("tap AuctionController0");
-        Assert.True(Play.Until(() => Play.MyPick));
+        Assert.True(Game.Until(() => Play.MyPick));
         Game.Run("drag " + gm.MainTable.cards[0].name + " Fleet0");
-        Assert.True(Play.Until(() => gm.isGameEnded, 30));
+        Assert.True(Game.Until(() => gm.isGameEnded, 30));
         Game.Run("wait 8");
         var ranking = gm.Players.OrderByDescending(p => p.Points).ToList();
         var end = gm.EndScreenToFill;
@@ -161,7 +128,7 @@ public class GameFlowTests
         Game.Run("click PlayAgain", "wait 1");
         Assert.True(MainMenuManager.instance.CharacterSelectionMenu.activeInHierarchy);
         Game.Run("click PlayNow");
-        Assert.True(Play.Until(() => Play.MyBid, 20));
+        Assert.True(Game.Until(() => Play.MyBid, 20));
         Assert.All(gm.Players, p => { Assert.Equal(10, p.Money); Assert.Empty(p.Fleet.AllCards); });
         Assert.Equal(56, gm.MainDeck.CardIndexes.Count);
         Assert.Equal("", Game.Errors);
@@ -172,16 +139,16 @@ public class GameFlowTests
     {
         Play.Start();
         SpeechBalloon balloon = Play.Me.speechBalloon;
-        Assert.True(Play.Until(() => balloon.hintShown, 6));
+        Assert.True(Game.Until(() => balloon.hintShown, 6));
         Assert.Equal(Language.Get("DRAG_COIN", "speechBalloons"), balloon.label.text);
-        Assert.True(Play.Until(() => Play.Me.Wallet.handSprite.enabled, 1));   // the hand shows the drag
+        Assert.True(Game.Until(() => Play.Me.Wallet.handSprite.enabled, 1));   // the hand shows the drag
         Game.Run("tap SpeechBalloon0", "wait 1");
         Assert.False(balloon.hintShown);
         Game.Run("send GameManager SetHints false");
         Assert.False(Play.Me.Wallet.handSprite.enabled);
         Engine.LoadScene("MenuPrototype");
         Game.Run("wait 1", "tap NewGame", "wait 1", "click PlayNow");
-        Assert.True(Play.Until(() => Play.MyBid, 20));
+        Assert.True(Game.Until(() => Play.MyBid, 20));
         Assert.False(Play.GM.showHints);
         Game.Run("wait 6");
         Assert.False(Play.Me.speechBalloon.hintShown);
@@ -194,15 +161,15 @@ public class GameFlowTests
         Play.Start();
         var gm = Play.GM;
         Game.Run("tap AuctionController0");
-        Assert.True(Play.Until(() => Play.MyPick));
-        Assert.True(Play.Until(() => CardPlacesPulse.instance.transform.localPosition.y > 0.15f, 2));
+        Assert.True(Game.Until(() => Play.MyPick));
+        Assert.True(Game.Until(() => CardPlacesPulse.instance.transform.localPosition.y > 0.15f, 2));
         Game.Run("drag Ship32(Clone) Fleet0");   // yellow
-        Assert.True(Play.Until(() => Play.MyBid));
-        for (int i = 0; i < 6 && Play.Until(() => Play.MyBid || Play.Phase is CardChoicePhase) && Play.MyBid; i++)
+        Assert.True(Game.Until(() => Play.MyBid));
+        for (int i = 0; i < 6 && Game.Until(() => Play.MyBid || Play.Phase is CardChoicePhase) && Play.MyBid; i++)
             Play.Bid(((AuctionPhase)Play.Phase).currentPrice + 1 - Play.Me.CurrentBid);   // wins at 8
-        Assert.True(Play.Until(() => Play.MyPick));
+        Assert.True(Game.Until(() => Play.MyPick));
         Game.Run("drag Ship7(Clone) Fleet0");   // yellow
-        Assert.True(Play.Until(() => Play.MyRoll));
+        Assert.True(Game.Until(() => Play.MyRoll));
         var stack = Play.Me.Fleet.AllStacks.Single().GetComponent<FleetStackInteractions>();
         var closed = Play.Me.Ships.Select(c => c.transform.position).ToList();
         Game.Run("tap Fleet0/FleetStack(Clone)", "wait 1");

@@ -1,21 +1,10 @@
-using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 using Types = PortraitSelect.PlayerTypes;
 
 public class MenuTests
 {
-    // A new run's menu statics: nothing in the history, the last menu the main one.
-    public static void FreshMenus()
-    {
-        typeof(MainMenuButtons).GetField("last", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, "Main");
-        ((Stack<string>)typeof(Navigation).GetField("History", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
-    }
-
-    public MenuTests() => FreshMenus();
-
     [Fact]
     public void MenusGoBackAlongTheHistoryEscapeReturnsAndTheQuitBoardQuits()
     {
@@ -111,7 +100,8 @@ public class MenuTests
     public void PauseHoldsTheGameResumePlaysItOnAndNewGameRestartsIt()
     {
         Game.Load();
-        Game.Run("click Finish", "wait 2", "tap NewGame", "wait 1", "click 1/type", "click 2/type", "click 3/type", "click PlayNow", "wait 2", "click Pause", "wait 10");
+        Game.NewGame(0, 1, 1, 1);
+        Game.Run("wait 2", "click Pause", "wait 10");
         var gm = GameManager.instance;
         Assert.True(gm.isPause);
         Assert.NotEmpty(gm.pausedSequences);

@@ -4,8 +4,6 @@ using Xunit;
 
 public class OptionsTests
 {
-    public OptionsTests() => MenuTests.FreshMenus();
-
     static bool Checked(string board)
     {
         var b = Host.Find(board).GetComponent<MainMenuButtons>();

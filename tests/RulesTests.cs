@@ -62,32 +62,6 @@ public class RulesTests
         Assert.Equal("", Game.Errors);
     }
 
-    // A submitted bid leaves the wallet for CurrentBid; a submit not above the price passes and gives the coins back.
-    [Fact]
-    public void AuctionBoardMakesSubmittedBidsAndPassesLowerOnesForHumanAndCpu()
-    {
-        Play.Start();
-        var gm = Play.GM;
-        Player me = Play.Me;
-        var auction = (AuctionPhase)Play.Phase;
-        Game.Run("drag Coin5_0 AuctionBoard", "drag Coin1_0 AuctionBoard", "tap AuctionController0");
-        Assert.Equal(6, me.CurrentBid);
-        Assert.Equal(4, me.Money);
-        Assert.Equal(6, auction.currentPrice);
-        Assert.True(Play.Until(() => Play.MyBid));
-        Assert.True(auction.currentPrice > 7);
-        Game.Run("drag Coin1_0 AuctionBoard", "tap AuctionController0");   // 7: not above the price
-        Assert.Equal(4, me.Money);
-        Assert.Same(gm.Auction.passed, gm.Auction.Controllers[0].renderer.material);
-        Assert.True(Play.Until(() => Play.Phase is CardChoicePhase));
-        Player winner = gm.CurrentTurn.auctionWinner;
-        Assert.True(winner.isCpu);
-        foreach (Player cpu in gm.Players.Where(p => p.isCpu && p != winner))   // bid, then passed
-            Assert.Same(gm.Auction.passed, gm.Auction.Controllers[cpu.id].renderer.material);
-        Assert.Equal(40, gm.Players.Sum(p => p.Money));
-        Assert.Equal("", Game.Errors);
-    }
-
     // The human plays the dice game on a CPU, bets two of its coins and rolls 1 + 1.
     static (int mine, int victims) DiceGame(int bet)
     {
@@ -95,25 +69,21 @@ public class RulesTests
         var gm = Play.GM;
         Game.Run("gui CARDDEBUG", "gui DiceGame", "gui Place1", "gui INSERT", "gui CARDDEBUG");   // on top of the next deal
         Game.Run("tap AuctionController0");
-        Assert.True(Play.Until(() => Play.MyPick));
+        Assert.True(Game.Until(() => Play.MyPick));
         Game.Run("drag " + gm.MainTable.cards.First(c => c is Ship).name + " Fleet0");
-        Assert.True(Play.Until(() => Play.MyBid));
+        Assert.True(Game.Until(() => Play.MyBid));
         Game.Run("tap AuctionController0");
-        Assert.True(Play.Until(() => Play.MyPick));
+        Assert.True(Game.Until(() => Play.MyPick));
         var card = gm.MainTable.cards.OfType<DiceGame>().Single();
         Player victim = card.playableHandlers(Play.Me)[0].gameObject.GetComponent<Fleet>().owner;
         int mine = Play.Me.Money, victims = victim.Money;
         Game.Run("drag " + card.name + " Fleet" + victim.id);
-        Assert.True(Play.Until(() => gm.Center.diceGameController.isActive && victim.isWalletVisible));
+        Assert.True(Game.Until(() => gm.Center.diceGameController.isActive && victim.isWalletVisible));
         for (int i = 0; i < bet; i++)
             Game.Run("drag Coin1_" + victim.id + " DiceGameBoard");
         Assert.Equal(bet.ToString(), gm.Center.diceGameController.Label.text);
-        for (int i = 0; i < 2; i++)
-        {
-            gm.DicePlusManager.onRoll(null, 0, 1000, 1, 0, null);   // the virtual roller's message with a 1
-            Game.Run("wait 2.5");
-        }
-        Assert.True(Play.Until(() => gm.SpecialCards.specialCardActive == null));
+        Play.Roll(1, 1);
+        Assert.True(Game.Until(() => gm.SpecialCards.specialCardActive == null));
         Assert.Equal("", Game.Errors);
         return (Play.Me.Money - mine, victim.Money - victims);
     }

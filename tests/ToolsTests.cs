@@ -11,7 +11,6 @@ public class ToolsTests : IDisposable
 
     public ToolsTests()
     {
-        MenuTests.FreshMenus();
         Console.SetOut(log);
     }
 

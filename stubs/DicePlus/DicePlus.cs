@@ -23,10 +23,9 @@ public class DicePlus
 
     public bool hasConnectionEstabilished() { return connected; }
 
-    public void registerListener(object l)
+    public void registerListener(EmptyDicePlusListener l)
     {
-        EmptyDicePlusListener e = l as EmptyDicePlusListener;
-        if (e != null && !listeners.Contains(e)) listeners.Add(e);
+        if (!listeners.Contains(l)) listeners.Add(l);
     }
 
     public void subscribeLedState() { ledSub = true; }
@@ -46,10 +45,10 @@ public class DicePlus
         Led("blink", mask, c, (ledOn + ledOff) * blinks);
     }
 
+    // STOP: the LEDs go dark at once.
     public void runStandardAnimation(DicePlusConnector.LedFace mask, int priority, DicePlusConnector.AnimationType t)
     {
-        bool stop = t == DicePlusConnector.AnimationType.STOP;
-        Led(t.ToString(), stop ? 0 : mask, new Color(1f, 1f, 1f, 1f), stop ? 0 : 3000);
+        Led(t.ToString(), 0, new Color(1f, 1f, 1f, 1f), 0);
     }
 
     public void setMode(DicePlusConnector.DieMode m) { mode = m; }

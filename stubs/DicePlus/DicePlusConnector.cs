@@ -2,7 +2,6 @@
 // host's die and tells the registered IDicePlusConnectorListener's; the host drives the die with the Host* methods.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
 
 public class DicePlusConnector : MonoBehaviour
@@ -10,13 +9,12 @@ public class DicePlusConnector : MonoBehaviour
     [Flags]
     public enum LedFace { NONE = 0, LED_1 = 1, LED_2 = 2, LED_3 = 4, LED_4 = 8, LED_5 = 16, LED_6 = 32, ALL = 63 }
     public enum DieMode { STILL, SHAKING }
-    // ROLL: the die's own animation after a roll.
-    public enum AnimationType { STOP, ROLL }
+    public enum AnimationType { STOP }
     public enum AccelerometerReadoutType { RAW, LOCAL }
     public enum FaceNumber { NONE, FACE_1, FACE_2, FACE_3, FACE_4, FACE_5, FACE_6 }
 
     static DicePlusConnector instance;
-    readonly List<object> listeners = new List<object>();
+    readonly List<IDicePlusConnectorListener> listeners = new List<IDicePlusConnectorListener>();
 
     // The connected die, or null.
     public DicePlus die;
@@ -45,8 +43,7 @@ public class DicePlusConnector : MonoBehaviour
         instance = this;
     }
 
-    // Any object; those that are IDicePlusConnectorListener's are told of connections and losses.
-    public void registerListener(object l)
+    public void registerListener(IDicePlusConnectorListener l)
     {
         if (!listeners.Contains(l)) listeners.Add(l);
     }
@@ -54,7 +51,7 @@ public class DicePlusConnector : MonoBehaviour
     IDicePlusConnectorListener[] Connected()
     {
         listeners.RemoveAll(Gone);
-        return listeners.OfType<IDicePlusConnectorListener>().ToArray();
+        return listeners.ToArray();
     }
 
     protected void Update()

@@ -61,11 +61,11 @@ public class FingerGestures : MonoBehaviour
         FireFingerUp(0, to, 0.5f);
     }
 
-    public static void FireFingerDown(int fingerIndex, Vector2 fingerPos) { if (OnFingerDown != null && Allowed(fingerPos)) OnFingerDown(fingerIndex, fingerPos); }
-    public static void FireFingerUp(int fingerIndex, Vector2 fingerPos, float timeHeldDown) { if (OnFingerUp != null && Allowed(fingerPos)) OnFingerUp(fingerIndex, fingerPos, timeHeldDown); }
-    public static void FireFingerMove(int fingerIndex, Vector2 fingerPos) { if (OnFingerMove != null && Allowed(fingerPos)) OnFingerMove(fingerIndex, fingerPos); }
-    public static void FireDragBegin(Vector2 fingerPos, Vector2 startPos) { if (OnDragBegin != null && Allowed(fingerPos)) OnDragBegin(fingerPos, startPos); }
-    public static void FireDragMove(Vector2 fingerPos, Vector2 delta) { if (OnDragMove != null && Allowed(fingerPos)) OnDragMove(fingerPos, delta); }
-    public static void FireDragEnd(Vector2 fingerPos) { if (OnDragEnd != null && Allowed(fingerPos)) OnDragEnd(fingerPos); }
-    public static void FireTap(Vector2 fingerPos) { if (OnTap != null && Allowed(fingerPos)) OnTap(fingerPos); }
+    static void FireFingerDown(int fingerIndex, Vector2 fingerPos) { if (OnFingerDown != null && Allowed(fingerPos)) OnFingerDown(fingerIndex, fingerPos); }
+    static void FireFingerUp(int fingerIndex, Vector2 fingerPos, float timeHeldDown) { if (OnFingerUp != null && Allowed(fingerPos)) OnFingerUp(fingerIndex, fingerPos, timeHeldDown); }
+    static void FireFingerMove(int fingerIndex, Vector2 fingerPos) { if (OnFingerMove != null && Allowed(fingerPos)) OnFingerMove(fingerIndex, fingerPos); }
+    static void FireDragBegin(Vector2 fingerPos, Vector2 startPos) { if (OnDragBegin != null && Allowed(fingerPos)) OnDragBegin(fingerPos, startPos); }
+    static void FireDragMove(Vector2 fingerPos, Vector2 delta) { if (OnDragMove != null && Allowed(fingerPos)) OnDragMove(fingerPos, delta); }
+    static void FireDragEnd(Vector2 fingerPos) { if (OnDragEnd != null && Allowed(fingerPos)) OnDragEnd(fingerPos); }
+    static void FireTap(Vector2 fingerPos) { if (OnTap != null && Allowed(fingerPos)) OnTap(fingerPos); }
 }

@@ -1,10 +1,9 @@
-// Stand-in for the localization plug-in's LocalizedAsset: puts the translation of its UILabel's I18nId (from sheet) into the
+// Stand-in for the localization plug-in's LocalizedAsset: puts the translation of its UILabel's I18nId (sheet "menu") into the
 // label's text: at start, when LocalizeAsset is called, and after a language switch.
 using UnityEngine;
 
 public class LocalizedAsset : MonoBehaviour
 {
-    public string sheet = "menu";
     int version;
 
     protected void Start()
@@ -21,6 +20,6 @@ public class LocalizedAsset : MonoBehaviour
     {
         version = Language.Version;
         UILabel label = GetComponent<UILabel>();
-        if (label != null && !string.IsNullOrEmpty(label.I18nId)) label.text = Language.Get(label.I18nId, sheet);
+        if (label != null && !string.IsNullOrEmpty(label.I18nId)) label.text = Language.Get(label.I18nId, "menu");
     }
 }

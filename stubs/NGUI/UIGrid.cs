@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UIGrid (UI toolkit, 2.x-era API): lays its children out in cells, rows or columns of maxPerLine (0 = one line).
+// Stand-in for NGUI's UIGrid (UI toolkit, 2.x-era API): lays its children out in cells, one row or one column.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -7,7 +7,6 @@ public class UIGrid : MonoBehaviour
     public enum Arrangement { Horizontal, Vertical }
 
     public Arrangement arrangement = Arrangement.Horizontal;
-    public int maxPerLine;
     public float cellWidth = 200f;
     public float cellHeight = 200f;
     public bool sorted;
@@ -24,11 +23,10 @@ public class UIGrid : MonoBehaviour
         if (sorted) list.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
         for (int i = 0; i < list.Count; i++)
         {
-            int line = maxPerLine > 0 ? i / maxPerLine : 0, pos = maxPerLine > 0 ? i % maxPerLine : i;
             float z = list[i].localPosition.z;
             list[i].localPosition = arrangement == Arrangement.Horizontal
-                ? new Vector3(cellWidth * pos, -cellHeight * line, z)
-                : new Vector3(cellWidth * line, -cellHeight * pos, z);
+                ? new Vector3(cellWidth * i, 0f, z)
+                : new Vector3(0f, -cellHeight * i, z);
         }
     }
 }

@@ -8,7 +8,6 @@ public class UISprite : UIWidget
 
     public UIAtlas.Sprite sprite
     {
-        get { return atlas != null ? atlas.GetSprite(spriteName) : null; }
         set { spriteName = value != null ? value.name : null; }
     }
 }

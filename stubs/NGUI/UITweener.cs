@@ -1,9 +1,9 @@
-// Stand-in for NGUI's UITweener (UI toolkit, 2.x-era API): runs while enabled, by Time.deltaTime, over duration; Once, Loop or PingPong.
+// Stand-in for NGUI's UITweener (UI toolkit, 2.x-era API): runs while enabled, by Time.deltaTime, over duration; Once or Loop.
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
-    public enum Style { Once, Loop, PingPong }
+    public enum Style { Once, Loop }
 
     public Style style = Style.Once;
     public float duration = 1f;
@@ -12,17 +12,11 @@ public abstract class UITweener : MonoBehaviour
     public string callWhenFinished;
     float factor;
 
-    protected void OnEnable()
-    {
-        if (style == Style.Once && factor >= 1f) factor = 0f;
-    }
-
     protected void Update()
     {
         factor += duration > 0f ? Time.deltaTime / duration : 1f;
         if (style == Style.Loop && factor > 1f) factor -= (float)System.Math.Floor(factor);
-        if (style == Style.PingPong && factor > 2f) factor %= 2f;
-        Sample(factor > 1f ? (style == Style.PingPong ? 2f - factor : 1f) : factor);
+        Sample(factor > 1f ? 1f : factor);
         if (style != Style.Once || factor < 1f) return;
         factor = 1f;
         enabled = false;

@@ -6,13 +6,12 @@ using System.Linq;
 namespace UnityEngine
 {
     public enum RuntimePlatform { IPhonePlayer, Android }
-    public enum ThreadPriority { Low, BelowNormal, Normal, High }
+    public enum ThreadPriority { Low, Normal }
 
     public static class Application
     {
         public static int targetFrameRate { get; set; } = -1;
         public static RuntimePlatform platform => RuntimePlatform.Android;
-        public static bool isPlaying => true;
         public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.Normal;
         public static string loadedLevelName { get; internal set; } = "";
 
@@ -38,8 +37,8 @@ namespace UnityEngine
         public const int NeverSleep = -1, SystemSetting = -2;
     }
 
-    public enum FullScreenMovieControlMode { Full, Minimal, CancelOnInput, Hidden }
-    public enum FullScreenMovieScalingMode { None, AspectFit, AspectFill, Fill }
+    public enum FullScreenMovieControlMode { CancelOnInput, Hidden }
+    public enum FullScreenMovieScalingMode { AspectFill }
 
     public static class Handheld
     {

@@ -14,7 +14,7 @@ namespace UnityEngine
         {
             get
             {
-                var all = Engine.SceneObjects.Where(g => g && g.activeInHierarchy)
+                var all = Engine.SceneObjects.Where(g => g.activeInHierarchy)
                     .SelectMany(g => g.GetComponents<Camera>()).Where(c => c.enabled).ToList();
                 return all.FirstOrDefault(c => c.gameObject.name == "MainCamera") ?? all.FirstOrDefault();
             }

@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine.Component and Behaviour (Unity 4 engine API): forwarding to the GameObject, Unity 4 shortcuts, enabled.
-using System;
-
 namespace UnityEngine
 {
     public class Component : Object
@@ -16,18 +14,9 @@ namespace UnityEngine
         public Camera camera => gameObject.camera;
 
         public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public T[] GetComponents<T>() where T : Component => gameObject.GetComponents<T>();
         public T GetComponentInChildren<T>() where T : Component => gameObject.GetComponentInChildren<T>();
-        public Component GetComponentInChildren(Type type) => gameObject.GetComponentInChildren(type);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : Component => gameObject.GetComponentsInChildren<T>(includeInactive);
-
-        public void SendMessage(string methodName) => gameObject.SendMessage(methodName);
-        public void SendMessage(string methodName, object value) => gameObject.SendMessage(methodName, value);
-        public void SendMessage(string methodName, object value, SendMessageOptions options) => gameObject.SendMessage(methodName, value, options);
-        public void SendMessage(string methodName, SendMessageOptions options) => gameObject.SendMessage(methodName, options);
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-            => gameObject.BroadcastMessage(methodName, value, options);
     }
 
     public class Behaviour : Component

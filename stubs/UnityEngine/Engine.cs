@@ -154,7 +154,7 @@ namespace UnityEngine
             return pressed.Remove(text);
         }
 
-        static bool Runs(MonoBehaviour m) => !m.destroyed && !m.dying && m.en && m.gameObject.Live;
+        static bool Runs(MonoBehaviour m) => !m.dying && m.en && m.gameObject.Live;
 
         static void Each(int hook)
         {
@@ -186,7 +186,7 @@ namespace UnityEngine
                 awake.Add(m);
                 Call(m, m.hooks[Awake]);
             }
-            bool on = !m.dying && !m.destroyed && m.en && m.gameObject.Live;
+            bool on = live && m.en;
             if (on != m.enabledCalled)
             {
                 m.enabledCalled = on;
@@ -215,7 +215,7 @@ namespace UnityEngine
                 var ms = all.SelectMany(g => g.components).OfType<MonoBehaviour>().ToList();
                 foreach (var m in ms) { m.dying = true; Apply(m); }
                 foreach (var m in ms) if (m.awakened) Call(m, m.hooks[OnDestroy]);
-                if (go.transform.parent != null) go.transform.parent = null;
+                go.transform.parent = null;
                 foreach (var g in all)
                 {
                     g.destroyed = true;

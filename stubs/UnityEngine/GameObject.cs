@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+    public enum SendMessageOptions { DontRequireReceiver }
 
     public sealed class GameObject : Object
     {
@@ -30,10 +30,7 @@ namespace UnityEngine
             get { for (var g = this; ; g = g.transform.parent.gameObject) if (!g.activeSelf) return false; else if (g.transform.parent == null) return true; }
         }
         // Active in the scene: active in hierarchy and not (under) a prefab.
-        internal bool Live
-        {
-            get { for (var g = this; ; g = g.transform.parent.gameObject) if (!g.activeSelf || g.prefab) return false; else if (g.transform.parent == null) return true; }
-        }
+        internal bool Live => activeInHierarchy && !InPrefab;
         internal bool InPrefab => transform.parent == null ? prefab : prefab || transform.parent.gameObject.InPrefab;
 
         public void SetActive(bool value)
@@ -88,8 +85,7 @@ namespace UnityEngine
             foreach (Transform t in transform.children) t.gameObject.Collect(l, inactive);
         }
 
-        public T GetComponentInChildren<T>() where T : Component => (T)GetComponentInChildren(typeof(T));
-        public Component GetComponentInChildren(Type type) => Tree(false).SelectMany(g => g.components).FirstOrDefault(type.IsInstanceOfType);
+        public T GetComponentInChildren<T>() where T : Component => Tree(false).SelectMany(g => g.components).OfType<T>().FirstOrDefault();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : Component
             => Tree(includeInactive).SelectMany(g => g.components.OfType<T>()).ToArray();
 
@@ -97,11 +93,6 @@ namespace UnityEngine
         public void SendMessage(string methodName) => Send(methodName, null, false);
         public void SendMessage(string methodName, object value) => Send(methodName, value, true);
         public void SendMessage(string methodName, object value, SendMessageOptions options) => Send(methodName, value, true);
-        public void SendMessage(string methodName, SendMessageOptions options) => Send(methodName, null, false);
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            foreach (var g in Tree(false)) g.Send(methodName, value, value != null);
-        }
         void Send(string name, object arg, bool hasArg)
         {
             if (!activeInHierarchy) return;

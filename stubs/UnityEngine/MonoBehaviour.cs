@@ -8,8 +8,7 @@ namespace UnityEngine
 {
     public class MonoBehaviour : Behaviour
     {
-        MethodInfo[] _hooks;
-        internal MethodInfo[] hooks => _hooks ??= Engine.HooksOf(GetType());
+        internal MethodInfo[] hooks => Engine.HooksOf(GetType());
         internal bool awakened, started, enabledCalled, dying;
         internal List<Coroutine> routines = new List<Coroutine>();
 

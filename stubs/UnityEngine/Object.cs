@@ -50,7 +50,6 @@ namespace UnityEngine
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             var src = original as GameObject ?? (original as Component)?.gameObject;
-            if (src == null) { var o = (Object)original.MemberwiseClone(); o.name += "(Clone)"; return o; }
             var map = new Dictionary<Object, Object>();
             var root = CloneTree(src, map, null);
             foreach (var (a, b) in map) if (a is Component && a is not Transform) CopyFields(a, b, map);
@@ -110,7 +109,6 @@ namespace UnityEngine
                 case null: case string: case ValueType: return v;
                 case Object o: return map.TryGetValue(o, out var c) ? c : o;
                 case Array a:
-                    if (a.GetType().GetElementType().IsValueType) return a.Clone();
                     var r = Array.CreateInstance(a.GetType().GetElementType(), a.Length);
                     for (int i = 0; i < a.Length; i++) r.SetValue(Copy(a.GetValue(i), map), i);
                     return r;

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Physics, Collider, BoxCollider, Rigidbody, ForceMode, Joint, ConfigurableJoint, SoftJointLimit
+// Stand-in for UnityEngine.Physics, Collider, BoxCollider, Rigidbody, ForceMode, ConfigurableJoint, SoftJointLimit
 // (Unity 4 engine API): ray casts against box colliders of the live scene; bodies and joints keep their values, no simulation.
 namespace UnityEngine
 {
@@ -10,7 +10,7 @@ namespace UnityEngine
             float best = float.PositiveInfinity;
             foreach (var go in Engine.SceneObjects)
             {
-                if (!go || !go.activeInHierarchy) continue;
+                if (!go.activeInHierarchy) continue;
                 foreach (var c in go.GetComponents<Collider>())
                     if (c.enabled && c.Hit(ray, out float t) && t < best) { best = t; hitInfo.collider = c; hitInfo.point = ray.GetPoint(t); }
             }
@@ -59,7 +59,7 @@ namespace UnityEngine
         }
     }
 
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { VelocityChange }
 
     public class Rigidbody : Component
     {
@@ -72,9 +72,7 @@ namespace UnityEngine
 
     public struct SoftJointLimit { public float limit, bounciness, spring, damper; }
 
-    public class Joint : Component { }
-
-    public class ConfigurableJoint : Joint
+    public class ConfigurableJoint : Component
     {
         public SoftJointLimit linearLimit, lowAngularXLimit, highAngularXLimit, angularYLimit, angularZLimit;
         public bool swapBodies;

@@ -7,7 +7,6 @@ namespace UnityEngine
         static System.Random rng = new System.Random(_seed);
 
         public static int seed { get => _seed; set { _seed = value; rng = new System.Random(value); } }
-        public static float value => (float)rng.NextDouble();
         // max is excluded for ints, included for floats.
         public static int Range(int min, int max) => min >= max ? min : rng.Next(min, max);
         public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
