@@ -3,8 +3,8 @@ using UnityEngine;
 using PiratesNamespace;
 
 // The auction board in the table centre. The turning human drops wallet coins on it (they leave the
-// player's money, Labels[id] shows the bid) and taps Controllers[id] to submit: above the current
-// price it is the bid, otherwise the player passes and gets the dropped coins back.
+// player's money, Labels[id] shows the bid) and taps Controllers[id] to submit: with coins dropped it
+// is the bid, which the phase takes or refuses (the coins go back); with none the player passes.
 public class AuctionController : MonoBehaviour, DropHandler
 {
     public List<UILabel> Labels;
@@ -73,21 +73,30 @@ public class AuctionController : MonoBehaviour, DropHandler
         Labels[p.id].text = p.CurrentBid > 0 ? p.CurrentBid.ToString() : "";
     }
 
-    // The turning player's total bid (a human's tap, or the AI): above the current price it is made,
-    // the money not yet on the board leaving the player; otherwise the player passes.
+    // The turning player's total bid (a human's tap, or the AI): above the current price or with coins
+    // dropped it goes to the phase, the money not yet on the board leaving the player, and a refused
+    // bid gives it back; otherwise the player passes.
     public void Submit(int amount)
     {
         Player p = phase.TurningPlayer;
         p.Wallet.stopAnimation();
-        if (amount > phase.currentPrice)
+        if (amount > phase.currentPrice || amounts[p.id] > 0)
         {
             int add = amount - p.CurrentBid - amounts[p.id];
             p.Money -= add;
             p.Points -= add;
             p.ActualAmount = p.Money;
-            amounts[p.id] = 0;
+            amounts[p.id] += add;
+            int previousBid = p.CurrentBid;
             p.CurrentBid = amount;
             GameManager.instance.CurrentTurn.bid(amount);
+            if (phase.currentWinner == p && phase.currentPrice == amount)
+                amounts[p.id] = 0;
+            else
+            {
+                p.CurrentBid = previousBid;
+                clearAmount(p);
+            }
         }
         else
         {

@@ -4,7 +4,7 @@ using System.Collections;
 public class CandleLightAnim: MonoBehaviour {
 
     private Light _light;
-    private string nextTween = "TweenLight";
+    private string nextTween = "TweenCandleLight";
 
 	public float lightMin = 1f;
 	public float lightMax = 5f;

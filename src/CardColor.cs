@@ -1,9 +1,9 @@
 public enum CardColor
 {
-    None,
     Blue,
     Red,
     Yellow,
     Green,
-    Violet
+    Violet,
+    None
 }

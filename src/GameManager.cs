@@ -152,6 +152,7 @@ public class GameManager : MonoBehaviour
 		Debug.Log("RESTART");
         isGameEnded = false;
 		CurrentTurn = null;
+        CancelInvoke();
         pausedSequences.Clear();
         CurrentCamera.GetComponent<Animation>().clip = CurrentCamera.GetComponent<Animation>().GetClip("CameraIn");
         DicePlusManager.setAccelerometer(false);

@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 
-public class HowToPlay : MonoBehaviour
+public class HowToPlay : Navigation
 {
     public GameObject MainMenu;
     private bool wasDisplayed;
@@ -12,6 +12,10 @@ public class HowToPlay : MonoBehaviour
         if(wasDisplayed){
             gameObject.SetActive(false);
             MainMenu.SetActive(true);
+        }
+        else
+        {
+            NavigateFurther("Main");   // shown over the main menu: Back leads there
         }
         PlayerPrefs.SetInt("wasDisplayed", 1);
     }

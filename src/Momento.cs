@@ -13,8 +13,6 @@ public class Momento : SpecialCard
     public SpecialCard previousActiveCard;
     public Player previousActiveOwner;
 
-    private float rolledAt;
-
     void Awake()
     {
         isInstant = false;
@@ -23,23 +21,20 @@ public class Momento : SpecialCard
 
     void LateUpdate()
     {
-        // A human owner can drag the card from the hand while it is exposed after a roll (2.8 s,
-        // SpecialCardsManager.waitForMomento), also on another player's roll.
+        // A human owner can drag the card from the hand while SpecialCardsManager.waitForMomento asks
+        // him: the card is exposed and pulses until endWaitingForMomento (2.8 s), also on another
+        // player's roll.
         if (owner == null || owner.isCpu)
         {
             return;
         }
-        Roll roll = GameManager.instance.CurrentRoll;
-        if (roll == null || !roll.ready)
-        {
-            rolledAt = Time.time;
-        }
+        CardInteractions hint = GetComponent<CardInteractions>();
         CardDragNDrop drag = GetComponent<CardDragNDrop>();
         if (drag == null)
         {
             drag = gameObject.AddComponent<CardDragNDrop>();
         }
-        drag.enabled = drag.isDragged || Time.time - rolledAt < 2.8f && roll != null && roll.ready;
+        drag.enabled = drag.isDragged || owner.Hand.Contains(this) && hint.isHintAnimation && !hint.isHintAnimationEnd;
         if (drag.enabled)
         {
             DragNDrop.canDragDrop = true;
@@ -68,7 +63,6 @@ public class Momento : SpecialCard
             }
         };
         seq.Add(play);
-        seq.Add(new Destruction(this));
         seq.Add(new WaitAction(owner.isCpu ? 0f : changeTime));
 
         SimpleAction process = new SimpleAction();
@@ -78,6 +72,7 @@ public class Momento : SpecialCard
             GameManager.instance.processRoll();
         };
         seq.Add(process);
+        seq.Add(new Destruction(this));
         return seq;
     }
 

@@ -59,6 +59,15 @@ public class DicePlusTests
     }
 
     [Fact]
+    public void ANewGameFromThePauseMenuBeginsTheChoiceAfresh()
+    {
+        StartGame(true);
+        Game.Run("click Pause", "wait 1", "tap NewGame", "wait 1", "click PlayNow", "wait 8", "tap Table", "wait 25");
+        Assert.IsType<AuctionPhase>(Gm.CurrentTurn.phase);
+        Assert.Equal("", Game.Errors);
+    }
+
+    [Fact]
     public void TheHumanRollsWithTheDieLightsPromptAndTurningTheDieChangesTheMomentoDie()
     {
         StartGame(false);

@@ -43,8 +43,13 @@ public class GameFlowTests
         Assert.True(Game.Until(() => Play.MyBid));
         Assert.Equal(new[] { 5, 8, 7, 6 }, gm.Players.Select(p => p.CurrentBid));   // CPU easy 3, hard 2, easy 1 raised it
         Assert.Equal(8, auction.currentPrice);
-        Game.Run("drag Coin1_0 AuctionBoard", "tap AuctionController0");   // 6: not above the price passes and gives the coin back
+        Game.Run("drag Coin1_0 AuctionBoard", "tap AuctionController0");   // 6: not above the price is refused, the coin given back
         Assert.Equal(5, Play.Me.Money);
+        Assert.Equal(5, Play.Me.CurrentBid);
+        Assert.Equal(8, auction.currentPrice);
+        Assert.NotSame(gm.Auction.passed, gm.Auction.Controllers[0].renderer.material);
+        Assert.True(Play.MyBid);
+        Game.Run("tap AuctionController0");   // no coins dropped: a pass
         Assert.Same(gm.Auction.passed, gm.Auction.Controllers[0].renderer.material);
         Assert.True(Game.Until(() => Play.Phase is CardChoicePhase));
         Player winner = gm.CurrentTurn.auctionWinner;

@@ -7,7 +7,11 @@ public class LaunchTests
     public void SplashLoadsTheGameSceneAndShowsHowToPlayOnTheFirstRunOnly()
     {
         Game.Load("Splash");
-        Engine.RunSeconds(2);
+        Transform bar = ((SplashScreen)Object.FindObjectOfType(typeof(SplashScreen))).ProgressBar.transform;
+        float widest = 0;
+        for (int i = 0; i < 60; i++, Engine.Frame())
+            widest = Mathf.Max(widest, bar.localScale.x);
+        Assert.InRange(widest, 300f, 600f);   // the bar grows while the level loads
         Assert.Equal("MenuPrototype", Application.loadedLevelName);
         Assert.Null(GameObject.Find("Splash"));
         Assert.True(MainMenuManager.instance.isMenuOn);

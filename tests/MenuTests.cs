@@ -10,7 +10,9 @@ public class MenuTests
     {
         Game.Load();
         var mm = MainMenuManager.instance;
-        Game.Run("click Finish", "wait 2", "tap Options", "wait 1", "click Credits");
+        Game.Run("click Back", "wait 2");   // the first run's how-to-play: back to the main menu
+        Assert.False(mm.HowToPlay.activeSelf);
+        Game.Run("tap Options", "wait 1", "click Credits");
         Assert.True(mm.CreditsBG.activeSelf);
         Assert.False(mm.OptionsBG.activeSelf);
         Game.Run("click Back", "click MoreGames");

@@ -152,7 +152,7 @@ public class SpecialCardsTests
         Play.Roll(1, 3);
         Game.Run("drag Momento59(Clone) Ship36(Clone)", "wait 0.6");
         Assert.Same(card, P(0).Hand.Single());
-        Game.Run("drag Momento59(Clone) PayingPlace0", "wait 1", "tap Die_d6(Clone)", "tap Die_d6(Clone)");
+        Game.Run("drag Momento59(Clone) PayingPlace0", "wait 3", "tap Die_d6(Clone)", "tap Die_d6(Clone)");   // past the 2.8 s of the asking
         Assert.Empty(P(0).Hand);
         Assert.IsType<Momento>(GM.SpecialCards.specialCardActive);
         Assert.Equal(5, GM.CurrentRoll.sum());
@@ -219,6 +219,7 @@ public class SpecialCardsTests
         Ship ship = P(3).Ships.Single();   // violet, swag 11, $5
         int money = P(3).Money;
         Play.Roll(6, 1);   // player 3, the last player holding a Momento, is asked: it turns die 2 to 5
+        Game.Run("drag Momento59(Clone) PayingPlace0", "wait 1");   // player 0 was not asked
         Assert.Empty(P(3).Hand);
         Assert.IsType<Momento>(P(0).Hand.Single());
         Assert.Equal(11, GM.CurrentRoll.sum());
@@ -234,6 +235,22 @@ public class SpecialCardsTests
         Barge barge = GM.Players.SelectMany(p => p.Barges).Single();
         Assert.True(barge.owner.isCpu);
         Assert.Contains(barge, GM.Barges.barges[barge.color]);
+        Assert.Equal("", Game.Errors);
+    }
+
+    [Fact]
+    public void CpuTakingABargeWhenNoRivalHasAShipChoosesAColour()
+    {
+        Start(new[] { 0, 1, 2, 2 }, 4, 13, 22, 31, 51, 51, 51, 51);
+        Auction(0);
+        Pick(0, 4);
+        Play.Roll(1, 1);   // every ship is a wreck and sinks
+        Auction(-1);   // all pass: player 0 wins and takes a barge, then the CPUs, with no ship in any fleet
+        Pick(0, 51);
+        Game.Run("tap ColorChoice(Clone)/Blue");
+        Assert.True(Game.Until(() => Phase is RollPhase));
+        Assert.Empty(GM.Players.SelectMany(p => p.Ships));
+        Assert.Equal(4, GM.Players.SelectMany(p => p.Barges).Count(b => GM.Barges.barges[b.color].Contains(b)));
         Assert.Equal("", Game.Errors);
     }
 

@@ -37,7 +37,7 @@ public class ToolsTests : IDisposable
         Game.Load();
         Game.Run("click Finish", "wait 1");
         Assert.Contains("30.00 FPS", Engine.GuiLabels);
-        Assert.Contains(Engine.GuiLabels, l => l.StartsWith("Build time: " + BuildtimeInfo.DateTimeString() + "     Commit num: 0"));
+        Assert.Contains(Engine.GuiLabels, l => l == "Build time: " + BuildtimeInfo.DateTimeString() + "     Commit num: 0 VRAM 1 MB");   // the two 512x256 logos
         Game.Run("tap NewGame", "wait 1", "click 1/type", "click 2/type", "click 3/type", "click PlayNow", "wait 9",
             "gui CARDDEBUG", "gui Place3", "gui Kraken", "gui INSERT", "gui Place2", "gui Momento", "gui INSERT");
         Assert.Contains("Selected: 2 momento", Engine.GuiLabels);
@@ -81,7 +81,12 @@ public class ToolsTests : IDisposable
         float z = needle.eulerAngles.z;
         Game.Run("wait 2");
         Assert.NotEqual(z, needle.eulerAngles.z);
-        Assert.NotEqual(1f, Host.Find("Candle").GetComponent<Light>().intensity);
+        var candle = Host.Find("Candle").GetComponent<Light>();
+        float light = candle.intensity;
+        Game.Run("wait 1");   // it goes on flickering, and goes out when told
+        Assert.NotEqual(light, candle.intensity);
+        Game.Run("send Candle TweenLight false", "wait 1");
+        Assert.False(candle.enabled);
 
         Game.Run("tap Back", "wait 1", "tap NewGame", "wait 1.5");
         var glow = Game.Find<UISprite>("0/Glow");

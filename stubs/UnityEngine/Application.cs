@@ -16,7 +16,7 @@ namespace UnityEngine
         public static string loadedLevelName { get; internal set; } = "";
 
         public static void LoadLevel(string name) => LoadLevelAsync(name);
-        // Loads at the end of this frame (Engine.Frame); asking again for the same level before that returns the same operation.
+        // Loads over a few frames (Engine.Frame); asking again for the same level before that returns the same operation.
         public static AsyncOperation LoadLevelAsync(string levelName)
         {
             if (Engine.pendingLevel != levelName) { Engine.pendingLevel = levelName; Engine.pendingOp = new AsyncOperation(); }
@@ -52,9 +52,10 @@ namespace UnityEngine
 
     public static class Resources
     {
-        // Loaded objects of that type: scene objects, prefabs and their components (no assets are tracked).
+        // Loaded objects of that type: scene objects, prefabs and their components, and textures (the only assets tracked).
         public static Object[] FindObjectsOfTypeAll(Type type)
-            => Engine.objects.Where(g => !g.destroyed).SelectMany(g => g.components.Prepend<Object>(g)).Where(type.IsInstanceOfType).ToArray();
+            => Engine.objects.Where(g => !g.destroyed).SelectMany(g => g.components.Prepend<Object>(g)).Concat(Engine.textures)
+                .Where(type.IsInstanceOfType).ToArray();
         public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation { isDone = true, progress = 1 };
     }
 }

@@ -17,6 +17,7 @@ namespace UnityEngine
         internal sealed class Invocation { internal MonoBehaviour owner; internal string method; internal double due; internal float rate; internal bool dead; }
 
         internal static readonly List<GameObject> objects = new List<GameObject>();
+        internal static readonly List<Texture> textures = new List<Texture>();
         static readonly List<MonoBehaviour> awake = new List<MonoBehaviour>();
         static readonly List<Coroutine> routines = new List<Coroutine>();
         internal static readonly List<Invocation> invokes = new List<Invocation>();
@@ -107,7 +108,10 @@ namespace UnityEngine
             destroys.RemoveAll(d => d.at <= Time.now + Eps);
             foreach (var d in due) DestroyNow(d.obj);
 
-            if (pendingLevel != null)
+            // A level loads over a few frames: its progress grows to 0.9, then it loads at the end of the frame.
+            if (pendingLevel != null && pendingOp.progress < 0.9f)
+                pendingOp.progress += 0.3f;
+            else if (pendingLevel != null)
             {
                 var (name, op) = (pendingLevel, pendingOp);
                 pendingLevel = null;
@@ -133,7 +137,7 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (var g in objects.ToArray()) if (g.transform.parent == null) DestroyNow(g);
-            objects.Clear(); awake.Clear(); routines.Clear(); invokes.Clear(); destroys.Clear(); scenes.Clear();
+            objects.Clear(); textures.Clear(); awake.Clear(); routines.Clear(); invokes.Clear(); destroys.Clear(); scenes.Clear();
             deferred = null; pendingLevel = null; pendingOp = null; dirty = false;
             keys.Clear(); nextKeys.Clear(); pressed.Clear(); nextPressed.Clear();
             GuiLabels = new List<string>();
