@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Application, RuntimePlatform, ThreadPriority, Screen, SleepTimeout, Handheld, FullScreenMovieControlMode,
-// FullScreenMovieScalingMode, Resources (Unity 4 engine API): levels load at the end of the frame from Engine's registered scenes.
+// FullScreenMovieScalingMode, Resources (Unity 4 engine API): levels load over a few frames from Engine's registered scenes.
 using System;
 using System.Linq;
 
@@ -15,7 +15,6 @@ namespace UnityEngine
         public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.Normal;
         public static string loadedLevelName { get; internal set; } = "";
 
-        public static void LoadLevel(string name) => LoadLevelAsync(name);
         // Loads over a few frames (Engine.Frame); asking again for the same level before that returns the same operation.
         public static AsyncOperation LoadLevelAsync(string levelName)
         {

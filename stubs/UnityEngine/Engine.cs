@@ -1,5 +1,5 @@
 // Stand-in for the Unity 4 player loop, driven by the host (example, tests): scenes, frames of simulated time,
-// lifecycle methods found by name, coroutines, Invoke, pending Destroy and LoadLevel, key and OnGUI input.
+// lifecycle methods found by name, coroutines, Invoke, pending Destroy and level loads, key and OnGUI input.
 using System;
 using System.Collections;
 using System.Collections.Generic;
