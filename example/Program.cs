@@ -17,6 +17,7 @@ public static class Program
         string line;
         while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
         {
+            Engine.StartPending();
             Host.Run(line);
             Engine.Frame();
         }

@@ -32,6 +32,7 @@ public static class Game
     {
         foreach (string line in lines)
         {
+            Engine.StartPending();
             Host.Run(line);
             Engine.Frame();
         }

@@ -149,7 +149,10 @@ public class SpecialCardsTests
         Pick(3, 7); Pick(2, 21); Pick(1, 24);
         Assert.Same(card, P(0).Hand.Single());
         int[] money = GM.Players.Select(p => p.Money).ToArray();
-        Play.Roll(1, 3);
+        GM.DicePlusManager.onRoll(null, 0, 0, 1, 0, null);
+        Game.Run("wait 2.5");
+        GM.DicePlusManager.onRoll(null, 0, 0, 3, 0, null);
+        while (!card.GetComponent<CardDragNDrop>().enabled) Engine.Frame();   // offered in this frame's LateUpdate: dragged at once
         Game.Run("drag Momento59(Clone) Ship36(Clone)", "wait 0.6");
         Assert.Same(card, P(0).Hand.Single());
         Game.Run("drag Momento59(Clone) PayingPlace0", "wait 3", "tap Die_d6(Clone)", "tap Die_d6(Clone)");   // past the 2.8 s of the asking

@@ -62,6 +62,16 @@ namespace UnityEngine
             for (double end = Time.real + seconds - Eps; Time.real < end;) Frame();
         }
 
+        // Like Unity, a script enabled in the last frame starts before any input of the next reaches it.
+        public static void StartPending()
+        {
+            for (int i = 0; i < awake.Count; i++)
+            {
+                var m = awake[i];
+                if (!m.started && Runs(m)) { m.started = true; Call(m, m.hooks[Start]); }
+            }
+        }
+
         public static void Frame()
         {
             Time.frameCount++;
@@ -70,11 +80,7 @@ namespace UnityEngine
             (keys, nextKeys) = (nextKeys, keys);
             nextKeys.Clear();
 
-            for (int i = 0; i < awake.Count; i++)
-            {
-                var m = awake[i];
-                if (!m.started && Runs(m)) { m.started = true; Call(m, m.hooks[Start]); }
-            }
+            StartPending();
             Each(Update);
 
             for (int i = 0, n = routines.Count; i < n; i++)
