@@ -17,7 +17,6 @@ public static class Program
         string line;
         while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
         {
-            Engine.StartPending();
             Host.Run(line);
             Engine.Frame();
         }
@@ -28,9 +27,11 @@ public static class Host
 {
     static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);
 
-    // Like Unity, a script's exception in what a command sets off is logged and the program goes on.
+    // Like Unity, the scripts enabled in the last frame start before the command reaches them, and a script's exception
+    // in what a command sets off is logged and the program goes on.
     public static void Run(string line)
     {
+        Engine.StartPending();
         try { Command(line); }
         catch (Exception e) { Debug.LogError(e); }
     }

@@ -32,7 +32,6 @@ public static class Game
     {
         foreach (string line in lines)
         {
-            Engine.StartPending();
             Host.Run(line);
             Engine.Frame();
         }
