@@ -72,7 +72,7 @@ public class ApplyForceOnClick : MonoBehaviour
 					dragDirection.z=1;
 				}				
 				//Sztuczne ograniczenie predkosci
-				if(draggedObj.rigidbody.velocity.z<MaxVelocity)draggedObj.rigidbody.AddForce(dragForce * dragDirection, ForceMode.VelocityChange);
+				if(draggedObj.rigidbody.velocity.z*dragDirection.z<MaxVelocity)draggedObj.rigidbody.AddForce(dragForce * dragDirection, ForceMode.VelocityChange);
 			}else{
 				//Normalizacja Osi swiatowych
 				if(pos.x+dragDifference.x>dragStartPos.x){
@@ -81,7 +81,7 @@ public class ApplyForceOnClick : MonoBehaviour
 					dragDirection.x=-1;
 				}
 				//Sztuczne ograniczenie predkosci
-				if(draggedObj.rigidbody.velocity.x<MaxVelocity)draggedObj.rigidbody.AddForce(dragForce * dragDirection, ForceMode.VelocityChange);
+				if(draggedObj.rigidbody.velocity.x*dragDirection.x<MaxVelocity)draggedObj.rigidbody.AddForce(dragForce * dragDirection, ForceMode.VelocityChange);
 			}
 		}
 	}

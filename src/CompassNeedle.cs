@@ -27,6 +27,7 @@ public class CompassNeedle : MonoBehaviour
     void Start()
     {
         startRot = new Vector3(20, 0, LargeChangeRandomize());
+        endRot = startRot;
         transform.eulerAngles = startRot;
     }
 

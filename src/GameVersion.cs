@@ -32,15 +32,15 @@ public class GameVersion : MonoBehaviour
                 case TextureFormat.RGB565: bpp_byte = 2f; break;
                 case TextureFormat.RGBA4444: bpp_byte = 2f; break;
                 case TextureFormat.Alpha8: bpp_byte = 1f; break;
-                case TextureFormat.PVRTC_RGBA4: bpp_byte = 1.5f; break;
-                case TextureFormat.ETC_RGB4: bpp_byte = 1.5f; break;
-                case TextureFormat.PVRTC_RGB4: bpp_byte = 1.5f; break;
-                case TextureFormat.PVRTC_RGBA2: bpp_byte = 1f; break;
+                case TextureFormat.PVRTC_RGBA4: bpp_byte = 0.5f; break;
+                case TextureFormat.ETC_RGB4: bpp_byte = 0.5f; break;
+                case TextureFormat.PVRTC_RGB4: bpp_byte = 0.5f; break;
+                case TextureFormat.PVRTC_RGBA2: bpp_byte = 0.25f; break;
                 case TextureFormat.ARGB4444: bpp_byte = 2f; break;
                 default:
                     if (!string.IsNullOrEmpty(o.name))
                     {
-                        throw new Exception("Unsupported texture " + o.name + " with format " + o.format);
+                        Debug.LogWarning("Unsupported texture " + o.name + " with format " + o.format);
                     }
                     break;
             }

@@ -4,6 +4,7 @@ public class LoadNext : MonoBehaviour {
 
     private float startTime;
     public float loadTime = 4;
+    private bool isLoading;
 	// Use this for initialization
 	void Start () {
         startTime = Time.time;
@@ -12,8 +13,9 @@ public class LoadNext : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
         Debug.Log(startTime + " " + loadTime + " " + Time.time);
-        if (startTime + loadTime < Time.time)
+        if (!isLoading && startTime + loadTime < Time.time)
         {
+            isLoading = true;
             Application.LoadLevelAsync("MenuPrototype");
         }
 	}

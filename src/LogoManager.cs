@@ -30,6 +30,9 @@ public class LogoManager : MonoBehaviour {
                     Debug.LogWarning("English logo texture is missing");
                 }
                 break;
+            case LanguageCode.PL:
+                logoTexture.mainTexture = PolishLogo;
+                break;
             default:
                 logoTexture.mainTexture = EnglishLogo;
                 break;

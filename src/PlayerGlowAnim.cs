@@ -32,11 +32,9 @@ public class PlayerGlowAnim : MonoBehaviour {
 	
 	void OnDisable()
 	{
-		TweenOnUpdateCallBack(lightMin);
-		
 		if(glowSprite)
 		{
-			
+			TweenOnUpdateCallBack(lightMin);
 			glowSprite.enabled = false;
 		}
 	}
@@ -50,9 +48,8 @@ public class PlayerGlowAnim : MonoBehaviour {
 		{
 			
 			glowSprite.enabled = true;
+			TweenLightUp();
 		}
-		
-		TweenLightUp();
 	}
 
 	void TweenLightUp()

@@ -57,7 +57,9 @@ public class PlayerType : MonoBehaviour {
 
     void OnDisable() {
         CancelInvoke();
-        sprite.GetComponent<ScalePulser>().StopPulse();
+        if (sprite) {
+            sprite.GetComponent<ScalePulser>().StopPulse();
+        }
         isPulsing = true;
     }
 

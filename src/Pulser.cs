@@ -18,8 +18,9 @@ public class Pulser : MonoBehaviour {
 	public void ActivateHint()
 	{
 		isPulsingEnd = false;
-		isPulsing = true;
+		if(!isPulsing)
 			startScale = gameObject.transform.localScale;
+		isPulsing = true;
 	}
 	
 	public void DeactivateHint()

@@ -78,7 +78,7 @@ public class Slide : MonoBehaviour
     {
         isReturn = true;
         dragStartPos = gameObject.transform.position;
-        dragEndPos = new Vector3(currentScreen * 1024 * scale + slideStartPos.x, 0, 0);
+        dragEndPos = new Vector3(currentScreen * 1024 * scale + slideStartPos.x, slideStartPos.y, slideStartPos.z);
     }
 
     //****Arrow logic
@@ -158,6 +158,7 @@ public class Slide : MonoBehaviour
         }
         isRight = false;
         isLeft = false;
+        isDotChanged = false;
         isReturn = true;
         isDragInProgress = false;
         calculatePosition();

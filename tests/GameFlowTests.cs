@@ -193,6 +193,15 @@ public class GameFlowTests
         Game.Run("tap Ship9(Clone)", "wait 1");
         Assert.Null(CardInteractions.CurrentCard);
         Assert.True(Vector3.Distance(rest, lone.transform.position) < 0.01f);
+
+        var hint = lone.GetComponent<CardInteractions>();   // a hint activated again while it pulses ends at the card's size
+        Vector3 size = lone.transform.localScale;
+        hint.ActivateHint();
+        Game.Run("wait 1");
+        hint.ActivateHint();
+        hint.DeactivateHint();
+        Game.Run("wait 5");
+        Assert.Equal(size, lone.transform.localScale);
         Assert.Equal("", Game.Errors);
     }
 

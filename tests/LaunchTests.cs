@@ -22,4 +22,16 @@ public class LaunchTests
         Assert.False(MainMenuManager.instance.HowToPlay.activeInHierarchy);
         Assert.Equal("", Game.Errors);
     }
+
+    [Fact]
+    public void LoadNextLoadsTheGameSceneOnceWhenTheSplashDoesNot()
+    {
+        Game.Load("Splash");
+        Object.Destroy(Object.FindObjectOfType(typeof(SplashScreen)));
+        Assert.True(Game.Until(() => Application.loadedLevelName == "MenuPrototype", 4));
+        var menu = MainMenuManager.instance;
+        Engine.RunSeconds(1);
+        Assert.Same(menu, MainMenuManager.instance);
+        Assert.Equal("", Game.Errors);
+    }
 }

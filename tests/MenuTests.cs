@@ -27,6 +27,8 @@ public class MenuTests
         Game.Run("click Back", "wait 1", "tap Options", "wait 1", "key Escape");
         Assert.True(mm.MainMenuBG.activeSelf);
         Assert.False(mm.OptionsBG.activeSelf);
+        Game.Run("drag Options MainMenuPirate");   // pushed leftwards: no more once at its top speed
+        Assert.Equal(-100f, Host.Find("Options").rigidbody.velocity.x);
 
         Game.Run("click ToExit");
         Assert.True(mm.QuitBoard.activeSelf);

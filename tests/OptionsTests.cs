@@ -96,6 +96,8 @@ public class OptionsTests
         Assert.True(help.position.x < x);
         Assert.Equal("Dot_red", Game.Find<UISprite>("Dot1").spriteName);
         Assert.Equal("Dot_white", Game.Find<UISprite>("Dot0").spriteName);
+        Game.Run("drag ArrowRight ArrowLeft", "wait 1", "drag ArrowLeft ArrowRight", "wait 1");   // a swipe on, a swipe back
+        Assert.Equal("Dot_red", Game.Find<UISprite>("Dot1").spriteName);
         Game.Run("click Close");
         Assert.False(help.gameObject.activeSelf);
 

@@ -55,6 +55,14 @@ public class ToolsTests : IDisposable
         Assert.Contains("KrakenAttack47(Clone)", table);
         Assert.Contains("CI True", log.ToString());
         Assert.Equal("", Game.Errors);
+
+        // A texture in a format the count lacks is left out with a warning; the textures after it still count.
+        new Texture2D(512, 256) { name = "Sky", format = TextureFormat.DXT1 };
+        new Texture2D(512, 512) { name = "Sea" };
+        new GameObject("Version").AddComponent<GameVersion>();
+        Game.Run("wait 0.1");
+        Assert.Contains(Engine.GuiLabels, l => l.EndsWith("VRAM 2 MB"));
+        Assert.Equal("Unsupported texture Sky with format DXT1", Game.Errors.Trim());
     }
 
     [Fact]
@@ -81,6 +89,7 @@ public class ToolsTests : IDisposable
         float z = needle.eulerAngles.z;
         Game.Run("wait 2");
         Assert.NotEqual(z, needle.eulerAngles.z);
+        Assert.InRange(needle.eulerAngles.x, 19.9f, 20.1f);   // it keeps its tilt
         var candle = Host.Find("Candle").GetComponent<Light>();
         float light = candle.intensity;
         Game.Run("wait 1");   // it goes on flickering, and goes out when told
@@ -88,6 +97,7 @@ public class ToolsTests : IDisposable
         Game.Run("send Candle TweenLight false", "wait 1");
         Assert.False(candle.enabled);
 
+        new GameObject("Glow").AddComponent<UISprite>().gameObject.AddComponent<PlayerGlowAnim>();   // its sprite found in Start
         Game.Run("tap Back", "wait 1", "tap NewGame", "wait 1.5");
         var glow = Game.Find<UISprite>("0/Glow");
         var arrow = Host.Find("PlayNowArrow").transform;

@@ -15,11 +15,12 @@ namespace UnityEngine
         public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.Normal;
         public static string loadedLevelName { get; internal set; } = "";
 
-        // Loads over a few frames (Engine.Frame); asking again for the same level before that returns the same operation.
+        // Loads over a few frames (Engine.Frame); each call queues a load of its own, as Unity's do.
         public static AsyncOperation LoadLevelAsync(string levelName)
         {
-            if (Engine.pendingLevel != levelName) { Engine.pendingLevel = levelName; Engine.pendingOp = new AsyncOperation(); }
-            return Engine.pendingOp;
+            var op = new AsyncOperation();
+            Engine.loads.Add((levelName, op));
+            return op;
         }
         public static void Quit() => Engine.QuitRequested = true;
     }

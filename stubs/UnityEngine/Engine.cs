@@ -24,8 +24,7 @@ namespace UnityEngine
         internal static readonly List<(Object obj, double at)> destroys = new List<(Object, double)>();
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         static List<MonoBehaviour> deferred; // while a scene builds, Awake/OnEnable wait until the whole scene is there
-        internal static string pendingLevel;
-        internal static AsyncOperation pendingOp;
+        internal static readonly List<(string name, AsyncOperation op)> loads = new List<(string, AsyncOperation)>();
         internal static HashSet<KeyCode> keys = new HashSet<KeyCode>();
         static HashSet<KeyCode> nextKeys = new HashSet<KeyCode>();
         static HashSet<string> pressed = new HashSet<string>(), nextPressed = new HashSet<string>();
@@ -114,13 +113,13 @@ namespace UnityEngine
             destroys.RemoveAll(d => d.at <= Time.now + Eps);
             foreach (var d in due) DestroyNow(d.obj);
 
-            // A level loads over a few frames: its progress grows to 0.9, then it loads at the end of the frame.
-            if (pendingLevel != null && pendingOp.progress < 0.9f)
-                pendingOp.progress += 0.3f;
-            else if (pendingLevel != null)
+            // Levels load in turn, each over a few frames: its progress grows to 0.9, then it loads at the end of the frame.
+            if (loads.Count > 0 && loads[0].op.progress < 0.9f)
+                loads[0].op.progress += 0.3f;
+            else if (loads.Count > 0)
             {
-                var (name, op) = (pendingLevel, pendingOp);
-                pendingLevel = null;
+                var (name, op) = loads[0];
+                loads.RemoveAt(0);
                 if (scenes.ContainsKey(name)) LoadScene(name);
                 else Debug.LogError("Level '" + name + "' couldn't be loaded: no scene registered under that name.");
                 op.isDone = true;
@@ -144,7 +143,7 @@ namespace UnityEngine
         {
             foreach (var g in objects.ToArray()) if (g.transform.parent == null) DestroyNow(g);
             objects.Clear(); textures.Clear(); awake.Clear(); routines.Clear(); invokes.Clear(); destroys.Clear(); scenes.Clear();
-            deferred = null; pendingLevel = null; pendingOp = null; dirty = false;
+            deferred = null; loads.Clear(); dirty = false;
             keys.Clear(); nextKeys.Clear(); pressed.Clear(); nextPressed.Clear();
             GuiLabels = new List<string>();
             Time.now = Time.real = 0;

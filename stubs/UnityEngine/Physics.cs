@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Physics, Collider, BoxCollider, Rigidbody, ForceMode, ConfigurableJoint, SoftJointLimit
-// (Unity 4 engine API): ray casts against box colliders of the live scene; bodies and joints keep their values, no simulation.
+// (Unity 4 engine API): ray casts against box colliders of the live scene; bodies and joints keep their values, no simulation
+// (a velocity change is added to a body's velocity at once).
 namespace UnityEngine
 {
     public static class Physics
@@ -66,7 +67,7 @@ namespace UnityEngine
         public bool isKinematic, useGravity = true;
         public float mass = 1;
         public Vector3 velocity, angularVelocity;
-        public void AddForce(Vector3 force, ForceMode mode) { }
+        public void AddForce(Vector3 force, ForceMode mode) { if (!isKinematic) velocity += force; }
         public void AddForceAtPosition(Vector3 force, Vector3 position) { }
     }
 

@@ -6,7 +6,7 @@ namespace UnityEngine
     public class Mesh : Object { }
     public class Texture : Object { public Texture() { Engine.textures.Add(this); } }
 
-    public enum TextureFormat { Alpha8, ARGB4444, RGB24, RGBA32, ARGB32, RGB565, RGBA4444, PVRTC_RGB4, PVRTC_RGBA2, PVRTC_RGBA4, ETC_RGB4 }
+    public enum TextureFormat { Alpha8, ARGB4444, RGB24, RGBA32, ARGB32, RGB565, DXT1, RGBA4444, PVRTC_RGB4, PVRTC_RGBA2, PVRTC_RGBA4, ETC_RGB4 }
 
     public class Texture2D : Texture
     {
