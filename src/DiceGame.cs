@@ -96,7 +96,6 @@ public class DiceGame : SpecialCard
                 GameManager.getInstance().CurrentRoll = null;
                 GameManager.getInstance().SpecialCards.specialCardActive = null;
             };
-            seq.Add(finalizeRoll);
             finalizeRoll.action += () =>
             {
 				if (GameManager.getInstance().Auction.gameObject != GameManager.getInstance().MainDeck)

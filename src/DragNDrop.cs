@@ -121,7 +121,7 @@ public class DragNDrop : MonoBehaviour
                 }
 
                 if (thisObject.GetComponent<SpeechBalloon>() != null 
-                    || thisObject.transform.parent.gameObject.GetComponent<SpeechBalloon>() != null)
+                    || thisObject.transform.parent != null && thisObject.transform.parent.gameObject.GetComponent<SpeechBalloon>() != null)
                 { 
                     {
                         GameObject go = thisObject;
@@ -221,6 +221,7 @@ public class DragNDrop : MonoBehaviour
                             }
                             
 
+                            DragOver.Clear();
                             isDragged = false;
                             canDragDrop = true;
                             wasMoved = false;

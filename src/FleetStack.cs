@@ -134,14 +134,14 @@ public class FleetStack : MonoBehaviour, DropHandler
 		gameObject.transform.position = base.transform.position;
 		gameObject.transform.rotation = base.transform.rotation;
 		// A card already in the stack keeps its own slot; a new card gets the slot after the last
-		// one. Here the offset is applied before the rotation.
+		// one, turned and then offset as in reorderSequence.
 		int num = Cards.Count;
 		if (Cards.Contains(c))
 		{
 			num = Cards.IndexOf(c);
 		}
-		gameObject.transform.Translate((-0.01f) * (float)num, 0.02f * (float)num, 0.04f * (float)num);
 		gameObject.transform.Rotate(90f, 180f, 0f);
+		gameObject.transform.Translate((-0.01f) * (float)num, 0.02f * (float)num, 0.04f * (float)num);
 		return gameObject;
 	}
 
@@ -151,7 +151,7 @@ public class FleetStack : MonoBehaviour, DropHandler
 		gameObject.transform.parent = base.transform;
 		gameObject.transform.position = base.transform.position;
 		gameObject.transform.rotation = base.transform.rotation;
-		gameObject.transform.Translate(-0.075f, -0.075f, -0.12f);
+		gameObject.transform.Translate(-0.075f, 0f, -0.12f);
 		return gameObject;
 	}
 

@@ -255,8 +255,6 @@ public class FleetStackInteractions : MonoBehaviour
         {
             Debug.Log("SLIDE CLOSE");
             coverColor.ChangeAlpha(0, 0);
-            setCurrentPositions();
-            CopyList(StartPositions, TargetPositions);
             SetCardsPreviewEnabled(false);
             targetScale = startScale;
             StartingCards.Clear();
@@ -265,6 +263,11 @@ public class FleetStackInteractions : MonoBehaviour
                 StartingCards.Add(card);
                 card.liftShadowUp = false;
             }
+            setCurrentPositions();
+            CopyList(StartPositions, TargetPositions);
+            // A card added while the preview was open stays in the slot the stack gave it.
+            for (int i = TargetPositions.Count; i < CurrentPositions.Count; i++)
+                TargetPositions.Add(CurrentPositions[i]);
             isAnyFleetStackOpen = false;
         }
     }
@@ -400,6 +403,7 @@ public class FleetStackInteractions : MonoBehaviour
 			else
 			{
 				Debug.Log("REMOVE FIX");
+				CurrentPositions.Add(new myTransform());
 			}
 		}
         foreach (Card card in StartingCards)

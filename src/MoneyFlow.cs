@@ -36,14 +36,14 @@ public class MoneyFlow : PiratesNamespace.CoroutineAction
         {
             coins.Add(GameManager.getInstance().Builder.buildCoin(10));
 
-            coins[0].transform.localScale = new Vector3(1f, 1f, 1f);
+            coins[coins.Count - 1].transform.localScale = new Vector3(1f, 1f, 1f);
             amountLeft -= 10;
         }
         while (amountLeft >= 5)
         {
             coins.Add(GameManager.getInstance().Builder.buildCoin(5));
 
-            coins[0].transform.localScale = new Vector3(1f, 1f, 1f);
+            coins[coins.Count - 1].transform.localScale = new Vector3(1f, 1f, 1f);
             amountLeft -= 5;
         }
 
@@ -51,7 +51,7 @@ public class MoneyFlow : PiratesNamespace.CoroutineAction
         {
             coins.Add(GameManager.getInstance().Builder.buildCoin(1));
 
-            coins[0].transform.localScale = new Vector3(1f, 1f, 1f);
+            coins[coins.Count - 1].transform.localScale = new Vector3(1f, 1f, 1f);
             amountLeft--;
         }
 

@@ -41,9 +41,9 @@ public class NewCardFlow : PiratesNamespace.CoroutineAction
             c.transform.position = new Vector3(posx, posy, posz);
 
             // Set the card rotation
-            float rotx = Mathf.Lerp(startRot.eulerAngles.x, endRot.eulerAngles.x, t);
-            float roty = Mathf.Lerp(startRot.eulerAngles.y, endRot.eulerAngles.y, t);
-            float rotz = Mathf.Lerp(startRot.eulerAngles.z, endRot.eulerAngles.z, t);
+            float rotx = Mathf.LerpAngle(startRot.eulerAngles.x, endRot.eulerAngles.x, t);
+            float roty = Mathf.LerpAngle(startRot.eulerAngles.y, endRot.eulerAngles.y, t);
+            float rotz = Mathf.LerpAngle(startRot.eulerAngles.z, endRot.eulerAngles.z, t);
             c.transform.rotation = Quaternion.Euler(rotx, roty, rotz);
 
             yield return 0;

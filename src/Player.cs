@@ -353,6 +353,7 @@ public class Player : MonoBehaviour, ICPUPlayer, IComparable, MoneyHolder
 			}
 			Points -= actualAmount;
 			Money -= actualAmount;
+			ActualAmount = Money;
 			Wallet.refresh(Money);
 			if (actualAmount > 0) {
 				seq.AddAsNext(new List<GameAction>(){GameManager.getInstance().MainBank.giveMoneySequence(this, actualAmount, lastPlayer)});

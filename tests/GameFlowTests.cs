@@ -77,10 +77,16 @@ public class GameFlowTests
         };
         Assert.True(Game.Until(until(() => Play.MyPick)));
         Card ship = gm.MainTable.cards[0];
-        Game.Run("drag " + ship.name + " Fleet1", "wait 1");   // another player's fleet refuses it
-        Assert.Contains(ship, gm.MainTable.cards);
-        Assert.True(Play.Gap(ship.gameObject, gm.MainTable.cardPlaces[0]) < 0.01f);
-        Assert.True(Play.MyPick);
+        var rock = new GameObject("Rock");   // an object at the scene's root, no parent
+        rock.transform.position = new Vector3(0, 0.5f, 0);
+        rock.AddComponent<BoxCollider>().size = new Vector3(0.3f, 0.1f, 0.3f);
+        foreach (string onto in new[] { "Fleet1", "Rock" })   // another player's fleet, and the root object, refuse it
+        {
+            Game.Run("drag " + ship.name + " " + onto, "wait 1");
+            Assert.Contains(ship, gm.MainTable.cards);
+            Assert.True(Play.Gap(ship.gameObject, gm.MainTable.cardPlaces[0]) < 0.01f);
+            Assert.True(Play.MyPick);
+        }
         Game.Run("drag " + ship.name + " Fleet0");
         Assert.True(Game.Until(until(() => Play.Phase is RollPhase)));
         Assert.Equal(new[] { 1, 0, 3, 2 }, order.Select(p => p.id));
@@ -184,6 +190,14 @@ public class GameFlowTests
         Game.Run("tap GameSpace", "wait 1");
         Assert.False(stack.isFleetPreviewActivated);
         Assert.Equal(closed, Play.Me.Ships.Select(c => c.transform.position));
+        gm.MainDeck.CardIndexes.Insert(0, 12);   // yellow
+        var joining = (Ship)gm.MainDeck.createCardOnTop(false);
+        Game.Run("tap Fleet0/FleetStack(Clone)", "wait 1");
+        Play.Me.giveShipSequence(joining).Play();   // joins the open stack, as a CPU's pick or a boarding does
+        Game.Run("wait 3", "tap GameSpace", "wait 1");
+        Assert.False(stack.isFleetPreviewActivated);
+        Assert.Equal(closed, Play.Me.Ships.Take(2).Select(c => c.transform.position));
+        Assert.Equal("", Game.Errors);
 
         var lone = GameObject.Find("Ship9(Clone)");   // player 1's only card
         Vector3 rest = lone.transform.position;

@@ -16,7 +16,7 @@ public class SpecialCardsTests
     static readonly int[] FirstDeal = { 32, 9, 36, 20 };
 
     // A game from the start: seat i's type button clicked clicks[i] times (0 human, 1 CPU easy, 2 CPU hard), then the deck.
-    static void Start(int[] clicks, params int[] deck)
+    internal static void Start(int[] clicks, params int[] deck)
     {
         Game.Load();
         Game.NewGame(clicks);
@@ -25,7 +25,7 @@ public class SpecialCardsTests
 
     // Turn 1 of a human game: player 0 wins; 0, 3, 2, 1 take 32, 9, 36, 20; player 0 rolls 1 and 2 (no ship pays).
     // Then player 0 wins turn 2's auction, on the top four cards of the deck.
-    static void Humans(params int[] deck)
+    internal static void Humans(params int[] deck)
     {
         Start(new int[4], FirstDeal.Concat(deck).ToArray());
         Auction(0);
@@ -35,7 +35,7 @@ public class SpecialCardsTests
     }
 
     // The auction: the human winner bids 1 (10 when it is the only human), the others pass.
-    static void Auction(int winner)
+    internal static void Auction(int winner)
     {
         while (Game.Until(() => Phase is CardChoicePhase || Phase is AuctionPhase && GM.Auction.isActive && Phase.TurningPlayer.isWalletVisible && !Phase.TurningPlayer.isCpu)
                && Phase is AuctionPhase a)
@@ -49,7 +49,7 @@ public class SpecialCardsTests
     }
 
     // Player id drags the card (by name, or its index) onto the target, or onto its own fleet.
-    static void Pick(int id, object card, string onto = null)
+    internal static void Pick(int id, object card, string onto = null)
     {
         Assert.True(Game.Until(() => Play.CanPick(id)));
         Game.Run("wait 0.1", "drag " + (card is int n ? "CardPlaces/" + Table(n).name : card) + " " + (onto ?? "Fleet" + id), "wait 3");
@@ -174,7 +174,9 @@ public class SpecialCardsTests
         Pick(0, 48);
         Pick(3, 50);
         Pick(2, 56, "Fleet1");
-        Assert.True(Game.Until(() => GM.Center.diceGameController.isActive));
+        Assert.True(Game.Until(() => GM.Center.diceGameController.isActive && P(1).isWalletVisible));
+        Game.Run("wait 1");
+        Assert.True(Host.Find("Coin10_1").transform.localPosition.z < 0.1f);   // 8 left after the riot: the 10 stays in the wallet
         Game.Run("drag Coin5_1 DiceGameBoard", "wait 1");
         Play.Roll(3, 4);   // 7, at least the bet of 5: player 2 wins it
         Assert.True(Game.Until(() => Play.CanPick(1)));

@@ -27,7 +27,7 @@ namespace PiratesNamespace.AI
             {
                 foreach (var currentColor in currentPlayer.ShipsByColors.Keys)
                 {
-                    if (currentPlayer.ShipsByColors[currentColor].Count > CaptainRequiredCards[currentColor])
+                    if (currentPlayer.ShipsByColors[currentColor].Count >= CaptainRequiredCards[currentColor])
                         CaptainRequiredCards[currentColor] = currentPlayer.ShipsByColors[currentColor].Count + 1;
                 }
             }
