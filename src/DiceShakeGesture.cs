@@ -102,12 +102,14 @@ public class DiceShakeGesture : DiceGestureRecognizerBase
     private void ConditionalResetShakeGesture(DicePlus dicePlus, ShakeGestureData currentDiceShakeData)
     {
         // Example: last spike at 5.0 with MaxDelayBetweenShakes 0.25, a readout at 5.3 clears a
-        // count of 4; a zero count also refreshes the timestamp.
-        if (currentDiceShakeData.CurrentShakesCount == 0 || (Time.realtimeSinceStartup - currentDiceShakeData.LastShakeTimestamp) > this.MaxDelayBetweenShakes)
+        // count of 4; a zero count also refreshes the timestamp, but only the delay ends a spike.
+        bool timedOut = (Time.realtimeSinceStartup - currentDiceShakeData.LastShakeTimestamp) > this.MaxDelayBetweenShakes;
+        if (currentDiceShakeData.CurrentShakesCount == 0 || timedOut)
         {
             currentDiceShakeData.CurrentShakesCount = 0;
             currentDiceShakeData.LastShakeTimestamp = Time.realtimeSinceStartup;
-            currentDiceShakeData.WasShaken = false;
+            if (timedOut)
+                currentDiceShakeData.WasShaken = false;
         }
     }
 
