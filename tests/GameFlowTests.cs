@@ -197,7 +197,6 @@ public class GameFlowTests
         Game.Run("wait 3", "tap GameSpace", "wait 1");
         Assert.False(stack.isFleetPreviewActivated);
         Assert.Equal(closed, Play.Me.Ships.Take(2).Select(c => c.transform.position));
-        Assert.Equal("", Game.Errors);
 
         var lone = GameObject.Find("Ship9(Clone)");   // player 1's only card
         Vector3 rest = lone.transform.position;

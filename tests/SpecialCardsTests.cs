@@ -16,7 +16,7 @@ public class SpecialCardsTests
     static readonly int[] FirstDeal = { 32, 9, 36, 20 };
 
     // A game from the start: seat i's type button clicked clicks[i] times (0 human, 1 CPU easy, 2 CPU hard), then the deck.
-    internal static void Start(int[] clicks, params int[] deck)
+    static void Start(int[] clicks, params int[] deck)
     {
         Game.Load();
         Game.NewGame(clicks);
@@ -25,7 +25,7 @@ public class SpecialCardsTests
 
     // Turn 1 of a human game: player 0 wins; 0, 3, 2, 1 take 32, 9, 36, 20; player 0 rolls 1 and 2 (no ship pays).
     // Then player 0 wins turn 2's auction, on the top four cards of the deck.
-    internal static void Humans(params int[] deck)
+    static void Humans(params int[] deck)
     {
         Start(new int[4], FirstDeal.Concat(deck).ToArray());
         Auction(0);
@@ -35,7 +35,7 @@ public class SpecialCardsTests
     }
 
     // The auction: the human winner bids 1 (10 when it is the only human), the others pass.
-    internal static void Auction(int winner)
+    static void Auction(int winner)
     {
         while (Game.Until(() => Phase is CardChoicePhase || Phase is AuctionPhase && GM.Auction.isActive && Phase.TurningPlayer.isWalletVisible && !Phase.TurningPlayer.isCpu)
                && Phase is AuctionPhase a)
@@ -49,7 +49,7 @@ public class SpecialCardsTests
     }
 
     // Player id drags the card (by name, or its index) onto the target, or onto its own fleet.
-    internal static void Pick(int id, object card, string onto = null)
+    static void Pick(int id, object card, string onto = null)
     {
         Assert.True(Game.Until(() => Play.CanPick(id)));
         Game.Run("wait 0.1", "drag " + (card is int n ? "CardPlaces/" + Table(n).name : card) + " " + (onto ?? "Fleet" + id), "wait 3");
