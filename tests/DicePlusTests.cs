@@ -1,4 +1,4 @@
-// Jobs 5, 19 and 20 (the DICE+ die and its gestures) from the start, then issue 8's recognizer rules.
+// The DICE+ die and its gestures from the start, then the gesture recognizers' rules.
 using System.Collections.Generic;
 using System.Linq;
 using PiratesNamespace;

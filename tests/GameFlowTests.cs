@@ -218,7 +218,7 @@ public class GameFlowTests
         Assert.Equal("", Game.Errors);
     }
 
-    // Issue 7: one human (typed moves) and CPUs easy, hard, easy play auctions, card choices and rolls to the end screen.
+    // One human (typed moves) and CPUs easy, hard, easy play auctions, card choices and rolls to the end screen.
     [Fact]
     public void OneHumanAndThreeCpusPlayTheWholeDeckToTheEndScreen()
     {

@@ -1,4 +1,4 @@
-// Job 8, the special cards: each played by a human (the start's typed drags and taps) and by a CPU (AI, AIMovesManager).
+// The special cards: each played by a human (the start's typed drags and taps) and by a CPU (AI, AIMovesManager).
 // Decks are set right after Play now (Deck.CardIndexes, top first; the first deal takes the top four ships).
 // Card indexes: ships 32 yellow r12 $5, 9 violet r11 $5, 36 red r5 $3, 20 blue r11 $4, 7 yellow r9 $2, 24 violet r4 $4,
 // 21 red r12 $5, 10 blue r12 $5, 11 red r2 $5, 0 blue r2 $5, 12 yellow r3 $5; 47 KrakenAttack, 48 EasySwag, 49 Boarding, 50 CrewRiot, 51/52 Barge,
