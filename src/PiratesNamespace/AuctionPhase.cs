@@ -35,8 +35,8 @@ namespace PiratesNamespace {
         public override ActionSequence initSequence() {
             var seq = GameManager.getInstance().Builder.buildActionSequence();
 
-            var a5 = new SimpleAction();
-            a5.action += () => {
+            var swapBackToDeck = new SimpleAction();
+            swapBackToDeck.action += () => {
                 if (GameManager.getInstance().Auction.gameObject != GameManager.getInstance().MainDeck) {
                     var swapBack = new ITweenAction();
                     swapBack.action += () => { CenterSwapAnimation.instance.parentSequence = seq; 
@@ -44,50 +44,50 @@ namespace PiratesNamespace {
                     seq.AddAsNext(swapBack);
                 }
             };
-            seq.Add(a5);
+            seq.Add(swapBackToDeck);
 
-            var a6 = new ITweenAction();
-            a6.action += () => {
+            var showTurnsLeft = new ITweenAction();
+            showTurnsLeft.action += () => {
                 TurnsLeftAnim.instance.parentSequence = seq;
                 TurnsLeftAnim.instance.ShowTurnsLeft();
             };
-            seq.Add(a6);
+            seq.Add(showTurnsLeft);
 
-            var a2 = new ITweenAction();
-            a2.action += () => { Shuffle.instance.firstCards = firstTime;
+            var shuffle = new ITweenAction();
+            shuffle.action += () => { Shuffle.instance.firstCards = firstTime;
                 Shuffle.instance.parentSequence = seq; Shuffle.instance.ShuffleCards(GameManager.getInstance().Players.Count); };
-            seq.Add(a2);
+            seq.Add(shuffle);
 
-            var a4 = new SimpleAction();
-            a4.action += () => { GameManager.getInstance().Auction.init(this);
+            var initAuction = new SimpleAction();
+            initAuction.action += () => { GameManager.getInstance().Auction.init(this);
             foreach (var player in playersOrder) {
                 player.Wallet.refresh(player.Money);
                 player.ActualAmount = player.Money;
             }
             };
-            seq.Add(a4);
+            seq.Add(initAuction);
 
-            var a3 = new SimpleAction();
-            a3.action += () => {
+            var swapToAuction = new SimpleAction();
+            swapToAuction.action += () => {
                 var swap = new ITweenAction();
                 swap.action += () => { CenterSwapAnimation.instance.parentSequence = seq;
                 CenterSwapAnimation.instance.StartCoroutine(CenterSwapAnimation.instance.Swap(GameManager.getInstance().Auction.gameObject, true)); };
                 seq.AddAsNext(swap);
             };
 
-            seq.Add(a3);
+            seq.Add(swapToAuction);
 
-            var a5a = new SimpleAction();
-            a5a.action += () => {
+            var allowPreview = new SimpleAction();
+            allowPreview.action += () => {
                 CardInteractions.isPreviewAllowed = true;
                 CaptainInteractions.isPreviewAllowed = true;
                 FleetStackInteractions.canTap = true;
             };
-            seq.Add(a5a);
+            seq.Add(allowPreview);
             
 
-            var a7 = new SimpleAction();
-            a7.action += () => { GameManager.getInstance().Auction.isActive = true;
+            var startBidding = new SimpleAction();
+            startBidding.action += () => { GameManager.getInstance().Auction.isActive = true;
             TurningPlayer.Enlighter.ChangeAlpha(0.6f,0);
             TurningPlayer.Wallet.refresh(TurningPlayer.Money);
             if (TurningPlayer.Money > currentPrice || TurningPlayer.isCpu) {
@@ -106,7 +106,7 @@ namespace PiratesNamespace {
             seq.AddAsNext(pass);
             }
             };
-            seq.Add(a7);
+            seq.Add(startBidding);
 
             
 
@@ -161,8 +161,8 @@ namespace PiratesNamespace {
                 }
             }
 
-            var a1 = new SimpleAction();
-            a1.action += () =>
+            var nextPlayer = new SimpleAction();
+            nextPlayer.action += () =>
             {
                 var lastPlayer = TurningPlayer;
                 TurningPlayer = getLeftPlayer(TurningPlayer);
@@ -176,8 +176,8 @@ namespace PiratesNamespace {
                 TurningPlayer.Enlighter.ChangeAlpha(0.6f,0f);
 
                 if (TurningPlayer.Money + TurningPlayer.CurrentBid > currentPrice) {
-                    var sh = new SimpleAction();
-                    sh.action += () => {
+                    var promptBid = new SimpleAction();
+                    promptBid.action += () => {
                         if (!TurningPlayer.isCpu) {
                             TurningPlayer.say("DRAG_COIN", 5.0f);
                             GameManager.instance.Auction.refreshFingerGestures();
@@ -186,7 +186,7 @@ namespace PiratesNamespace {
                             }
                         }
                     };
-                    changePlayerSequence.AddAsNext(sh);
+                    changePlayerSequence.AddAsNext(promptBid);
                     changePlayerSequence.AddAsNext(TurningPlayer.showWalletAction()); 
                 }
                 else {
@@ -195,7 +195,7 @@ namespace PiratesNamespace {
                     changePlayerSequence.AddAsNext(pass);
                 }
             };
-            changePlayerSequence.Add(a1);
+            changePlayerSequence.Add(nextPlayer);
             if (!GameManager.instance.isPause) {
                 changePlayerSequence.Play();
             } else {
@@ -213,7 +213,7 @@ namespace PiratesNamespace {
             //giving away money to players who did not win
 
             int maxBid = 0;
-            bool price = false;
+            bool refundQueued = false;
             
             foreach (var player in GameManager.getInstance().Players) {
                 player.Enlighter.ChangeAlpha(0f,0f);
@@ -227,9 +227,9 @@ namespace PiratesNamespace {
             foreach (var player in GameManager.getInstance().Players) {
                 if (player != currentWinner) {
                     var bid = player.CurrentBid / 10 + player.CurrentBid % 10 / 5 + player.CurrentBid % 10 % 5;
-                    if (bid == maxBid && !price) {
+                    if (bid == maxBid && !refundQueued) {
                         seq.Add(player.giveMoneySequenceAnimationOnly(GameManager.getInstance().Auction.gameObject, player.CurrentBid));
-                        price = true;
+                        refundQueued = true;
                     } else {
                         player.giveMoneyAnimationOnly(GameManager.getInstance().Auction.gameObject, player.CurrentBid);
                     }
@@ -251,17 +251,17 @@ namespace PiratesNamespace {
             p.CurrentBid = 0;
 
             amount /= 2;
-            var p1 = getRightPlayer(p);
-            var p2 = getRightPlayer(p1);
-            while (p2 != p && amount != 0) {
-                giveMoneySequence.Add(p1.payPlayerSequence(amount, p2));
+            var payer = getRightPlayer(p);
+            var payee = getRightPlayer(payer);
+            while (payee != p && amount != 0) {
+                giveMoneySequence.Add(payer.payPlayerSequence(amount, payee));
                 amount /= 2;
-                p1 = p2;
-                p2 = getRightPlayer(p1);
+                payer = payee;
+                payee = getRightPlayer(payer);
             }
             if (amount != 0) {
                 if (GameManager.instance.Players.Count < 4) {
-                    giveMoneySequence.Add(p1.payBankSequence(amount, true));
+                    giveMoneySequence.Add(payer.payBankSequence(amount, true));
                     var endSeq = new SimpleAction();
                     endSeq.action += () => { var swapBack = new ITweenAction();
                     swapBack.action += () => { 
