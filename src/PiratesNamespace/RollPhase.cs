@@ -61,23 +61,23 @@ namespace PiratesNamespace
                 processSwagRollForPlayer(p, r, seq);
             }
             seq.Add(GameManager.getInstance().SpecialCards.tryToPlayWaitingCardsSequence());
-            SimpleAction action2 = new SimpleAction();
-            action2.action += () =>
+            SimpleAction endTurn = new SimpleAction();
+            endTurn.action += () =>
             {
                 if (!waitingForSpecial)
                 {
                     seq.AddAsNext(GameManager.getInstance().endTurnSequence());
-                    SimpleAction action4 = new SimpleAction();
-                    action4.action += () =>
+                    SimpleAction clearRoll = new SimpleAction();
+                    clearRoll.action += () =>
                     {
                         r.finalize();
                         GameManager.getInstance().CurrentRoll = null;
                     };
-                    seq.AddAsNext(action4);
+                    seq.AddAsNext(clearRoll);
                     seq.AddAsNext(GameManager.getInstance().Barges.processBargesIncomeSeq());
                 }
             };
-            seq.Add(action2);
+            seq.Add(endTurn);
             return seq;
         }
 
@@ -105,36 +105,36 @@ namespace PiratesNamespace
                 seq.Add(((BlackBeard)c).playSequence(c.owner, d));
                 seq.Add(c.owner.Fleet.reorderStacksSequence());
 
-                SimpleAction action3 = new SimpleAction();
-                action3.action += () =>
+                SimpleAction stopWaiting = new SimpleAction();
+                stopWaiting.action += () =>
                 {
                     waitingForSpecial = false;
                 };
-                seq.Add(action3);
+                seq.Add(stopWaiting);
                 seq.Add(GameManager.instance.SpecialCards.tryToPlayWaitingCardsSequence());
 
-                SimpleAction action2 = new SimpleAction();
-                action2.action += () =>
+                SimpleAction endTurn = new SimpleAction();
+                endTurn.action += () =>
                 {
                     if (!waitingForSpecial)
                     {
-                        var action4 = new SimpleAction();
-                        action4.action += () =>
+                        var finishTurn = new SimpleAction();
+                        finishTurn.action += () =>
                         {
                             seq.AddAsNext(GameManager.getInstance().endTurnSequence());
-                            var action5 = new SimpleAction();
-                            action5.action += () =>
+                            var clearRoll = new SimpleAction();
+                            clearRoll.action += () =>
                             {
                                 GameManager.instance.CurrentRoll.finalize();
                                 GameManager.getInstance().CurrentRoll = null;
                             };
-                            seq.AddAsNext(action5);
+                            seq.AddAsNext(clearRoll);
                             seq.AddAsNext(GameManager.getInstance().Barges.processBargesIncomeSeq());
                         };
-                        seq.Add(action4);
+                        seq.Add(finishTurn);
                     }
                 };
-                seq.Add(action2);
+                seq.Add(endTurn);
                 seq.Play();
             }
         }
@@ -146,10 +146,9 @@ namespace PiratesNamespace
             {
                 seq.Add(f.gameObject.GetComponent<FleetStackInteractions>().SlideCloseSequence());
             }
-            foreach (var s in p.Fleet.Ships)
-                if (s.swagRoll == r.sum())
+            foreach (var ship in p.Fleet.Ships)
+                if (ship.swagRoll == r.sum())
                 {
-                    var ship = s;
                     seq.Add(createShipPaysSequence(ship));
                     SimpleAction action = new SimpleAction();
                     action.action += () =>
@@ -193,8 +192,8 @@ namespace PiratesNamespace
             seq.Add(stack.GetComponent<FleetStackInteractions>().SlideOpenSequence());
             GameObject dummy = new GameObject();
             GameObject bufferDummy = new GameObject();
-            SimpleAction action1 = new SimpleAction();
-            action1.action += () =>
+            SimpleAction placeDummies = new SimpleAction();
+            placeDummies.action += () =>
             {
                 dummy.transform.position = GameManager.getInstance().MainTable.payingPlaces[s.owner.id].transform.position;
 
@@ -204,7 +203,7 @@ namespace PiratesNamespace
                 bufferDummy.transform.position = s.transform.position;
                 bufferDummy.transform.rotation = s.transform.rotation;
             };
-            seq.Add(action1);
+            seq.Add(placeDummies);
             seq.Add(new ObjectFlow(s.gameObject, dummy));
             seq.Add(s.owner.giveMoneySequence(s.gameObject, s.Money));
             seq.Add(new ObjectFlow(s.gameObject, bufferDummy));
