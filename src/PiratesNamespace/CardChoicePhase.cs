@@ -35,13 +35,13 @@ namespace PiratesNamespace {
         public override ActionSequence initSequence() {
             var cardChoice = GameManager.getInstance().Builder.buildActionSequence();
             
-            var a2 = new SimpleAction();
-            a2.action += () => { var swap = new ITweenAction();
+            var swapCenter = new SimpleAction();
+            swapCenter.action += () => { var swap = new ITweenAction();
             swap.action += () =>{ CenterSwapAnimation.instance.parentSequence = cardChoice;
                 CenterSwapAnimation.instance.StartCoroutine(CenterSwapAnimation.instance.Swap(null, true));
             };
              cardChoice.AddAsNext(swap); };
-            cardChoice.Add(a2);
+            cardChoice.Add(swapCenter);
 
             //checking for strong ankles
 
@@ -70,9 +70,9 @@ namespace PiratesNamespace {
                     
                 
             }
-            var a1 = new SimpleAction();
-            a1.action += () => { if(!TurningPlayer.isCpu) TurningPlayer.say("DRAG_CARD", 5.0f); };
-            cardChoice.Add(a1);
+            var askForCard = new SimpleAction();
+            askForCard.action += () => { if(!TurningPlayer.isCpu) TurningPlayer.say("DRAG_CARD", 5.0f); };
+            cardChoice.Add(askForCard);
 
             return cardChoice;
         }
@@ -167,15 +167,15 @@ namespace PiratesNamespace {
            
             var cardChoiceSequence = GameManager.getInstance().Builder.buildActionSequence();
 
-            var seq1 = new SimpleAction();
-            seq1.action += () => { GameManager.getInstance().MainTable.cards.Remove(c); 
+            var takeFromTable = new SimpleAction();
+            takeFromTable.action += () => { GameManager.getInstance().MainTable.cards.Remove(c); 
             GameManager.getInstance().debug("Player " + TurningPlayer + " chooses " + c + " !"); };
-            cardChoiceSequence.Add(seq1);
+            cardChoiceSequence.Add(takeFromTable);
 
             cardChoiceSequence.Add(choice);
 
-            var seq2 = new SimpleAction();
-            seq2.action += () => { if (c != null) UnityEngine.Object.Destroy(c.GetComponent<CardDragNDrop>()); //remove dnd ability
+            var nextStep = new SimpleAction();
+            nextStep.action += () => { if (c != null) UnityEngine.Object.Destroy(c.GetComponent<CardDragNDrop>()); //remove dnd ability
                     if (!waitingForSpecial) {// if player were not in the middle on invoking a special card
                         if (GameManager.getInstance().MainTable.cards.Count == 0) {
                             cardChoiceSequence.AddAsNext(GameManager.getInstance().CurrentTurn.nextPhaseSequence());
@@ -185,7 +185,7 @@ namespace PiratesNamespace {
                         }
                     }
                 };
-            cardChoiceSequence.Add(seq2);
+            cardChoiceSequence.Add(nextStep);
 
             cardChoiceSequence.Play();
         }
@@ -194,23 +194,23 @@ namespace PiratesNamespace {
         void processWaitingCardFromHandChoice(SpecialCard sc, DropHandler d) {
             var seq = GameManager.getInstance().Builder.buildActionSequence();
 
-            var seq1 = new SimpleAction();
-            seq1.action += () => { sc.owner.Fleet.Remove(sc); sc.transform.parent = GameManager.instance.MainTable.transform; };
-            seq.Add(seq1);
+            var takeFromFleet = new SimpleAction();
+            takeFromFleet.action += () => { sc.owner.Fleet.Remove(sc); sc.transform.parent = GameManager.instance.MainTable.transform; };
+            seq.Add(takeFromFleet);
 
             seq.Add(sc.playSequence(sc.owner, d));
 
             seq.Add(sc.owner.Fleet.reorderStacksSequence());
 
             
-            var seq2 = new SimpleAction();
-            seq2.action += () => { waitingForSpecial = false; };          
-            seq.Add(seq2);
+            var stopWaiting = new SimpleAction();
+            stopWaiting.action += () => { waitingForSpecial = false; };          
+            seq.Add(stopWaiting);
                  
             seq.Add(GameManager.instance.SpecialCards.tryToPlayWaitingCardsSequence());
  
-            var seq3 = new SimpleAction();
-            seq3.action += () => {                 
+            var nextStep = new SimpleAction();
+            nextStep.action += () => {                 
                     if (!waitingForSpecial) {// if player were not in the middle on invoking a special card
                         if (GameManager.getInstance().MainTable.cards.Count == 0) {
                             seq.AddAsNext(GameManager.getInstance().CurrentTurn.nextPhaseSequence());
@@ -220,7 +220,7 @@ namespace PiratesNamespace {
                         }
                     }
                 };
-            seq.Add(seq3);
+            seq.Add(nextStep);
 
             seq.Play();
         }
