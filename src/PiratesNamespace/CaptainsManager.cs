@@ -20,18 +20,18 @@ public class CaptainsManager
 
             if (p.countShipsInColor(s.color) >= 2)
             {
-                bool addCaptain = false;
-                foreach (Player pls in GameManager.instance.Players)
+                bool captainStays = false;
+                foreach (Player other in GameManager.instance.Players)
                 {
-                    if ((p != pls) && (pls.countShipsInColor(s.color) >= p.countShipsInColor(s.color)))
+                    if ((p != other) && (other.countShipsInColor(s.color) >= p.countShipsInColor(s.color)))
                     {
                         //The captain stays in the center of the board.
-                        addCaptain = true;
+                        captainStays = true;
                         break;
                     }
                 }
 
-                if (!addCaptain)
+                if (!captainStays)
                 {
                     seq.Add(this.giveNewCaptainSeq(p, s.color));
                     
@@ -124,14 +124,14 @@ public class CaptainsManager
 
 		SimpleAction center = new SimpleAction ();
 		center.action += () => {
-			ITweenAction ipra = new ITweenAction();
-			ipra.action+= () =>
+			ITweenAction swap = new ITweenAction();
+			swap.action+= () =>
 			{
 				CenterSwapAnimation anim = GameObject.Find ("SwapLogic").GetComponent<CenterSwapAnimation> ();
 				anim.parentSequence = seq;
 				anim.StartCoroutine (anim.Swap(capt.gameObject, true));
 			};
-			seq.AddAsNext(ipra);
+			seq.AddAsNext(swap);
 		};
 
 		seq.Add (center);
@@ -210,25 +210,25 @@ public class CaptainsManager
 			ActionSequence anim = GameManager.getInstance().Builder.buildActionSequence ();
 
 			//will move the captain from his position to the relative position of the payed player
-			GameObject cont1 = new GameObject ();
-			GameObject cont2 = new GameObject ();
+			GameObject payingPlace = new GameObject ();
+			GameObject captainPlace = new GameObject ();
 
 			SimpleAction prepare = new SimpleAction ();
 			prepare.action += () => {
-				cont1.transform.position = GameManager.getInstance ().MainTable.payingPlaces[taker.id].transform.position;
-				cont1.transform.rotation = GameManager.getInstance ().MainTable.payingPlaces[taker.id].transform.rotation;
-				cont1.transform.Rotate (90, 0, 0);
+				payingPlace.transform.position = GameManager.getInstance ().MainTable.payingPlaces[taker.id].transform.position;
+				payingPlace.transform.rotation = GameManager.getInstance ().MainTable.payingPlaces[taker.id].transform.rotation;
+				payingPlace.transform.Rotate (90, 0, 0);
 				
-				cont2.transform.position = captain.transform.position;
-				cont2.transform.rotation = captain.transform.rotation;
+				captainPlace.transform.position = captain.transform.position;
+				captainPlace.transform.rotation = captain.transform.rotation;
 
 				captain.GetComponent<CaptainInteractions>().canPreview = false;
 			};
 			anim.Add (prepare);
 
-			anim.Add (new ObjectFlow (captain.gameObject, cont1, iTween.EaseType.easeInOutExpo, 0.5f, 0f));
+			anim.Add (new ObjectFlow (captain.gameObject, payingPlace, iTween.EaseType.easeInOutExpo, 0.5f, 0f));
 			anim.Add (giver.payPlayerSequence (amount, taker));
-			anim.Add (new ObjectFlow (captain.gameObject, cont2, iTween.EaseType.easeInOutExpo, 0.5f, 0f));
+			anim.Add (new ObjectFlow (captain.gameObject, captainPlace, iTween.EaseType.easeInOutExpo, 0.5f, 0f));
 			SimpleAction enablePreview = new SimpleAction();
 			enablePreview.action += () => {
 				captain.GetComponent<CaptainInteractions>().canPreview = true;
