@@ -144,8 +144,8 @@ namespace PiratesNamespace
 		{
 			if(accelerometerOn && GameManager.instance.CurrentTurn.phase is FirstPlayerChoicePhase)
 			{
-				float res =  v.magnitude - 1100f;
-				if(res>0)
+				float excess =  v.magnitude - 1100f;
+				if(excess>0)
 					((FirstPlayerChoicePhase)GameManager.instance.CurrentTurn.phase).AddReadout(v.magnitude - 1100f);
 			}
 		}

@@ -60,12 +60,12 @@ namespace PiratesNamespace
                 if (TurningPlayer.isCpu)
                 {
                     scores.Add(TurningPlayer, UnityEngine.Random.Range(1000, 3000));
-                    SimpleAction action2 = new SimpleAction();
-                    action2.action += () =>
+                    SimpleAction stopShake = new SimpleAction();
+                    stopShake.action += () =>
                     {
                         stopShaking();
                     };
-                    action.parentSequence.AddAsNext(action2);
+                    action.parentSequence.AddAsNext(stopShake);
                     action.parentSequence.AddAsNext(WaitAndUpdate(0, 5f));
                 }
                 else
@@ -112,9 +112,9 @@ namespace PiratesNamespace
 
         public void endPlayerChoicePhase()
         {
-            foreach (var t in GameManager.instance.Players)
+            foreach (var player in GameManager.instance.Players)
             {
-                t.DiceShakeScore.text = "";
+                player.DiceShakeScore.text = "";
             }
 
             winner.dontSay();
