@@ -39,10 +39,8 @@ namespace PiratesNamespace {
 			SAwaitOrPlay.action+=delegate {
 
 				//play & clear from previous waiting
-				foreach(Player g in GameManager.getInstance().Players){
-					Player p = g;
-					foreach(SpecialCard SC in p.WaitingCards){
-						SpecialCard sc = SC;
+				foreach(Player p in GameManager.getInstance().Players){
+					foreach(SpecialCard sc in p.WaitingCards){
 						if(sc.playableHandlers(p).Count > 0){
 							if(sc.playableHandlers(p).Count == 1 || p.isCpu){
 								p.WaitingCards.Remove(sc);
