@@ -3,17 +3,17 @@ using UnityEngine;
 namespace PiratesNamespace {
 public class AudioSourceManager : MonoBehaviour {
 
-	AudioSource[] audio;
+	AudioSource[] sources;
 
 	void OnEnable () {
-		audio = GetComponents<AudioSource> ();
+		sources = GetComponents<AudioSource> ();
 
-		foreach (AudioSource a in audio) {
+		foreach (AudioSource source in sources) {
 			if (SoundsManager.isSoundOn) {
-			    a.mute = false;
+			    source.mute = false;
 			}
 			else {
-			    a.mute = true;
+			    source.mute = true;
 			}
 		}
 	}
