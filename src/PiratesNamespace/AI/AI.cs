@@ -199,7 +199,7 @@ namespace PiratesNamespace.AI
                         // color with the largest total; on a tie the first color met keeps it. For
                         // example, rival red ships of 3 and 4 (7) beat a blue total of 5.
                         var color_count = new Dictionary<CardColor, int>();
-                        var color_count2 = new List<KeyValuePair<CardColor, int>>();
+                        var color_count_list = new List<KeyValuePair<CardColor, int>>();
                         foreach (CardColor color in Enum.GetValues(typeof(CardColor)))
                             color_count.Add(color, 0);
                         foreach (var player in State.Players.Where(pl => pl.Number != PlayerNumber))
@@ -207,12 +207,12 @@ namespace PiratesNamespace.AI
                                 color_count[ship.Color] += ship.Probability;
                         foreach (var pair in color_count)
                         {
-                            color_count2.Add(new KeyValuePair<CardColor, int>(pair.Key, pair.Value));
+                            color_count_list.Add(new KeyValuePair<CardColor, int>(pair.Key, pair.Value));
                         }
 
-                        var maxvalue = color_count2[0].Value;
-                        var maxcolor = color_count2[0].Key;
-                        foreach (var pair in color_count2)
+                        var maxvalue = color_count_list[0].Value;
+                        var maxcolor = color_count_list[0].Key;
+                        foreach (var pair in color_count_list)
                         {
                             if (pair.Value > maxvalue)
                             {
@@ -237,7 +237,7 @@ namespace PiratesNamespace.AI
                         // the highest margin. For example, 3 red ships against a best rival's 1
                         // gives 2.
                         var color_count = new Dictionary<CardColor, int>();
-                        var color_count2 = new List<KeyValuePair<CardColor, int>>();
+                        var color_count_list = new List<KeyValuePair<CardColor, int>>();
                         foreach (var color in me.Captains.Keys)
                         {
                             if (!me.Captains[color].IsBlackBeard)
@@ -254,12 +254,12 @@ namespace PiratesNamespace.AI
                         }
                         foreach (var pair in color_count)
                         {
-                            color_count2.Add(new KeyValuePair<CardColor, int>(pair.Key, pair.Value));
+                            color_count_list.Add(new KeyValuePair<CardColor, int>(pair.Key, pair.Value));
                         }
 
-                        var maxvalue = color_count2[0].Value;
-                        var maxcolor = color_count2[0].Key;
-                        foreach (var pair in color_count2)
+                        var maxvalue = color_count_list[0].Value;
+                        var maxcolor = color_count_list[0].Key;
+                        foreach (var pair in color_count_list)
                         {
                             if (pair.Value > maxvalue)
                             {
@@ -283,7 +283,7 @@ namespace PiratesNamespace.AI
                 case CardType.DiceGame:
                     // Orders opponents by money descending, so this picks the opponent with the
                     // most money.
-                    var poorest = State.Players.Where(p => p.Number != PlayerNumber).OrderByDescending(pl => pl.Money).First();
+                    var richest = State.Players.Where(p => p.Number != PlayerNumber).OrderByDescending(pl => pl.Money).First();
                     var money_to_bet = 0;
                     // The stake grows with my own money: up to 5 gives 4, up to 7 gives 5, up to
                     // 10 gives 6, up to 15 gives 7, otherwise 8. It is capped at the target's
@@ -298,9 +298,9 @@ namespace PiratesNamespace.AI
                         money_to_bet = 7;
                     else
                         money_to_bet = 8;
-                    if (poorest.Money < money_to_bet)
-                        money_to_bet = poorest.Money;
-                    AIMovesManager.instance.UseDiceGame(poorest.Number, money_to_bet);
+                    if (richest.Money < money_to_bet)
+                        money_to_bet = richest.Money;
+                    AIMovesManager.instance.UseDiceGame(richest.Number, money_to_bet);
                     break;
                 case CardType.KrakenAttack:
                     var krakenCard = GetBestCardForKraken();
@@ -390,8 +390,7 @@ namespace PiratesNamespace.AI
             // Candidates are the leading opponent's ships plus any barge cards in their special
             // cards; FirstOrDefault yields null when the opponent has neither.
             var allCards = opponent.Ships.Union(opponent.SpecialCards.Where(c => c.Type == CardType.Barge)).ToList();
-            var selectedCard = allCards.Select(c => new ScoredCardData { Card = c, Score = EvaluateCard(opponent, c) }).OrderByDescending(s => s.Score).FirstOrDefault();
-            return selectedCard;
+            return allCards.Select(c => new ScoredCardData { Card = c, Score = EvaluateCard(opponent, c) }).OrderByDescending(s => s.Score).FirstOrDefault();
         }
 
         /// <summary>
@@ -409,9 +408,9 @@ namespace PiratesNamespace.AI
             }
             score += auctionAI.calculatePlayerScoreForCaptains(player);
 
-            foreach (var cards in player.SpecialCards)
+            foreach (var card in player.SpecialCards)
             {
-                score += EvaluateCard(player, cards);
+                score += EvaluateCard(player, card);
             }
             return score;
         }
