@@ -10,8 +10,7 @@ namespace PiratesNamespace.AI
             {
                 case CardType.Ship:
                     {
-                        var value = card.BaseScore * ai.State.TurnsToEnd + 36 * card.Coins;
-                        return value;
+                        return card.BaseScore * ai.State.TurnsToEnd + 36 * card.Coins;
                     }
                 case CardType.AdditionalWeapon:
                     {

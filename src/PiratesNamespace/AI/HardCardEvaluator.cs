@@ -60,8 +60,8 @@ namespace PiratesNamespace.AI
                     }
                 case CardType.Momento:
                     {
-                        var played = player.GetBestShip(ai).Card;
-                        return played == null ? 0 : 36 * played.Coins;
+                        var bestShip = player.GetBestShip(ai).Card;
+                        return bestShip == null ? 0 : 36 * bestShip.Coins;
                     }
                 case CardType.StrongAnkles:
                     {
