@@ -115,7 +115,7 @@ public class Fleet : MonoBehaviour, DropHandler
 			// Centres stack i of n on the fleet: offset = -StackWidth * (i - (n - 1) / 2). With
 			// StackWidth 0.2 and n = 3, the new stack (i = 2) lands at -0.2. Stacks that already
 			// exist are not moved here.
-			fleetStack.transform.Translate((0f - StackWidth) * ((float)ShipStacks.IndexOf(fleetStack) - (float)(ShipStacks.Count - 1) / 2f), 0f, 0f);
+			fleetStack.transform.Translate(-StackWidth * (ShipStacks.IndexOf(fleetStack) - (ShipStacks.Count - 1) / 2f), 0f, 0f);
 			if (SpecialsStack != null)
 			{
 				// When a specials stack exists, every ship stack shifts half a column so that the
@@ -152,7 +152,7 @@ public class Fleet : MonoBehaviour, DropHandler
 				SpecialsStack.transform.rotation = base.transform.rotation;
 				// Places the specials stack one column past the last ship stack; with 3 ship
 				// stacks and StackWidth 0.2 it sits at -0.3.
-				SpecialsStack.transform.Translate((0f - StackWidth) * ((float)ShipStacks.Count * 0.5f), 0f, 0f);
+				SpecialsStack.transform.Translate(-StackWidth * (ShipStacks.Count * 0.5f), 0f, 0f);
 			}
 			SpecialsStack.Add(c);
 		}
@@ -231,11 +231,11 @@ public class Fleet : MonoBehaviour, DropHandler
 		WaitingCards.Clear();
 		ShipStacks.Clear();
 		SpecialsStack = null;
-		foreach (FleetStack allStack in AllStacks)
+		foreach (FleetStack stack in AllStacks)
 		{
-			if (allStack != null && allStack.gameObject != null)
+			if (stack != null && stack.gameObject != null)
 			{
-				UnityEngine.Object.Destroy(allStack.gameObject);
+				UnityEngine.Object.Destroy(stack.gameObject);
 			}
 		}
 		AllStacks.Clear();
@@ -247,39 +247,39 @@ public class Fleet : MonoBehaviour, DropHandler
 		// Captures the preview flag when the sequence is built, not when it runs; the second
 		// action restores this captured value.
 		bool isPreviewAllowed = CardInteractions.isPreviewAllowed;
-		SimpleAction simpleAction = new SimpleAction();
-		simpleAction.action += delegate
+		SimpleAction reorder = new SimpleAction();
+		reorder.action += delegate
 		{
 			// Card previews stay disabled while stacks are removed and moved.
 			CardInteractions.isPreviewAllowed = false;
-			List<FleetStack> list = new List<FleetStack>();
+			List<FleetStack> emptyStacks = new List<FleetStack>();
 			foreach (FleetStack shipStack in ShipStacks)
 			{
 				// A ship stack is dropped only when it has neither cards nor a captain.
 				if (shipStack.Cards.Count == 0 && shipStack.Captain == null)
 				{
-					list.Add(shipStack);
+					emptyStacks.Add(shipStack);
 				}
 			}
-			foreach (FleetStack item in list)
+			foreach (FleetStack emptyStack in emptyStacks)
 			{
-				foreach (Card card in item.Cards)
+				foreach (Card card in emptyStack.Cards)
 				{
-					if (card.transform.parent == item.transform)
+					if (card.transform.parent == emptyStack.transform)
 					{
 						card.transform.parent = GameManager.getInstance().transform;
 					}
 				}
-				UnityEngine.Object.Destroy(item.gameObject);
-				ShipStacks.Remove(item);
-				AllStacks.Remove(item);
+				UnityEngine.Object.Destroy(emptyStack.gameObject);
+				ShipStacks.Remove(emptyStack);
+				AllStacks.Remove(emptyStack);
 			}
 			if (SpecialsStack != null && SpecialsStack.Cards.Count == 0)
 			{
 				AllStacks.Remove(SpecialsStack);
-				foreach (Card card2 in SpecialsStack.Cards)
+				foreach (Card card in SpecialsStack.Cards)
 				{
-					card2.transform.parent = GameManager.getInstance().transform;
+					card.transform.parent = GameManager.getInstance().transform;
 				}
 				UnityEngine.Object.Destroy(SpecialsStack.gameObject);
 				SpecialsStack = null;
@@ -288,81 +288,79 @@ public class Fleet : MonoBehaviour, DropHandler
 			// captain are parked under a temporary object, the stack is moved, and then only the
 			// direct children of that object are returned to the stack. This leaves the cards at
 			// their old world positions so that the later ObjectFlow animates them.
-			foreach (FleetStack shipStack2 in ShipStacks)
+			foreach (FleetStack shipStack in ShipStacks)
 			{
-				GameObject gameObject = new GameObject();
-				foreach (Card card3 in shipStack2.Cards)
+				GameObject holder = new GameObject();
+				foreach (Card card in shipStack.Cards)
 				{
-					card3.transform.parent = gameObject.transform;
+					card.transform.parent = holder.transform;
 				}
-				if (shipStack2.Captain != null)
+				if (shipStack.Captain != null)
 				{
-					shipStack2.Captain.transform.parent = gameObject.transform;
+					shipStack.Captain.transform.parent = holder.transform;
 				}
-				shipStack2.transform.position = base.transform.position;
-				shipStack2.transform.rotation = base.transform.rotation;
-				shipStack2.transform.Translate((0f - StackWidth) * ((float)ShipStacks.IndexOf(shipStack2) - (float)(ShipStacks.Count - 1) / 2f), 0f, 0f);
+				shipStack.transform.position = base.transform.position;
+				shipStack.transform.rotation = base.transform.rotation;
+				shipStack.transform.Translate(-StackWidth * (ShipStacks.IndexOf(shipStack) - (ShipStacks.Count - 1) / 2f), 0f, 0f);
 				if (SpecialsStack != null)
 				{
-					shipStack2.transform.Translate(StackWidth / 2f, 0f, 0f);
+					shipStack.transform.Translate(StackWidth / 2f, 0f, 0f);
 				}
-				Card[] componentsInChildren = gameObject.GetComponentsInChildren<Card>();
-				foreach (Card card4 in componentsInChildren)
+				foreach (Card card in holder.GetComponentsInChildren<Card>())
 				{
-					if (card4.transform.parent == gameObject.transform)
+					if (card.transform.parent == holder.transform)
 					{
-						card4.transform.parent = shipStack2.transform;
+						card.transform.parent = shipStack.transform;
 					}
 				}
-				Captain[] componentsInChildren2 = gameObject.GetComponentsInChildren<Captain>();
-				foreach (Captain captain in componentsInChildren2)
+				foreach (Captain captain in holder.GetComponentsInChildren<Captain>())
 				{
-					if (captain.transform.parent == gameObject.transform)
+					if (captain.transform.parent == holder.transform)
 					{
-						captain.transform.parent = shipStack2.transform;
+						captain.transform.parent = shipStack.transform;
 					}
 				}
-				UnityEngine.Object.Destroy(gameObject);
+				UnityEngine.Object.Destroy(holder);
 			}
 			if (SpecialsStack != null)
 			{
-				GameObject gameObject2 = new GameObject();
-				foreach (Card card5 in SpecialsStack.Cards)
+				GameObject holder = new GameObject();
+				foreach (Card card in SpecialsStack.Cards)
 				{
-					card5.transform.parent = gameObject2.transform;
+					card.transform.parent = holder.transform;
 				}
 				SpecialsStack.transform.position = base.transform.position;
 				SpecialsStack.transform.rotation = base.transform.rotation;
-				SpecialsStack.transform.Translate((0f - StackWidth) * ((float)ShipStacks.Count * 0.5f), 0f, 0f);
-				foreach (Card item2 in gameObject2.GetComponentsInChildren<Card>())
+				SpecialsStack.transform.Translate(-StackWidth * (ShipStacks.Count * 0.5f), 0f, 0f);
+				foreach (Card card in holder.GetComponentsInChildren<Card>())
 				{
-					if (item2.transform.parent == gameObject2.transform)
+					if (card.transform.parent == holder.transform)
 					{
-						item2.transform.parent = SpecialsStack.transform;
+						card.transform.parent = SpecialsStack.transform;
 					}
 				}
-				UnityEngine.Object.Destroy(gameObject2);
+				UnityEngine.Object.Destroy(holder);
 			}
 			// Each stack's own reorder sequence is queued as one group right after this action,
 			// before the preview flag is restored.
-			List<GameAction> list4 = new List<GameAction>();
-			foreach (FleetStack shipStack3 in ShipStacks)
+			List<GameAction> reorders = new List<GameAction>();
+			foreach (FleetStack shipStack in ShipStacks)
 			{
-				list4.Add(shipStack3.reorderSequence());
+				reorders.Add(shipStack.reorderSequence());
 			}
 			if (SpecialsStack != null)
 			{
-				list4.Add(SpecialsStack.reorderSequence());
+				reorders.Add(SpecialsStack.reorderSequence());
 			}
-			seq.AddAsNext(list4);
+			seq.AddAsNext(reorders);
 		};
-		seq.Add(simpleAction);
-		SimpleAction simpleAction2 = new SimpleAction();
-		simpleAction2.action += delegate
+		seq.Add(reorder);
+		SimpleAction restorePreview = new SimpleAction();
+		restorePreview.action += delegate
 		{
 			CardInteractions.isPreviewAllowed = isPreviewAllowed;
 		};
-		seq.Add(simpleAction2);
+		seq.Add(restorePreview);
 		return seq;
 	}
 
@@ -393,8 +391,7 @@ public class Fleet : MonoBehaviour, DropHandler
 	public List<CardColor> getColors()
 	{
 		List<CardColor> list = new List<CardColor>();
-		CardColor[] array = (CardColor[])Enum.GetValues(typeof(CardColor));
-		foreach (CardColor cardColor in array)
+		foreach (CardColor cardColor in Enum.GetValues(typeof(CardColor)))
 		{
 			if (CountColor(cardColor) > 0)
 			{
@@ -468,13 +465,13 @@ public class Fleet : MonoBehaviour, DropHandler
 		{
 			return SpecialsStack.getPositionFor(c);
 		}
-		GameObject gameObject = new GameObject();
-		gameObject.transform.parent = base.transform;
-		gameObject.transform.position = base.transform.position;
-		gameObject.transform.rotation = base.transform.rotation;
-		gameObject.transform.Rotate(-90f, 0f, 0f);
-		gameObject.transform.Rotate(0f, 180f, 0f);
-		return gameObject;
+		GameObject slot = new GameObject();
+		slot.transform.parent = base.transform;
+		slot.transform.position = base.transform.position;
+		slot.transform.rotation = base.transform.rotation;
+		slot.transform.Rotate(-90f, 0f, 0f);
+		slot.transform.Rotate(0f, 180f, 0f);
+		return slot;
 	}
 
 	/// <summary>
@@ -551,9 +548,9 @@ public class Fleet : MonoBehaviour, DropHandler
 			{
 				return true;
 			}
-			foreach (FleetStack allStack in AllStacks)
+			foreach (FleetStack stack in AllStacks)
 			{
-				if (allStack.hasDragOn)
+				if (stack.hasDragOn)
 				{
 					return true;
 				}
@@ -582,13 +579,13 @@ public class Fleet : MonoBehaviour, DropHandler
 		{
 			return;
 		}
-		foreach (FleetStack allStack in AllStacks)
+		foreach (FleetStack stack in AllStacks)
 		{
-			if (!allStack.gameObject.GetComponent<FleetStackInteractions>().isFleetPreviewActivated)
+			if (!stack.gameObject.GetComponent<FleetStackInteractions>().isFleetPreviewActivated)
 			{
 				continue;
 			}
-			foreach (Card card in allStack.Cards)
+			foreach (Card card in stack.Cards)
 			{
 				// If an open stack holds a special card with more than one playable handler, the
 				// method returns at once and leaves this stack and all later stacks open.
@@ -598,7 +595,7 @@ public class Fleet : MonoBehaviour, DropHandler
 				}
 			}
 			Debug.Log("handleDragExit");
-			allStack.gameObject.GetComponent<FleetStackInteractions>().SlideClose();
+			stack.gameObject.GetComponent<FleetStackInteractions>().SlideClose();
 		}
 	}
 
