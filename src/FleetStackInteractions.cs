@@ -71,10 +71,10 @@ public class FleetStackInteractions : MonoBehaviour
 			if (c != null && c.gameObject != null)
 			{
 				c.gameObject.transform.position = Vector3.Lerp(CurrentPositions[i].position, TargetPositions[i].position, s);
-				var z = c.gameObject.transform.localPosition;
-                z = new Vector3(z.x, Mathf.Lerp(CurrentPositions[i].localPosition.y, TargetPositions[i].localPosition.y, s),
+				var localPos = c.gameObject.transform.localPosition;
+                localPos = new Vector3(localPos.x, Mathf.Lerp(CurrentPositions[i].localPosition.y, TargetPositions[i].localPosition.y, s),
                     Mathf.Lerp(CurrentPositions[i].localPosition.z, TargetPositions[i].localPosition.z, s));
-				c.gameObject.transform.localPosition = z;
+				c.gameObject.transform.localPosition = localPos;
 				c.gameObject.transform.localScale = Vector3.Lerp(currentScale, targetScale, step);
 			}
 			i++;
@@ -96,8 +96,8 @@ public class FleetStackInteractions : MonoBehaviour
                     c.gameObject.transform.localScale = targetScale;
                     c.GetComponent<BoxCollider>().enabled = true;
                     c.gameObject.transform.position = TargetPositions[i].position;
-                    var z = c.gameObject.transform.localPosition;
-                    c.gameObject.transform.localPosition = new Vector3(z.x, TargetPositions[i].localPosition.y, TargetPositions[i].localPosition.z);
+                    var localPos = c.gameObject.transform.localPosition;
+                    c.gameObject.transform.localPosition = new Vector3(localPos.x, TargetPositions[i].localPosition.y, TargetPositions[i].localPosition.z);
                 }
                 i++;
             }
@@ -134,7 +134,7 @@ public class FleetStackInteractions : MonoBehaviour
 
     public void CalculateCardsValues()
 	{
-		float combineLength=0f, conbine = 0f, cardSpaceLength=0f, CombineLengthWithSpace = 0;
+		float combineLength=0f, cardLength = 0f, cardSpaceLength=0f, CombineLengthWithSpace = 0;
 		sizePenalty = 0f;
         CombineLengthWithSpace = float.PositiveInfinity;
         suggestedCardSpace = CardSpace;
@@ -148,11 +148,11 @@ public class FleetStackInteractions : MonoBehaviour
 			foreach (Card card in StartingCards)
 			{
 				if (!isOwnerIdOdd()) {
-					conbine = card.gameObject.renderer.bounds.size.x;
+					cardLength = card.gameObject.renderer.bounds.size.x;
 				} else {
-					conbine = card.gameObject.renderer.bounds.size.z;
+					cardLength = card.gameObject.renderer.bounds.size.z;
 				}
-				combineLength = combineLength + conbine - (conbine*sizePenalty);
+				combineLength = combineLength + cardLength - (cardLength*sizePenalty);
 			}
 			for (int i = 0; i < stackCount+1; i++) {
 				cardSpaceLength = cardSpaceLength + suggestedCardSpace;
@@ -203,10 +203,10 @@ public class FleetStackInteractions : MonoBehaviour
 
         if (EndPositions.Count % 2 ==0)
         {
-			startingPoint = startingPoint - (0.5f * suggestedCardSpace + 0.5f * cardSizeX + (((float)(startCount/2)) - 1)*(cardSizeX + suggestedCardSpace));
+			startingPoint = startingPoint - (0.5f * suggestedCardSpace + 0.5f * cardSizeX + (startCount/2 - 1)*(cardSizeX + suggestedCardSpace));
 		} else 
 		{
-			startingPoint = startingPoint - ((float)(startCount/2))*(cardSizeX + suggestedCardSpace);
+			startingPoint = startingPoint - (startCount/2)*(cardSizeX + suggestedCardSpace);
 		}
 
         for (int i = 0; i < EndPositions.Count; i++)
@@ -280,13 +280,13 @@ public class FleetStackInteractions : MonoBehaviour
             if (isFleetPreviewActivated)
             {
                     seq.AddAsNext(new WaitAction(animDuration));
-                    SimpleAction action2 = new SimpleAction();
-                    action2.action += () =>
+                    SimpleAction slideClose = new SimpleAction();
+                    slideClose.action += () =>
                     {
                         Debug.Log("SlideCloseSequence");
                         SlideClose();
                     };
-                    seq.AddAsNext(action2);
+                    seq.AddAsNext(slideClose);
             }            
         };
         seq.Add(action);
@@ -301,12 +301,12 @@ public class FleetStackInteractions : MonoBehaviour
             if (!isFleetPreviewActivated)
             {
                 seq.AddAsNext(new WaitAction(animDuration));
-                SimpleAction action2 = new SimpleAction();
-                action2.action += () =>
+                SimpleAction slideOpen = new SimpleAction();
+                slideOpen.action += () =>
                 {
                     SlideOpen();
                 };
-                seq.AddAsNext(action2);
+                seq.AddAsNext(slideOpen);
             }
         };
         seq.Add(action);
@@ -357,12 +357,12 @@ public class FleetStackInteractions : MonoBehaviour
 
 			ActionSequence aShowHint = GameManager.getInstance().Builder.buildActionSequence();
 		    aShowHint.Add(SlideOpenSequence());
-		    SimpleAction mhint = new SimpleAction();
-            mhint.action += () =>
+		    SimpleAction activateHint = new SimpleAction();
+            activateHint.action += () =>
             {
                 c.GetComponent<CardInteractions>().ActivateHint();
             };
-            aShowHint.Add(mhint);
+            aShowHint.Add(activateHint);
             aShowHint.Play();
         }
 
@@ -438,7 +438,7 @@ public class FleetStackInteractions : MonoBehaviour
             toL.Add(trans);
         }
     }
-    void SetCardsPreviewEnabled(bool val)
+    void SetCardsPreviewEnabled(bool isEnabled)
     {
         foreach (Card card in StartingCards)
         {
@@ -447,7 +447,7 @@ public class FleetStackInteractions : MonoBehaviour
                 CardInteractions cardInt = card.GetComponent<CardInteractions>();
                 if (cardInt)
                 {
-                    cardInt.canPreview = val;
+                    cardInt.canPreview = isEnabled;
                 }
             }
         }
@@ -511,16 +511,16 @@ public class FleetStackInteractions : MonoBehaviour
 							return;
 						}
 					}
-                    var card1 = Stack.Cards[0].GetComponent<CardInteractions>();
+                    var cardInteractions = Stack.Cards[0].GetComponent<CardInteractions>();
                     if (!isAnyFleetStackOpen && stacksNotInPositionNumber == 0)
                     {
-                        if (card1.isPreviewActivated)
+                        if (cardInteractions.isPreviewActivated)
                         {
-                            card1.DeactivatePreview();
+                            cardInteractions.DeactivatePreview();
                         }
                         else
                         {
-                            card1.ActivatePreview();
+                            cardInteractions.ActivatePreview();
                         }
                     }
                 }
