@@ -60,11 +60,11 @@ public class DragNDrop : MonoBehaviour
     protected virtual void FingerGestures_OnFingerUp(int fingerIndex, Vector2 fingerPos, float timeHeldDown)
     {
 
-        bool isDraggedOnCaptainAndIsTheDrgedCardAttack = false;
+        bool isAttackCard = false;
 
-        Captain cptSelectedByCaptainCheckCard = null;
+        Captain hitCaptain = null;
 
-        bool misstake = false;
+        bool mistake = false;
 
 
         soundPlayed = false;
@@ -80,7 +80,7 @@ public class DragNDrop : MonoBehaviour
 
                 if (draggedCard is KrakenAttack || draggedCard is Boarding || draggedCard is AdditionalWeapon)
                 {
-                    isDraggedOnCaptainAndIsTheDrgedCardAttack = true;
+                    isAttackCard = true;
                 }
 
                 if (draggedCard.owner == null)
@@ -100,24 +100,24 @@ public class DragNDrop : MonoBehaviour
 
                 GameObject thisObject = hit.collider.gameObject;
 
-                if (thisObject.GetComponent<Captain>() != null && isDraggedOnCaptainAndIsTheDrgedCardAttack)
+                if (thisObject.GetComponent<Captain>() != null && isAttackCard)
                 {
 
-                    cptSelectedByCaptainCheckCard = thisObject.GetComponent<Captain>();
+                    hitCaptain = thisObject.GetComponent<Captain>();
 
-                    cptSelectedByCaptainCheckCard.collider.enabled = false;
+                    hitCaptain.collider.enabled = false;
 
-                    Ray ray2 = GameManager.getInstance().CurrentCamera.ScreenPointToRay(fingerPos);
-                    RaycastHit hit2;
+                    Ray rayPastCaptain = GameManager.getInstance().CurrentCamera.ScreenPointToRay(fingerPos);
+                    RaycastHit hitPastCaptain;
 
-                    if (Physics.Raycast(ray2, out hit2))
+                    if (Physics.Raycast(rayPastCaptain, out hitPastCaptain))
                     {
-                        thisObject = hit2.collider.gameObject;
+                        thisObject = hitPastCaptain.collider.gameObject;
                     }
 
-                    cptSelectedByCaptainCheckCard.collider.enabled = true;
+                    hitCaptain.collider.enabled = true;
 
-                    cptSelectedByCaptainCheckCard = null;
+                    hitCaptain = null;
                 }
 
                 if (thisObject.GetComponent<SpeechBalloon>() != null 
@@ -153,7 +153,7 @@ public class DragNDrop : MonoBehaviour
                             }
                             else
                             {
-                                misstake = true;
+                                mistake = true;
                             }
                         }
 
@@ -193,7 +193,6 @@ public class DragNDrop : MonoBehaviour
                                         }
                                         else
                                         {
-                                            Player tp = GameManager.instance.CurrentTurn.phase.TurningPlayer;
                                             id = GameManager.instance.CurrentTurn.phase.TurningPlayer.id;
                                             money = GameManager.instance.CurrentTurn.phase.TurningPlayer.Money;
                                         }
@@ -241,7 +240,7 @@ public class DragNDrop : MonoBehaviour
 
                 if (wasMoved)
                 {
-                    if (misstake)
+                    if (mistake)
                         SoundsManager.Instance.PlaySound(SoundsManager.SoundName.MISTAKE, 1f);
 
                     if (!isCoin && transform.parent == GameManager.instance.MainTable.transform && previousParent != null)
@@ -316,11 +315,11 @@ public class DragNDrop : MonoBehaviour
 
 
 
-        bool specialCardActiveNotNull = GameManager.instance.SpecialCards.specialCardActive != null && GameManager.instance.SpecialCards.specialCardActive is DiceGame;
-        bool dropheldisCoin = GetComponent<Coin>() != null;
+        bool isDiceGameActive = GameManager.instance.SpecialCards.specialCardActive != null && GameManager.instance.SpecialCards.specialCardActive is DiceGame;
+        bool thisIsCoin = GetComponent<Coin>() != null;
 
         //Specialcard is acitve..
-        if (specialCardActiveNotNull && !dropheldisCoin)
+        if (isDiceGameActive && !thisIsCoin)
         {
             return;
         }
@@ -568,9 +567,9 @@ public class Captain : MonoBehaviour, DropHandler
         SimpleAction meshing = new SimpleAction();
         meshing.action += () =>
         {
-            GameObject shado = b.Shadow;
+            GameObject shadow = b.Shadow;
             b.Shadow = null;
-            Destroy(shado);
+            Destroy(shadow);
 
             b.GetComponent<MeshFilter>().mesh = X2CoinMesh;
             b.GetComponent<MeshRenderer>().material = X2Material;
