@@ -245,14 +245,14 @@ public class Player : MonoBehaviour, ICPUPlayer, IComparable, MoneyHolder
 		};
 		seq.Add(action);
 		
-		SimpleAction a = new SimpleAction();
-		a.action += delegate() {
+		SimpleAction addMoneyA = new SimpleAction();
+		addMoneyA.action += delegate() {
 			Points += amount;
 			Money += amount;
 			ActualAmount = Money;
 			Wallet.refresh(Money);
 		};
-		seq.Add(a);
+		seq.Add(addMoneyA);
 		return seq;
 	}
 	
@@ -272,14 +272,14 @@ public class Player : MonoBehaviour, ICPUPlayer, IComparable, MoneyHolder
 		};
 		seq.Add(action);
 		
-		SimpleAction a = new SimpleAction();
-		a.action += delegate() {
+		SimpleAction addMoneyA = new SimpleAction();
+		addMoneyA.action += delegate() {
 			Points += amount;
 			Money += amount;
 			ActualAmount = Money;
 			Wallet.refresh(Money);
 		};
-		seq.Add(a);
+		seq.Add(addMoneyA);
 		return seq;
 	}
 
@@ -317,8 +317,8 @@ public class Player : MonoBehaviour, ICPUPlayer, IComparable, MoneyHolder
 
 		int actualAmount = amount; 
 
-		SimpleAction aa = new SimpleAction();
-		aa.action += delegate() {
+		SimpleAction payA = new SimpleAction();
+		payA.action += delegate() {
 			if (actualAmount > Money) {
 				actualAmount = Money;
 			}
@@ -330,7 +330,7 @@ public class Player : MonoBehaviour, ICPUPlayer, IComparable, MoneyHolder
 				seq.AddAsNext(new List<GameAction>(){p.giveMoneySequence(this.Controller.gameObject, actualAmount)});
 			}
 		};
-		seq.Add(aa);
+		seq.Add(payA);
 		
 		return seq;
 	}
@@ -346,8 +346,8 @@ public class Player : MonoBehaviour, ICPUPlayer, IComparable, MoneyHolder
 		//adding flow money action to sequence
 		ActionSequence seq = GameManager.getInstance().Builder.buildActionSequence();
 		int actualAmount = amount; 
-		SimpleAction aa = new SimpleAction();
-		aa.action += delegate() {
+		SimpleAction payA = new SimpleAction();
+		payA.action += delegate() {
 			if (actualAmount > Money) {
 				actualAmount = Money;
 			}
@@ -359,7 +359,7 @@ public class Player : MonoBehaviour, ICPUPlayer, IComparable, MoneyHolder
 				seq.AddAsNext(new List<GameAction>(){GameManager.getInstance().MainBank.giveMoneySequence(this, actualAmount, lastPlayer)});
 			}
 		};
-		seq.Add(aa);
+		seq.Add(payA);
 		return seq;
 	}
 	
