@@ -163,7 +163,7 @@ public class GameManager : MonoBehaviour
 			Destroy(seq.gameObject);
 		} // Destroy sequences
 
-		ActionSequence seq0 = Builder.buildActionSequence();
+		ActionSequence resetSeq = Builder.buildActionSequence();
 
 		foreach (Player p in Players)
 		{
@@ -178,7 +178,7 @@ public class GameManager : MonoBehaviour
 
             if (p.isWalletVisible)
             {
-                seq0.Add(p.hideWalletAction());
+                resetSeq.Add(p.hideWalletAction());
             }
 		} // p
         
@@ -188,15 +188,15 @@ public class GameManager : MonoBehaviour
 			centerAction.action += () =>
 			{
 				CenterSwapAnimation csa = CenterSwapAnimation.instance;
-				csa.parentSequence = seq0;
+				csa.parentSequence = resetSeq;
 				csa.StartCoroutine(csa.Swap(null, true, false, false));
 			};
             
-			seq0.Add(centerAction);
+			resetSeq.Add(centerAction);
             
 		} // if
 
-		seq0.Play();
+		resetSeq.Play();
 
 		foreach (Card c in FindObjectsOfType(typeof(Card)))
 		{
@@ -279,8 +279,8 @@ public class GameManager : MonoBehaviour
 
 		ActionSequence seq = Builder.buildActionSequence();
 
-        SimpleAction slowdown = new SimpleAction();
-        slowdown.action += () =>
+        SimpleAction notifyRoll = new SimpleAction();
+        notifyRoll.action += () =>
         {
             foreach (var player in Players)
             {
@@ -291,7 +291,7 @@ public class GameManager : MonoBehaviour
             } //player
         };
 
-        seq.Add(slowdown);
+        seq.Add(notifyRoll);
 
 		if(SpecialCards.specialCardActive is DiceGame)
 		{
@@ -362,11 +362,11 @@ public class GameManager : MonoBehaviour
       
             seq.Add(sa);
             
-			var newParent = new GameObject();
-			newParent.transform.parent = player.Controller.PlayerPanel.transform.parent;
-			newParent.transform.localRotation = player.Controller.PlayerPanel.transform.localRotation;
-			newParent.transform.localPosition = player.Controller.PlayerPanel.transform.localPosition - new Vector3(0, 1000, 0);
-			seq.Add(new ObjectFlow(player.Controller.PlayerPanel, newParent, iTween.EaseType.easeInOutExpo, 0.5f, 0f));
+			var target = new GameObject();
+			target.transform.parent = player.Controller.PlayerPanel.transform.parent;
+			target.transform.localRotation = player.Controller.PlayerPanel.transform.localRotation;
+			target.transform.localPosition = player.Controller.PlayerPanel.transform.localPosition - new Vector3(0, 1000, 0);
+			seq.Add(new ObjectFlow(player.Controller.PlayerPanel, target, iTween.EaseType.easeInOutExpo, 0.5f, 0f));
 		}
 
 		SimpleAction act = new SimpleAction();
