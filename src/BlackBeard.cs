@@ -15,8 +15,8 @@ public class BlackBeard : SpecialCard
 	{
 		Captain c = (Captain)d;
 		ActionSequence seq = GameManager.getInstance().Builder.buildActionSequence();
-		SimpleAction simpleRemoveFromFleet = new SimpleAction();
-		simpleRemoveFromFleet.action += () =>
+		SimpleAction removeFromFleet = new SimpleAction();
+		removeFromFleet.action += () =>
 		{
 			if (this.owner != null)
 			{
@@ -25,7 +25,7 @@ public class BlackBeard : SpecialCard
 				seq.AddAsNext(this.owner.Fleet.reorderStacksSequence());
 			}
 		};
-		seq.Add(simpleRemoveFromFleet);
+		seq.Add(removeFromFleet);
 		seq.Add(c.setBlackBeardSequence(this));
 
 		return seq;
@@ -33,12 +33,12 @@ public class BlackBeard : SpecialCard
 
 	public override List<DropHandler> playableHandlers(Player owner)
 	{
-		List<DropHandler> discard = new List<DropHandler>();
+		List<DropHandler> targets = new List<DropHandler>();
 		foreach (Captain c in owner.Fleet.Captains)
 		{
-			discard.Add(c);
+			targets.Add(c);
 		}
-		return discard;
+		return targets;
 	}
 
 	public override string getDragHint()

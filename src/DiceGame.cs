@@ -38,8 +38,8 @@ public class DiceGame : SpecialCard
     seq.Add(simpleShake);
     seq.Add(new Destruction(this, true));
     seq.Add(player.showWalletAction());
-    SimpleAction endTurn = new SimpleAction();
-    endTurn.action += () =>
+    SimpleAction showDiceGame = new SimpleAction();
+    showDiceGame.action += () =>
     {
       ITweenAction delayedSwapAction = new ITweenAction();
       delayedSwapAction.action += () =>
@@ -53,7 +53,7 @@ public class DiceGame : SpecialCard
       };
       seq.AddAsNext(delayedSwapAction);
       };
-    seq.Add(endTurn);
+    seq.Add(showDiceGame);
     SimpleAction sayGiveCoin = new SimpleAction();
     sayGiveCoin.action += () =>
     {
@@ -67,11 +67,11 @@ public class DiceGame : SpecialCard
 
   public override List<DropHandler> playableHandlers(Player owner)
   {
-    List<DropHandler> discard = new List<DropHandler>();
+    List<DropHandler> targets = new List<DropHandler>();
       foreach (Player p in GameManager.getInstance().Players)
           if (p != owner && p.Money > 0)
-              discard.Add(p.Fleet);
-    return discard;
+              targets.Add(p.Fleet);
+    return targets;
   }
 
   public ActionSequence processRollSequence(Roll roll)
