@@ -56,8 +56,7 @@ public class CreditsManage : MonoBehaviour
         List<Transform> children = new List<Transform>();
         // GetComponentsInChildren includes this object's own transform and nested descendants, so
         // the root is filtered out here.
-        Transform[] tempChildren = this.GetComponentsInChildren<Transform>();
-        foreach (Transform child in tempChildren)
+        foreach (Transform child in this.GetComponentsInChildren<Transform>())
         {
             if (child != transform)
                 children.Add(child);
@@ -139,8 +138,7 @@ public class CreditsManage : MonoBehaviour
     public void RefreshLabels()
     {
         List<Transform> children = new List<Transform>();
-        Transform[] tempChildren = this.GetComponentsInChildren<Transform>();
-        foreach (Transform child in tempChildren)
+        foreach (Transform child in this.GetComponentsInChildren<Transform>())
         {
             if (child != transform)
                 children.Add(child);
@@ -158,17 +156,17 @@ public class CreditsManage : MonoBehaviour
     {
         // The 1000 offset keeps prefixes four digits wide for up to 9000 entries.
         index += 1000;
-        String name = labelTransform.name;
+        String labelName = labelTransform.name;
         // Keeps the text after the first dot; a dotless name such as Title becomes 1003.Title, and
         // an empty name stays unchanged.
-        for (int i = 0; i < name.Length; i++)
+        for (int i = 0; i < labelName.Length; i++)
         {
-            if (name[i] == '.')
+            if (labelName[i] == '.')
             {
-                labelTransform.name = index.ToString() + "." + name.Substring(i + 1);
+                labelTransform.name = index.ToString() + "." + labelName.Substring(i + 1);
                 return;
             }
-            labelTransform.name = index.ToString() + "." + name;
+            labelTransform.name = index.ToString() + "." + labelName;
         }
 
     }

@@ -21,13 +21,13 @@ public class NewCardFlow : PiratesNamespace.CoroutineAction
     {
         Card c = deck.createCardOnTop(firstTurn);
         c.initCard();
-        GameObject go = table.cardPlaces[table.cards.Count];
+        GameObject place = table.cardPlaces[table.cards.Count];
 
-        c.transform.parent = go.transform.parent;
+        c.transform.parent = place.transform.parent;
         Vector3 startPos = c.transform.position;
-        Vector3 endPos = go.transform.position;
+        Vector3 endPos = place.transform.position;
         Quaternion startRot = c.transform.rotation;
-        Quaternion endRot = go.transform.rotation;
+        Quaternion endRot = place.transform.rotation;
 
         float t0 = Time.realtimeSinceStartup;
         float s = 0f;

@@ -27,7 +27,7 @@ public class PortraitSelect : MonoBehaviour {
     List<Transform> TmpPos1;
     List<Transform> TmpPos2;
 
-    Player tmpPlayer;
+    Player removedPlayer;
 
     Shuffle shufScript;
 
@@ -88,30 +88,26 @@ public class PortraitSelect : MonoBehaviour {
                 currentlyInactivePlayer = pNumber;
 
                 foreach (UIButton b in GetComponentsInChildren<UIButton>()) {
-                    GameObject go = b.gameObject;
-
-                    if (go.transform.parent.name.Equals(pNumber.ToString()) && b.name.Equals("portrait")) {
+                    if (b.transform.parent.name.Equals(pNumber.ToString()) && b.name.Equals("portrait")) {
                         b.isEnabled = false;
                     }
                 }
 
-                tmpPlayer = TmpPlayerList[pNumber];
+                removedPlayer = TmpPlayerList[pNumber];
                                 
-                TmpPlayerList.Remove(tmpPlayer);
+                TmpPlayerList.Remove(removedPlayer);
 
             }else {
                 currentlyInactivePlayer = 32;
 
                 foreach (UIButton b in GetComponentsInChildren<UIButton>()) {
-                    GameObject go = b.gameObject;
-
-                    if (go.transform.parent.name.Equals(pNumber.ToString()) && b.name.Equals("portrait")) {
+                    if (b.transform.parent.name.Equals(pNumber.ToString()) && b.name.Equals("portrait")) {
                         b.isEnabled = true;
                     }
                 }
                 
                 if (TmpPlayerList.Count != 4) {
-                    TmpPlayerList.Add(tmpPlayer);
+                    TmpPlayerList.Add(removedPlayer);
                     TmpPlayerList.Sort(delegate(Player x, Player y) {
                         return x.id.CompareTo(y.id);
                     });
@@ -139,8 +135,8 @@ public class PortraitSelect : MonoBehaviour {
 
         GameManager.instance.Players.Clear();
 
-        foreach (Player tmp in TmpPlayerList) {
-            GameManager.instance.Players.Add(tmp);
+        foreach (Player player in TmpPlayerList) {
+            GameManager.instance.Players.Add(player);
         }
 
 
@@ -163,13 +159,13 @@ public class PortraitSelect : MonoBehaviour {
 
 
         if(GameManager.instance.playingPlayers == 3) {
-            tmpFirstPlace = shufScript.firstPos[tmpPlayer.id];
+            tmpFirstPlace = shufScript.firstPos[removedPlayer.id];
             shufScript.firstPos.Remove(tmpFirstPlace);
             shufScript.firstPos.Sort(delegate(Transform x, Transform y) {
                 return x.name.CompareTo(y.name);
             });
 
-            tmpSecondPlace = shufScript.secondPos[tmpPlayer.id];
+            tmpSecondPlace = shufScript.secondPos[removedPlayer.id];
             shufScript.secondPos.Remove(tmpSecondPlace);
             shufScript.secondPos.Sort(delegate(Transform x, Transform y) {
                 return x.name.CompareTo(y.name);
