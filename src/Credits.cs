@@ -4,7 +4,7 @@ public class Credits : MonoBehaviour {
     public UIPanel parentPanel;
     private bool isPressed;
     private float startSizePanel; // clip panel size at start
-    private float startSizeObject; // panel position at start of each loop
+    private float startPositionPanel; // panel position at start of each loop
 
     public float speed = 10f; // how fast it goes
     public float startY = -300; // start position
@@ -15,13 +15,13 @@ public class Credits : MonoBehaviour {
         parentPanel = transform.parent.GetComponent<UIPanel>();
         // save size at start
         startSizePanel = parentPanel.clipRange.y;
-        startSizeObject = parentPanel.transform.localPosition.y;
+        startPositionPanel = parentPanel.transform.localPosition.y;
     }
 
     void OnEnable()
     {
         //reset panel size and position
-        parentPanel.transform.localPosition = new Vector3(parentPanel.transform.localPosition.x, startSizeObject, parentPanel.transform.localPosition.z);
+        parentPanel.transform.localPosition = new Vector3(parentPanel.transform.localPosition.x, startPositionPanel, parentPanel.transform.localPosition.z);
         parentPanel.clipRange = new Vector4(parentPanel.clipRange.x, startSizePanel, parentPanel.clipRange.z, parentPanel.clipRange.w);
     }
 
@@ -37,13 +37,13 @@ public class Credits : MonoBehaviour {
         // if its too high, start again
         if (parentPanel.transform.localPosition.y > endY)
         {
-            parentPanel.transform.localPosition = new Vector3(parentPanel.transform.localPosition.x, startSizeObject, parentPanel.transform.localPosition.z);
+            parentPanel.transform.localPosition = new Vector3(parentPanel.transform.localPosition.x, startPositionPanel, parentPanel.transform.localPosition.z);
             parentPanel.clipRange = new Vector4(parentPanel.clipRange.x, startSizePanel, parentPanel.clipRange.z, parentPanel.clipRange.w);
         }
 
         if (parentPanel.transform.localPosition.y < startY)
         {
-            parentPanel.transform.localPosition = new Vector3(parentPanel.transform.localPosition.x, startSizeObject, parentPanel.transform.localPosition.z);
+            parentPanel.transform.localPosition = new Vector3(parentPanel.transform.localPosition.x, startPositionPanel, parentPanel.transform.localPosition.z);
             parentPanel.clipRange = new Vector4(parentPanel.clipRange.x, startSizePanel, parentPanel.clipRange.z, parentPanel.clipRange.w);
         }
     }

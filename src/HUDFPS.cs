@@ -34,7 +34,6 @@ public class HUDFPS : MonoBehaviour
 	
 	private void OnGUI()
 	{
-		string format = System.String.Format("{0:F2} FPS", fps);
-		GUI.Label(new Rect(10, 10, 100, 20), format);
+		GUI.Label(new Rect(10, 10, 100, 20), System.String.Format("{0:F2} FPS", fps));
 	}
 }

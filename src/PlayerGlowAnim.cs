@@ -10,8 +10,8 @@ public class PlayerGlowAnim : MonoBehaviour {
 	public iTween.EaseType easeType = iTween.EaseType.easeInOutSine;
 	Color tempColor;
 	
-	string nextTweenOne = "TweenLightDown";
-	string nextTweenTwo = "TweenLightUp";
+	string afterLightUp = "TweenLightDown";
+	string afterLightDown = "TweenLightUp";
 	
 	Hashtable ht = new Hashtable();
 	
@@ -63,7 +63,7 @@ public class PlayerGlowAnim : MonoBehaviour {
 		
 		if(glowSprite.enabled)
 		{
-			ht.Add("oncomplete", nextTweenOne);
+			ht.Add("oncomplete", afterLightUp);
 			ht.Add("oncompletetarget", gameObject);
 		}
 		
@@ -84,7 +84,7 @@ public class PlayerGlowAnim : MonoBehaviour {
 		
 		if(glowSprite.enabled)
 		{
-			ht.Add("oncomplete", nextTweenTwo);
+			ht.Add("oncomplete", afterLightDown);
 			ht.Add("oncompletetarget", gameObject);
 		}
 		

@@ -6,11 +6,11 @@ public class ShakeObject : MonoBehaviour {
     float timeLeft;
     Vector3 startPosition;
 
-    public static void Shake(GameObject obj, float amount, float duration) {
-        ShakeObject shake = obj.GetComponent<ShakeObject>();
+    public static void Shake(GameObject target, float amount, float duration) {
+        ShakeObject shake = target.GetComponent<ShakeObject>();
         if (shake == null) {
-            shake = obj.AddComponent<ShakeObject>();
-            shake.startPosition = obj.transform.localPosition;
+            shake = target.AddComponent<ShakeObject>();
+            shake.startPosition = target.transform.localPosition;
         }
         shake.amount = amount;
         shake.timeLeft = duration;
