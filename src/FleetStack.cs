@@ -36,8 +36,7 @@ public class FleetStack : MonoBehaviour, DropHandler
 	public void Add(Card s)
 	{
 		Cards.Add(s);
-		FleetStackInteractions component = GetComponent<FleetStackInteractions>();
-		component.isCalculatedPosition = false;
+		GetComponent<FleetStackInteractions>().isCalculatedPosition = false;
 	}
 
 	public void Remove(Card s)
@@ -56,53 +55,53 @@ public class FleetStack : MonoBehaviour, DropHandler
 
 	public List<Card> getClone()
 	{
-		List<Card> list = new List<Card>();
+		List<Card> clone = new List<Card>();
 		// Every card is cast to Ship as it is enumerated.
 		foreach (Ship card in Cards)
 		{
-			list.Add(card);
+			clone.Add(card);
 		}
-		return list;
+		return clone;
 	}
 
 	public ActionSequence reorderSequence()
 	{
 		ActionSequence seq = GameManager.getInstance().Builder.buildActionSequence();
-		SimpleAction simpleAction = new SimpleAction();
-		simpleAction.action += delegate
+		SimpleAction moveCards = new SimpleAction();
+		moveCards.action += delegate
 		{
-			List<GameAction> list = new List<GameAction>();
-			foreach (Card card2 in Cards)
+			List<GameAction> flows = new List<GameAction>();
+			foreach (Card card in Cards)
 			{
-				GameObject gameObject = new GameObject();
-				gameObject.transform.position = base.transform.position;
-				gameObject.transform.rotation = base.transform.rotation;
-				gameObject.transform.Rotate(90f, 180f, 0f);
+				GameObject slot = new GameObject();
+				slot.transform.position = base.transform.position;
+				slot.transform.rotation = base.transform.rotation;
+				slot.transform.Rotate(90f, 180f, 0f);
 				// Card i goes to a target that is turned (90, 180, 0) and then offset by (-0.01i,
 				// 0.02i, 0.04i) in that rotated frame; index 2, for example, gives (-0.02, 0.04,
 				// 0.08).
-				gameObject.transform.Translate((-0.01f) * (float)Cards.IndexOf(card2), 0.02f * (float)Cards.IndexOf(card2), 0.04f * (float)Cards.IndexOf(card2));
-				if (card2 != null && card2.gameObject != null)
+				slot.transform.Translate((-0.01f) * Cards.IndexOf(card), 0.02f * Cards.IndexOf(card), 0.04f * Cards.IndexOf(card));
+				if (card != null && card.gameObject != null)
 				{
-					list.Add(new ObjectFlow(card2.gameObject, gameObject, iTween.EaseType.easeInOutExpo, 0.5f));
+					flows.Add(new ObjectFlow(card.gameObject, slot, iTween.EaseType.easeInOutExpo, 0.5f));
 				}
 			}
 			if (this.Captain != null)
 			{
-				GameObject gameObject2 = new GameObject();
-				gameObject2.transform.parent = base.transform;
-				gameObject2.transform.position = base.transform.position;
-				gameObject2.transform.rotation = base.transform.rotation;
-				gameObject2.transform.Translate(-0.075f, 0f, -0.12f);
-				list.Add(new ObjectFlow(this.Captain.gameObject, gameObject2, iTween.EaseType.easeInOutExpo, 0.5f));
+				GameObject captainSlot = new GameObject();
+				captainSlot.transform.parent = base.transform;
+				captainSlot.transform.position = base.transform.position;
+				captainSlot.transform.rotation = base.transform.rotation;
+				captainSlot.transform.Translate(-0.075f, 0f, -0.12f);
+				flows.Add(new ObjectFlow(this.Captain.gameObject, captainSlot, iTween.EaseType.easeInOutExpo, 0.5f));
 			}
 			// All card and captain flows are queued together as the next group, so the collider
 			// update below runs after them.
-			seq.AddAsNext(list);
+			seq.AddAsNext(flows);
 		};
-		seq.Add(simpleAction);
-		SimpleAction simpleAction2 = new SimpleAction();
-		simpleAction2.action += delegate
+		seq.Add(moveCards);
+		SimpleAction fitCollider = new SimpleAction();
+		fitCollider.action += delegate
 		{
 			foreach (Card card in Cards)
 			{
@@ -119,40 +118,40 @@ public class FleetStack : MonoBehaviour, DropHandler
 				// The collider grows with the pile. With 3 cards the center is (0.01, -0.04,
 				// -0.052) and the size is (0.22, 0.38, 0); an empty stack gets a zero-size
 				// collider.
-				GetComponent<BoxCollider>().center += new Vector3((float)(Cards.Count - 1) * 0.005f, (float)(Cards.Count - 1) * -0.02f, (float)(Cards.Count - 1) * -0.021f);
-				GetComponent<BoxCollider>().size += new Vector3((float)(Cards.Count - 1) * 0.01f, (float)(Cards.Count - 1) * 0.04f, 0f);
+				GetComponent<BoxCollider>().center += new Vector3((Cards.Count - 1) * 0.005f, (Cards.Count - 1) * -0.02f, (Cards.Count - 1) * -0.021f);
+				GetComponent<BoxCollider>().size += new Vector3((Cards.Count - 1) * 0.01f, (Cards.Count - 1) * 0.04f, 0f);
 			}
 		};
-		seq.Add(simpleAction2);
+		seq.Add(fitCollider);
 		return seq;
 	}
 
 	public GameObject getPositionFor(Card c)
 	{
-		GameObject gameObject = new GameObject();
-		gameObject.transform.parent = base.transform;
-		gameObject.transform.position = base.transform.position;
-		gameObject.transform.rotation = base.transform.rotation;
+		GameObject slot = new GameObject();
+		slot.transform.parent = base.transform;
+		slot.transform.position = base.transform.position;
+		slot.transform.rotation = base.transform.rotation;
 		// A card already in the stack keeps its own slot; a new card gets the slot after the last
 		// one, turned and then offset as in reorderSequence.
-		int num = Cards.Count;
+		int index = Cards.Count;
 		if (Cards.Contains(c))
 		{
-			num = Cards.IndexOf(c);
+			index = Cards.IndexOf(c);
 		}
-		gameObject.transform.Rotate(90f, 180f, 0f);
-		gameObject.transform.Translate((-0.01f) * (float)num, 0.02f * (float)num, 0.04f * (float)num);
-		return gameObject;
+		slot.transform.Rotate(90f, 180f, 0f);
+		slot.transform.Translate((-0.01f) * index, 0.02f * index, 0.04f * index);
+		return slot;
 	}
 
 	public GameObject getPositionFor(Captain c)
 	{
-		GameObject gameObject = new GameObject();
-		gameObject.transform.parent = base.transform;
-		gameObject.transform.position = base.transform.position;
-		gameObject.transform.rotation = base.transform.rotation;
-		gameObject.transform.Translate(-0.075f, 0f, -0.12f);
-		return gameObject;
+		GameObject slot = new GameObject();
+		slot.transform.parent = base.transform;
+		slot.transform.position = base.transform.position;
+		slot.transform.rotation = base.transform.rotation;
+		slot.transform.Translate(-0.075f, 0f, -0.12f);
+		return slot;
 	}
 
 	public bool handleDrop(GameObject g)
@@ -163,10 +162,9 @@ public class FleetStack : MonoBehaviour, DropHandler
 		// none does, the fleet decides.
 		foreach (Card card in Cards)
 		{
-			bool flag = card.handleDrop(g);
-			if (flag)
+			if (card.handleDrop(g))
 			{
-				return flag;
+				return true;
 			}
 		}
 		return fleet.handleDrop(g);
@@ -235,9 +233,9 @@ public class FleetStack : MonoBehaviour, DropHandler
 		{
 			// Only one stack preview may be open across the fleet, so the method does nothing if
 			// any stack is already open.
-			foreach (FleetStack allStack in fleet.AllStacks)
+			foreach (FleetStack stack in fleet.AllStacks)
 			{
-				if (allStack.gameObject.GetComponent<FleetStackInteractions>().isFleetPreviewActivated)
+				if (stack.gameObject.GetComponent<FleetStackInteractions>().isFleetPreviewActivated)
 				{
 					return;
 				}
