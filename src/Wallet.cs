@@ -120,17 +120,17 @@ public class Wallet : MonoBehaviour {
 						}
 						if (modeDrags){
 							seq.AddAsNext(new WaitAction(handSprite.animation["handUp"].length));
-							SimpleAction act1=new SimpleAction();
-							act1.action+=delegate {
+							SimpleAction handUp=new SimpleAction();
+							handUp.action+=delegate {
 								handSprite.animation.Play("handUp");
 							};
-							seq.AddAsNext(act1);
+							seq.AddAsNext(handUp);
 							seq.AddAsNext(new WaitAction(0.65f));
 							//calculate the path of the hand
 							GameObject go=new GameObject();
 							Transform t=go.transform;
-							Vector3 pos1=GameManager.instance.Auction.Labels[GameManager.instance.CurrentTurn.phase.TurningPlayer.id].transform.position;
-							Vector3 finalPos=new Vector3(pos1.x,handSprite.transform.position.y,GameManager.instance.Auction.Labels[GameManager.instance.CurrentTurn.phase.TurningPlayer.id].transform.position.z);
+							Vector3 labelPos=GameManager.instance.Auction.Labels[GameManager.instance.CurrentTurn.phase.TurningPlayer.id].transform.position;
+							Vector3 finalPos=new Vector3(labelPos.x,handSprite.transform.position.y,GameManager.instance.Auction.Labels[GameManager.instance.CurrentTurn.phase.TurningPlayer.id].transform.position.z);
 							go.transform.position=finalPos;
 							t.position=finalPos;
 							go.transform.rotation=handSprite.transform.rotation;
@@ -138,18 +138,18 @@ public class Wallet : MonoBehaviour {
 							seq.AddAsNext(new ObjectFlow(handSprite.gameObject,go,iTween.EaseType.easeInOutExpo,2f,0f));
 
 							seq.AddAsNext(new WaitAction(handSprite.animation["handDown"].length));
-							SimpleAction act2=new SimpleAction();
-							act2.action+=delegate {
+							SimpleAction handDown=new SimpleAction();
+							handDown.action+=delegate {
 								handSprite.animation.Play("handDown");
 							};
-							seq.AddAsNext(act2);
+							seq.AddAsNext(handDown);
 						} else {
 							seq.AddAsNext(new WaitAction(handSprite.animation["HandIconPulse"].length+0.5f));
-							SimpleAction act1=new SimpleAction();
-							act1.action+=delegate {
+							SimpleAction pulse=new SimpleAction();
+							pulse.action+=delegate {
 								handSprite.animation.Play("HandIconPulse");
 							};
-							seq.AddAsNext(act1);
+							seq.AddAsNext(pulse);
 						}
 		};
 		seq.Add(act);
