@@ -80,7 +80,7 @@ public class EndScreen : MonoBehaviour {
         }
     }
 
-    private IEnumerator AddPoints(GameObject target, float val, float delay, float countTime)
+    private IEnumerator AddPoints(GameObject target, float total, float delay, float countTime)
     {
         yield return new WaitForSeconds(delay);
 
@@ -90,11 +90,11 @@ public class EndScreen : MonoBehaviour {
         SoundsManager.Instance.PlaySound(SoundsManager.SoundName.MAIN_MENU_PIRATE_SHOOT, 1);
 
         float current = 0f;
-        while (current < val)
+        while (current < total)
         {
-            current += Time.deltaTime / countTime * val;
-            if (current >= val) { 
-                current = val;
+            current += Time.deltaTime / countTime * total;
+            if (current >= total) { 
+                current = total;
             }
             target.GetComponent<UILabel>().text = Mathf.RoundToInt(current).ToString();
 

@@ -218,11 +218,11 @@ public class MainMenuButtons : Navigation {
         GameManager.instance.isResumeActive = true;
     }
 
-    void ChangeMusicLabel(bool val) {
+    void ChangeMusicLabel(bool isOn) {
         UISprite sprite = GetComponentInChildren<UISprite>();
         UILabel label = GetComponentInChildren<UILabel>();
 
-        if (val) {
+        if (isOn) {
             sprite.spriteName = "on";
         } else {
             sprite.spriteName = "off";
@@ -232,11 +232,11 @@ public class MainMenuButtons : Navigation {
         GetComponentInChildren<ScaleLabel>().RescaleLabel();
     }
 
-    void ChangeSoundLabel(bool val) {
+    void ChangeSoundLabel(bool isOn) {
         UISprite sprite = GetComponentInChildren<UISprite>();
         UILabel label = GetComponentInChildren<UILabel>();
 
-        if (val) {
+        if (isOn) {
             sprite.spriteName = "on";
         } else {
             sprite.spriteName = "off";
@@ -246,10 +246,10 @@ public class MainMenuButtons : Navigation {
         GetComponentInChildren<ScaleLabel>().RescaleLabel();
     }
 
-    void ChangeOnOffLabel(bool val) {
+    void ChangeOnOffLabel(bool isOn) {
         GameObject check = transform.FindChild("checkBox").gameObject;
        
-        if (val) {
+        if (isOn) {
             check.renderer.material = checkedMaterial;
         } else {
             check.renderer.material = unCheckedMaterial; 
