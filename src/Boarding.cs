@@ -53,7 +53,7 @@ public class Boarding : SpecialCard
 
 	public override List<DropHandler> playableHandlers(Player owner)
 	{
-		List<DropHandler> discard = new List<DropHandler>();
+		List<DropHandler> targets = new List<DropHandler>();
 		foreach (CardColor color in System.Enum.GetValues(typeof(CardColor)))
 		{
             if (owner.countShipsInColor(color) != 0)
@@ -66,14 +66,14 @@ public class Boarding : SpecialCard
                         {
                             if (ship.color == color)
                             {
-                                discard.Add(ship);
+                                targets.Add(ship);
                             }
                         }
                     }
                 }
             }
 		}
-		return discard;
+		return targets;
 	} 
 
 	public override string getDragHint()
