@@ -112,11 +112,11 @@ public class DiceLongPressGesture : DiceTouchGestureBase
 
         if (pressed)
         {
-            LongPressGestureData currentDiceFacePressData_ = currentDiceFacePressData[faceId - 1];
-            currentDiceFacePressData_.IsPressed = true;
+            LongPressGestureData currentFacePressData = currentDiceFacePressData[faceId - 1];
+            currentFacePressData.IsPressed = true;
             // A new press restarts the hold timer and re-arms activation.
-            currentDiceFacePressData_.Timestamp = Time.realtimeSinceStartup;
-            currentDiceFacePressData_.WasActivated = false;
+            currentFacePressData.Timestamp = Time.realtimeSinceStartup;
+            currentFacePressData.WasActivated = false;
         }
         else
         {
