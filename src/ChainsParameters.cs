@@ -52,8 +52,6 @@ public class ChainsParameters : MonoBehaviour {
 
     private SoftJointLimit ConvertToJointLimits(JointLimit limit)
     {
-        var retVal = new SoftJointLimit { limit = limit.Limit, bounciness = limit.Bounciness, spring = limit.Spring, damper = limit.Damper };
-
-        return retVal;
+        return new SoftJointLimit { limit = limit.Limit, bounciness = limit.Bounciness, spring = limit.Spring, damper = limit.Damper };
     }
 }
