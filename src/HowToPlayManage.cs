@@ -58,10 +58,10 @@ public class HowToPlayManage : MonoBehaviour
         {
 
             index %= Pages.Length;
-            float step = (float)index / (float)Pages.Length;
+            float step = (float)index / Pages.Length;
             float cellWidth = Grid.GetComponent<UIGrid>().cellWidth;
-            Vector3 vectCellWidth = Slider.GetComponent<UIDraggablePanel>().currentMomentum + new Vector3(MomentumValue * -(index - activePageIndex), 0, 0);
-            Slider.GetComponent<UIDraggablePanel>().currentMomentum = vectCellWidth;
+            Vector3 momentum = Slider.GetComponent<UIDraggablePanel>().currentMomentum + new Vector3(MomentumValue * -(index - activePageIndex), 0, 0);
+            Slider.GetComponent<UIDraggablePanel>().currentMomentum = momentum;
             activePageIndex = index;
             SetActiveButton(activePageIndex);
             LastTimeClicked = Time.realtimeSinceStartup + TimeToNextClick;
