@@ -313,7 +313,7 @@ public class FleetStackInteractions : MonoBehaviour
         return seq;
     }
 
-    public bool isFleetInFleet(Transform trans)
+    public bool isStackCard(Transform trans)
     {
         foreach (Card card in StartingCards)
         {
@@ -553,7 +553,7 @@ public class FleetStackInteractions : MonoBehaviour
             GameObject go = hit.collider.gameObject;
             if (isFleetPreviewEnabled && canPreview && !GameManager.instance.isPause)
             {
-                if (!isFleetInFleet(go.transform) && !GameManager.instance.PopUp.activeSelf)
+                if (!isStackCard(go.transform) && !GameManager.instance.PopUp.activeSelf)
                 {
                     foreach (Card c in GetComponent<FleetStack>().Cards)
                     {
