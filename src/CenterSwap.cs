@@ -18,8 +18,8 @@ public class CenterSwap : CoroutineAction {
         }
     }
 
-    public CenterSwap(MonoBehaviour m) {
-        goingUp = m;
+    public CenterSwap(MonoBehaviour goingUp) {
+        this.goingUp = goingUp;
     }
 
     public override IEnumerator getCoroutine() {

@@ -14,9 +14,9 @@ public class InGameButtons : MonoBehaviour {
                 
                 if (GameManager.instance.pausedSequences.Count > 0)
                 {
-                    foreach (var animation in GameManager.instance.pausedSequences)
+                    foreach (var sequence in GameManager.instance.pausedSequences)
                     {
-                        animation.Play();
+                        sequence.Play();
                     }
                     GameManager.instance.pausedSequences.Clear();
                 }

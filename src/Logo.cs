@@ -4,11 +4,11 @@ public class Logo : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-        UITexture text = GetComponent<UITexture>();
+        UITexture texture = GetComponent<UITexture>();
         
-        if (text)
+        if (texture)
         {
-            LogoManager.instance.setTexture(text);
+            LogoManager.instance.setTexture(texture);
         }
 	}
 }

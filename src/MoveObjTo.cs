@@ -12,11 +12,11 @@ public class MoveObjTo : MonoBehaviour {
     }
 
     // The tween is Tweener.TweenObjectTo's; the sequence goes on when it has ended.
-    public IEnumerator MoveTo(Transform obj, Vector3 position, Vector3 eulerAngles, float scale, float time, float delay,
+    public IEnumerator MoveTo(Transform target, Vector3 position, Vector3 eulerAngles, float scale, float time, float delay,
             iTween.EaseType posEase, iTween.EaseType rotEase, iTween.EaseType scaleEase) {
         ActionSequence seq = parentSequence;
         parentSequence = null;
-        Tweener.TweenObjectTo(obj.gameObject, position, eulerAngles, scale, posEase, rotEase, scaleEase, time, delay);
+        Tweener.TweenObjectTo(target.gameObject, position, eulerAngles, scale, posEase, rotEase, scaleEase, time, delay);
         yield return new WaitForSeconds(delay + time);
         if (seq != null) {
             seq.notifyEnded();

@@ -43,11 +43,11 @@ public class Slide : MonoBehaviour
         slideStartPos = gameObject.transform.position;
         scale = gameObject.transform.lossyScale.x;
 
-        foreach (GameObject elem in HelpScreens)
+        foreach (GameObject screen in HelpScreens)
         {
             if (screenCount != 0)
             {
-                elem.transform.position += new Vector3(screenCount * 1024 * scale, 0, 0);
+                screen.transform.position += new Vector3(screenCount * 1024 * scale, 0, 0);
             }
             screenCount++;
         }
