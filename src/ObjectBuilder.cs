@@ -18,14 +18,12 @@ public class ObjectBuilder : MonoBehaviour {
 	
 	public Die_d6 buildD6()
 	{
-		Die_d6 c = (Die_d6) Instantiate(die_d6Prefab);
-		return c;
+		return (Die_d6) Instantiate(die_d6Prefab);
 	}
 	
 	public ActionSequence buildActionSequence()
 	{
-		ActionSequence s = (ActionSequence) Instantiate(actionSequencePrefab);
-		return s;
+		return (ActionSequence) Instantiate(actionSequencePrefab);
 	}
 	
 	public Coin buildCoin(int value)
