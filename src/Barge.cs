@@ -77,13 +77,13 @@ public class Barge : SpecialCard
 
 	public void chooseColor(CardColor c)
 	{
-		GameObject a = (GameObject)Instantiate(coinsPrefabs[c]);
-		a.transform.parent = transform;
-		a.transform.position = transform.position;
-		a.transform.rotation = transform.rotation;
-		a.transform.Translate(-0.1f, 0.01f, -0.15f);
-		a.transform.RotateAroundLocal(new Vector3(0, 1, 0), -90);
-		a.transform.localScale = new Vector3(1, 1, 1);
+		GameObject coin = (GameObject)Instantiate(coinsPrefabs[c]);
+		coin.transform.parent = transform;
+		coin.transform.position = transform.position;
+		coin.transform.rotation = transform.rotation;
+		coin.transform.Translate(-0.1f, 0.01f, -0.15f);
+		coin.transform.RotateAroundLocal(new Vector3(0, 1, 0), -90);
+		coin.transform.localScale = new Vector3(1, 1, 1);
 		color = c;
 
 
@@ -91,13 +91,13 @@ public class Barge : SpecialCard
 
 		ActionSequence seq = GameManager.getInstance().Builder.buildActionSequence();
 
-		SimpleAction hideHighlight = new SimpleAction();
-		hideHighlight.action += () =>
+		SimpleAction showHighlight = new SimpleAction();
+		showHighlight.action += () =>
 		{
 			GameManager.instance.CurrentTurn.phase.TurningPlayer.dontSay();
 			CardPlacesPulse.instance.CardsPulse(true);
 		};
-		seq.Add(hideHighlight);
+		seq.Add(showHighlight);
 
 		seq.Add(GameManager.getInstance().CurrentTurn.phase.TurningPlayer.giveBargeSequence(this));
 		seq.Add(((CardChoicePhase)GameManager.getInstance().CurrentTurn.phase).SpecialPlayedSequence());
@@ -106,9 +106,9 @@ public class Barge : SpecialCard
 
 	public override List<DropHandler> playableHandlers(Player owner)
 	{
-		List<DropHandler> tmp = new List<DropHandler>();
-		tmp.Add(owner.Fleet);
-		return tmp;
+		List<DropHandler> handlers = new List<DropHandler>();
+		handlers.Add(owner.Fleet);
+		return handlers;
 	}
 
 	public void addClient(Player client)
@@ -128,26 +128,26 @@ public class Barge : SpecialCard
 	public ActionSequence processIncome()
 	{
 		ActionSequence seq = GameManager.getInstance().Builder.buildActionSequence();
-		SimpleAction hideHighlight = new SimpleAction();
-		hideHighlight.action += () =>
+		SimpleAction payClients = new SimpleAction();
+		payClients.action += () =>
 		{
 			//Pay the bills
 			if (clients.Count > 0)
 			{
 				ActionSequence sequenceClients = GameManager.getInstance().Builder.buildActionSequence();
-				FleetStack s = owner.Fleet.SpecialsStack;
+				FleetStack specials = owner.Fleet.SpecialsStack;
 				GameObject paymentPlace = new GameObject();
 				GameObject fromPlace = new GameObject();
-				sequenceClients.Add(s.GetComponent<FleetStackInteractions>().SlideOpenSequence());
-				SimpleAction unhideAnnoyingColors = new SimpleAction();
-				unhideAnnoyingColors.action += () =>
+				sequenceClients.Add(specials.GetComponent<FleetStackInteractions>().SlideOpenSequence());
+				SimpleAction setPlaces = new SimpleAction();
+				setPlaces.action += () =>
 				{
 					paymentPlace.transform.position = GameManager.getInstance().MainTable.payingPlaces[owner.id].transform.position;
 					paymentPlace.transform.rotation = GameManager.getInstance().MainTable.payingPlaces[owner.id].transform.rotation;
 					fromPlace.transform.position = transform.position;
 					fromPlace.transform.rotation = transform.rotation;
 				};
-				sequenceClients.Add(unhideAnnoyingColors);
+				sequenceClients.Add(setPlaces);
 				sequenceClients.Add(new ObjectFlow(gameObject, paymentPlace, iTween.EaseType.easeInOutExpo));
 				foreach (Player p in clients)
 				{
@@ -156,11 +156,11 @@ public class Barge : SpecialCard
 				}
 
 				sequenceClients.Add(new ObjectFlow(gameObject, fromPlace, iTween.EaseType.easeInOutExpo));
-				sequenceClients.Add(s.GetComponent<FleetStackInteractions>().SlideCloseSequence());
+				sequenceClients.Add(specials.GetComponent<FleetStackInteractions>().SlideCloseSequence());
 				seq.AddAsNext(sequenceClients);
 			}
 		};
-		seq.Add(hideHighlight);
+		seq.Add(payClients);
 
 		SimpleAction removeClientsAction = new SimpleAction();
 		removeClientsAction.action += () =>
@@ -214,15 +214,15 @@ public class Barge : SpecialCard
 
 	public ActionSequence giveVirtuosoSequence(Virtuoso v)
 	{
-		ActionSequence tmp = GameManager.getInstance().Builder.buildActionSequence();
-		tmp.Add(new ObjectFlow(v.gameObject, getVirtuosoPlace(), iTween.EaseType.easeInOutExpo));
-		SimpleAction a = new SimpleAction();
-		a.action += () =>
+		ActionSequence seq = GameManager.getInstance().Builder.buildActionSequence();
+		seq.Add(new ObjectFlow(v.gameObject, getVirtuosoPlace(), iTween.EaseType.easeInOutExpo));
+		SimpleAction attachVirtuoso = new SimpleAction();
+		attachVirtuoso.action += () =>
 		{
 			hasVirtuoso = true;
 			v.transform.parent = transform;
 		};
-		tmp.Add(a);
+		seq.Add(attachVirtuoso);
 		SimpleAction x2Action = new SimpleAction();
 		x2Action.action += () =>
 		{
@@ -237,20 +237,20 @@ public class Barge : SpecialCard
 				Particles.Play();
 			}
 		};
-		tmp.Add(x2Action);
-		return tmp;
+		seq.Add(x2Action);
+		return seq;
 	}
 
 	private GameObject getVirtuosoPlace()
 	{
-		GameObject r = new GameObject();
-		r.transform.position = transform.position;
-		r.transform.rotation = transform.rotation;
-		r.transform.Translate(Vector3.right * 0.11f);
-		r.transform.Translate(Vector3.forward * -0.15f);
-		r.transform.Translate(Vector3.up * -0.001f);
-		r.transform.localEulerAngles = r.transform.localEulerAngles - new Vector3(0, 90, 0);
-		return r;
+		GameObject place = new GameObject();
+		place.transform.position = transform.position;
+		place.transform.rotation = transform.rotation;
+		place.transform.Translate(Vector3.right * 0.11f);
+		place.transform.Translate(Vector3.forward * -0.15f);
+		place.transform.Translate(Vector3.up * -0.001f);
+		place.transform.localEulerAngles = place.transform.localEulerAngles - new Vector3(0, 90, 0);
+		return place;
 	}
 
 

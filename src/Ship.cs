@@ -44,7 +44,7 @@ public class Ship : Card, DropHandler
     
     public override CardData ToStruct()
     {
-        var data = new CardData()
+        return new CardData()
         {
             Id = id,
             Type = Type,
@@ -54,18 +54,17 @@ public class Ship : Card, DropHandler
             IsWreck = IsWreck,
             HasAdditionalWeapon = hasAdditionalWeapon
         };
-        return data;
     }
 
-    public ActionSequence giveAdditionalWeaponSequence(AdditionalWeapon a)
+    public ActionSequence giveAdditionalWeaponSequence(AdditionalWeapon weapon)
     {
         ActionSequence seq = GameManager.getInstance().Builder.buildActionSequence();
-        seq.Add(new ObjectFlow(a.gameObject, getAdditionalWeaponPlace(), iTween.EaseType.easeInOutExpo, 0.5f, 0.0f));
+        seq.Add(new ObjectFlow(weapon.gameObject, getAdditionalWeaponPlace(), iTween.EaseType.easeInOutExpo, 0.5f, 0.0f));
 
         SimpleAction setAdditionalWeapon = new SimpleAction();
         setAdditionalWeapon.action += () =>
         {
-            a.transform.parent = transform;
+            weapon.transform.parent = transform;
             hasAdditionalWeapon = true;
             Money += 3;
         };
@@ -74,12 +73,12 @@ public class Ship : Card, DropHandler
         SimpleAction changeMeshRenderer = new SimpleAction();
         changeMeshRenderer.action += () =>
         {
-            UnityEngine.GameObject shadow = a.Shadow;
-            a.Shadow = null;
+            UnityEngine.GameObject shadow = weapon.Shadow;
+            weapon.Shadow = null;
             UnityEngine.Object.Destroy(shadow);
-            a.GetComponent<UnityEngine.MeshFilter>().mesh = X2CoinMesh;
-            a.GetComponent<UnityEngine.MeshRenderer>().material = X2Material;           
-            UnityEngine.Object.Destroy(a.GetComponent<UnityEngine.BoxCollider>());
+            weapon.GetComponent<UnityEngine.MeshFilter>().mesh = X2CoinMesh;
+            weapon.GetComponent<UnityEngine.MeshRenderer>().material = X2Material;           
+            UnityEngine.Object.Destroy(weapon.GetComponent<UnityEngine.BoxCollider>());
             if (Particles)
             {
                 Particles.Play();
