@@ -9,12 +9,12 @@ public class ActionSequence : MonoBehaviour, GameAction {
     public ActionSequence parentSequence {get;set;}
 
     public void Add(params GameAction[] data) {
-        List<GameAction> temp = new List<GameAction>();
+        List<GameAction> step = new List<GameAction>();
         foreach (GameAction g in data) {
-            temp.Add(g);
+            step.Add(g);
             g.parentSequence = this;
         }
-        Sequence.Add(temp);
+        Sequence.Add(step);
     }
 
     public void Add(List<GameAction> data) {
@@ -26,13 +26,13 @@ public class ActionSequence : MonoBehaviour, GameAction {
 
     public void AddAsNext(params GameAction[] data)
     {
-        List<GameAction> temp = new List<GameAction>();
+        List<GameAction> step = new List<GameAction>();
         foreach (GameAction g in data)
         {
-            temp.Add(g);
+            step.Add(g);
             g.parentSequence = this;
         }
-        Sequence.Insert(1,temp);
+        Sequence.Insert(1,step);
     }
 
     public void AddAsNext(List<GameAction> data)
@@ -90,9 +90,9 @@ public class ActionSequence : MonoBehaviour, GameAction {
             }
             else
             {
-                foreach(var current in GameManager.instance.Players)
+                foreach(var player in GameManager.instance.Players)
                 {
-                    if (current.isCpu)
+                    if (player.isCpu)
                     {
                         if (CardInteractions.CurrentCard != null)
                         {
@@ -102,7 +102,7 @@ public class ActionSequence : MonoBehaviour, GameAction {
                                 interactions.DeactivatePreview();
                             }
                         }
-                        current.OnAbleToPlay();
+                        player.OnAbleToPlay();
                     }
                 }
             }
@@ -133,11 +133,11 @@ public class ActionSequence : MonoBehaviour, GameAction {
     public override string ToString()
     {
         string result = "[ActionSequence]: \n";
-        foreach(List<GameAction> g in Sequence)
+        foreach(List<GameAction> step in Sequence)
         {
-            foreach(GameAction s in g)
+            foreach(GameAction action in step)
             {
-                result += " "+s.ToString() +" ; ";
+                result += " "+action.ToString() +" ; ";
             }
             result += "\n";
         }
