@@ -23,22 +23,22 @@ public class DicePlusWidgetPopupEnabler : MonoBehaviour, WidgetEventListener
 		if(enabled)
 		{
 			fingerGestures.enabled = false;
-			foreach(MonoBehaviour MB in Menu.GetComponentsInChildren<MonoBehaviour>())
+			foreach(MonoBehaviour behaviour in Menu.GetComponentsInChildren<MonoBehaviour>())
 			{
-				if(MB.collider)
+				if(behaviour.collider)
 				{
-					MB.collider.enabled = false;
+					behaviour.collider.enabled = false;
 				}
 			}
 		}
 		else
 		{
 			fingerGestures.enabled = true;
-			foreach(MonoBehaviour MB in Menu.GetComponentsInChildren<MonoBehaviour>())
+			foreach(MonoBehaviour behaviour in Menu.GetComponentsInChildren<MonoBehaviour>())
 			{
-				if(MB.collider)
+				if(behaviour.collider)
 				{
-					MB.collider.enabled = true;
+					behaviour.collider.enabled = true;
 				}
 			}
 		}

@@ -20,10 +20,10 @@ public class GameVersion : MonoBehaviour
     private void calcResources()
     {
         this.totalSize = 0;
-        foreach (Texture2D o in Resources.FindObjectsOfTypeAll(typeof(Texture2D)))
+        foreach (Texture2D texture in Resources.FindObjectsOfTypeAll(typeof(Texture2D)))
         {
             float bpp_byte = 0;
-            switch (o.format)
+            switch (texture.format)
             {
                 case TextureFormat.ARGB32: bpp_byte = 4f; break;
                 case TextureFormat.RGB24: bpp_byte = 3f; break;
@@ -37,13 +37,13 @@ public class GameVersion : MonoBehaviour
                 case TextureFormat.PVRTC_RGBA2: bpp_byte = 0.25f; break;
                 case TextureFormat.ARGB4444: bpp_byte = 2f; break;
                 default:
-                    if (!string.IsNullOrEmpty(o.name))
+                    if (!string.IsNullOrEmpty(texture.name))
                     {
-                        Debug.LogWarning("Unsupported texture " + o.name + " with format " + o.format);
+                        Debug.LogWarning("Unsupported texture " + texture.name + " with format " + texture.format);
                     }
                     break;
             }
-            float size = bpp_byte * o.width * o.height;
+            float size = bpp_byte * texture.width * texture.height;
             totalSize += (int)size;
         }
     }

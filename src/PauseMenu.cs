@@ -53,21 +53,21 @@ public class PauseMenu : MonoBehaviour {
 	    }
 	}
 
-    void AnimateBackGroud(float fromAlpha, float toAlpha)
+    void AnimateBackground(float fromAlpha, float toAlpha)
     {
         step += Time.deltaTime / animDuration;
         float timeStep = Mathf.Lerp(step, 1, step);
 
-        foreach (UISprite text in transform.GetComponentsInChildren<UISprite>()) { 
-            if (text != null){
-                text.color = new Color(text.color.r, text.color.g, text.color.b, Mathf.Lerp(fromAlpha, toAlpha, timeStep));            
+        foreach (UISprite sprite in transform.GetComponentsInChildren<UISprite>()) { 
+            if (sprite != null){
+                sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, Mathf.Lerp(fromAlpha, toAlpha, timeStep));            
             }
         }
-        foreach (UILabel text in transform.GetComponentsInChildren<UILabel>())
+        foreach (UILabel label in transform.GetComponentsInChildren<UILabel>())
         {
-            if (text != null)
+            if (label != null)
             {
-                text.color = new Color(text.color.r, text.color.g, text.color.b, Mathf.Lerp(fromAlpha, toAlpha, timeStep));
+                label.color = new Color(label.color.r, label.color.g, label.color.b, Mathf.Lerp(fromAlpha, toAlpha, timeStep));
             }
         }
     }
