@@ -21,15 +21,15 @@ public class CrewRiot : SpecialCard
         };
 		seq.Add(crewRiot);
 		seq.Add(new Destruction(this));
-        int b = 0;
+        int paid = 0;
 		foreach(Player player in GameManager.getInstance().Players)
         {
             if (!player.Equals(owner))
             {
-                if (b < (GameManager.getInstance().Players.Count - 2))
+                if (paid < (GameManager.getInstance().Players.Count - 2))
                 {
                     seq.Add(player.payBankSequence(4, false));
-                    b++;
+                    paid++;
                 }
                 else
                 {

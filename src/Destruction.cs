@@ -11,13 +11,13 @@ public class Destruction : PiratesNamespace.CoroutineAction
     float length;
 
     public Destruction(MonoBehaviour target, bool mockDestruction = false,
-            iTween.EaseType nfirstEase = iTween.EaseType.spring, iTween.EaseType nsecondEase = iTween.EaseType.easeInQuad, float nlength = 1f)
+            iTween.EaseType firstEase = iTween.EaseType.spring, iTween.EaseType secondEase = iTween.EaseType.easeInQuad, float length = 1f)
     {
         this.target = target;
         this.mockDestruction = mockDestruction;
-        this.firstEase = nfirstEase;
-        this.secondEase = nsecondEase;
-        this.length = nlength;
+        this.firstEase = firstEase;
+        this.secondEase = secondEase;
+        this.length = length;
     }
     public override IEnumerator getCoroutine()
     {
