@@ -115,7 +115,7 @@ public class DiceTurnGesture : DiceGestureRecognizerBase
 
         // this is no-op. This means, we don't care about current number readout, nor we don't
         // care about 0 readout, nor old messages
-        if (currentDiceTurnData == null || time < currentDiceTurnData.LastFaceReadoutTime || face == 0 || face == currentDiceTurnData.CurrentNumber)
+        if (currentDiceTurnData == null || time < currentDiceTurnData.LastFaceReadoutTime || face == (int)DicePlusConnector.FaceNumber.NONE || face == currentDiceTurnData.CurrentNumber)
             return;
 
         // The time is stored before the face is matched, so an unmatched readout still moves the

@@ -6,7 +6,7 @@ using PiratesNamespace;
 /// </summary>
 public class TurnGestureRecognizer : DiceGestureRecognizerBase {
 	
-	private long lastAccelTime = 0;
+	private long lastReadoutTime = 0;
 	private int currentDiceValue = 0;
 
 	#region implemented abstract members of DiceGestureRecognizerBase
@@ -37,11 +37,11 @@ public class TurnGestureRecognizer : DiceGestureRecognizerBase {
 	public override void onFaceReadout (DicePlus dicePlus, long time, int face, string errorMsg)
 	{
 		GameManager.instance.debug("TurnGestureRecognizer: OnFaceReadout");
-		if (time < lastAccelTime) {
+		if (time < lastReadoutTime) {
 			// Out of order reading
 			return;
 		}
-		lastAccelTime = time;
+		lastReadoutTime = time;
 		
 		if (errorMsg != null) {
 			Debug.Log(errorMsg);
