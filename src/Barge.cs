@@ -106,9 +106,9 @@ public class Barge : SpecialCard
 
 	public override List<DropHandler> playableHandlers(Player owner)
 	{
-		List<DropHandler> handlers = new List<DropHandler>();
-		handlers.Add(owner.Fleet);
-		return handlers;
+		List<DropHandler> targets = new List<DropHandler>();
+		targets.Add(owner.Fleet);
+		return targets;
 	}
 
 	public void addClient(Player client)

@@ -21,8 +21,8 @@ public class Boarding : SpecialCard
             SoundsManager.Instance.PlaySound(SoundsManager.SoundName.BOARDING, 1);
         };
 		seq.Add(boarding);
-		SimpleAction simpleRemoveFromFleet = new SimpleAction();
-		simpleRemoveFromFleet.action += () =>
+		SimpleAction removeFromFleet = new SimpleAction();
+		removeFromFleet.action += () =>
         {
             if (this.owner != null)
             {
@@ -31,7 +31,7 @@ public class Boarding : SpecialCard
                 seq.AddAsNext(this.owner.Fleet.reorderStacksSequence());
             }
         };
-		seq.Add(simpleRemoveFromFleet);
+		seq.Add(removeFromFleet);
 		seq.Add(new Destruction(this));
 		foreach (FleetStack stack in s.owner.Fleet.AllStacks)
         {

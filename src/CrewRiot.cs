@@ -57,9 +57,9 @@ public class CrewRiot : SpecialCard
 
   public override List<DropHandler> playableHandlers(Player owner)
   {
-    List<DropHandler> discard = new List<DropHandler>();
-    discard.Add(owner.Fleet);
-    return discard;
+    List<DropHandler> targets = new List<DropHandler>();
+    targets.Add(owner.Fleet);
+    return targets;
   }
 
   public override string getDragHint()
